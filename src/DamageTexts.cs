@@ -46,7 +46,7 @@ public class DamageTexts : MonoBehaviour
         }
     }
 	
-    public void InsertDamageTextToHitLocation(Vector2 location, int damage, bool criticalHit, bool playerHit, bool heal)
+    public void InsertDamageTextToHitLocation(Vector2 location, int damage, bool criticalHit, bool playerHit, bool heal = false)
     {
 		// Takes the first inactive entry. When every entry is active, the call shows nothing.
 		foreach (TextMesh tm in damageTextsList)
