@@ -318,7 +318,7 @@ public class TutorialManager : MonoBehaviour
 	IEnumerator DisableTutorialCrapDelayed () 
 	{
 		yield return new WaitForSeconds (1.0f);
-		tutorialWorldStuffHolder.SetActive (true);
+		tutorialWorldStuffHolder.SetActive (false);
     }
 
 	/// <summary>
