@@ -885,6 +885,11 @@ public static class Scene
         gm.feetAnimator = Find(Player.transform, "PlayerFeet").GetComponent<Animator>();
         gm.playerRunAnimator = Find(PlayerGraphics.transform, "PlayerRun").GetComponent<Animator>();
         gm.cameraShakes = Add<Animation>(Obj("cameraShakes", World.transform));
+        // The no-key text and the boss bar show and hide with their holders.
+        gm.ingameInfoNoKeyHolder = Obj("ingameInfoNoKeyHolder", IngameHolder.transform);
+        gm.ingameInfoNoKeyText = Add<Text>(Obj("ingameInfoNoKeyText", gm.ingameInfoNoKeyHolder.transform));
+        gm.bossHealthBarHolder = Obj("bossHealthBarHolder", IngameHolder.transform);
+        gm.bossHealthBar = Add<Image>(Obj("bossHealthBar", gm.bossHealthBarHolder.transform));
         gm.headPiecesListContentHolder = characters.headGearListContentHolder;
         gm.bodyPiecesListContentHolder = characters.bodyGearListContentHolder;
         gm.legPiecesListContentHolder = characters.legGearListContentHolder;
@@ -927,6 +932,10 @@ public static class Scene
             ("damage", IngameHolder), ("round", IngameHolder), ("kill", IngameHolder), ("midGame", IngameHolder),
             ("boss", IngameHolder), ("doubleCoins", IngameHolder), ("doubleXp", IngameHolder), ("castle", IngameHolder),
             ("crate", IngameHolder));
+        // Each 'new' ball's count sits on the ball, so it hides with it.
+        gm.newWeaponsBallText.transform.SetParent(gm.newWeaponsBall.transform);
+        gm.newItemsBallText.transform.SetParent(gm.newItemsBall.transform);
+        gm.newCharacterBallText.transform.SetParent(gm.newCharacterBall.transform);
         Fill(weapons, WeaponMenu);
     }
 

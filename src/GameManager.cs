@@ -1092,6 +1092,11 @@ public class GameManager : MonoBehaviour
         // Armour of the equipped gear plus the gear's "Health" boost.
         maxPlayerHealth = CharacterManager.instance.RequestCurrentBaseHealth() + (int)CharacterManager.instance.RequestCurrentBoostFromGear("Health");
         currentPlayerHealth = maxPlayerHealth;
+        // The tutorial's Heal step needs room for its medkit.
+        if (TutorialManager.tutorialIsOn)
+        {
+            currentPlayerHealth = maxPlayerHealth - 1;
+        }
         invincibilityDuration = 0;
 
         movementSpeedX = 0;

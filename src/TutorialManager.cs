@@ -286,7 +286,6 @@ public class TutorialManager : MonoBehaviour
 	IEnumerator FinishTutorialAfterDelay ()
 	{
 		tutorialShadowAnimator.SetInteger ("State", 1);
-		tutorialMessageText.text = string.Empty;
 
 		// Waits half a second so the shadow animation can play before the real game starts.
 		yield return new WaitForSeconds (0.5f);

@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SocialPlatforms.Impl;
 
@@ -10,6 +11,13 @@ using UnityEngine.SocialPlatforms.Impl;
 
 public static class TestScene
 {
+    // The game's static fields as a new process starts them; each launch here begins from these, as a real one would.
+    static readonly (FieldInfo field, object value)[] startingStatics = typeof(GameManager).Assembly.GetTypes()
+        .SelectMany(type => type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+        .Where(field => !field.IsLiteral && !field.IsInitOnly && !field.DeclaringType.ContainsGenericParameters)
+        .Select(field => (field, field.GetValue(null)))
+        .ToArray();
+
     // A first launch on a fresh PlayerPrefs file holding only the given saved values.
     public static void Launch(params (string key, int value)[] saved)
     {
@@ -20,12 +28,16 @@ public static class TestScene
             PlayerPrefs.SetInt(key, value);
         }
         LocalAccount.Reset();
-        Scene.Build(PlayerPrefs.FilePath);
+        Restart();
     }
 
     // Quits and launches again on the same PlayerPrefs file.
     public static void Restart()
     {
+        foreach (var (field, value) in startingStatics)
+        {
+            field.SetValue(null, value);
+        }
         Scene.Build(PlayerPrefs.FilePath);
     }
 

@@ -1,0 +1,155 @@
+// Issue 5, playing a round: moving and shooting from the typed commands, kills and new rounds, enemy ammo and
+// invincibility, grenades. Ammo flies through the engine's triggers in every test.
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RoundTests
+{
+    // A game from the example with the tutorial done (and the given saved values).
+    static void StartRound(params (string key, int value)[] saved)
+    {
+        TestScene.Launch(saved.Append(("TutorialCompleted", 1)).ToArray());
+        TestScene.Run("wait 0.5", "press GameManager.StartGame", "wait 3");
+    }
+
+    static EnemyScript[] AliveEnemies()
+    {
+        return Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<EnemyScript>())
+            .Where(e => e != null && e.thisEnemyIsAlive).ToArray();
+    }
+
+    // Holds the enemy still at (x, y).
+    static EnemyScript Park(EnemyScript enemy, float x, float y)
+    {
+        enemy.transform.position = new Vector2(x, y);
+        enemy.aipath.maxSpeed = 0;
+        return enemy;
+    }
+
+    // A semi-automatic shot (or a grenade throw) toward (x, y) with the aiming stick.
+    static void Shoot(float x, float y)
+    {
+        TestScene.Run(string.Format(CultureInfo.InvariantCulture, "aim {0} {1}", x, y), "wait 0.1", "release aim", "wait 0.5");
+    }
+
+    static string Shown(string name)
+    {
+        string line = TestScene.Run("screen").Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.StartsWith(name + ": "));
+        return line == null ? null : line.Substring(name.Length + 2);
+    }
+
+    [Fact]
+    public void FromTheExampleThePlayerMovesShootsAndTheEnemiesComeAndHitIt()
+    {
+        TestScene.Launch(("TutorialCompleted", 1));
+        TestScene.Run("press GameManager.StartGame", "move 1 0", "wait 1", "release move");
+        string[] where = TestScene.Run("where Player").Split(' ');
+        Assert.True(float.Parse(where[1], CultureInfo.InvariantCulture) > 2);
+
+        TestScene.Run("aim 0 1", "release aim", "wait 0.1");
+        Assert.StartsWith("Ammo: ", TestScene.Run("where Ammo"));
+        Assert.Equal("PISTOL 998/999", Shown("ingameAmmoText"));
+
+        // Nobody shoots back: the enemies walk up and fire.
+        TestScene.Run("wait 25");
+        Assert.True(GameManager.currentPlayerHealth < GameManager.maxPlayerHealth);
+        Assert.Equal(GameManager.currentPlayerHealth + "", Shown("playerHealthText") ?? "0");
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void TheRoundsLastKillStartsTheNextRoundWithNewEnemies()
+    {
+        StartRound();
+        EnemyScript[] first = AliveEnemies();
+        Assert.Equal(3, first.Length);
+        Vector2[] spots = { new Vector2(0, 4), new Vector2(4, 0), new Vector2(-4, 0) };
+        for (int i = 0; i < 3; i++)
+        {
+            Park(first[i], spots[i].x, spots[i].y).currentHealth = 1;
+            Shoot(spots[i].x / 4, spots[i].y / 4);
+            Assert.False(first[i].thisEnemyIsAlive);
+        }
+
+        Assert.Equal(2, GameManager.currentRound);
+        Assert.Equal("ROUND 2", Shown("roundText"));
+        TestScene.Run("wait 3");
+        EnemyScript[] second = AliveEnemies();
+        Assert.Equal(4, second.Length);
+        Assert.Empty(second.Intersect(first));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void PlayerAmmoKillsAnEnemyWhoseLootIsPickedUpByWalkingOverIt()
+    {
+        StartRound();
+        EnemyScript enemy = Park(AliveEnemies()[0], 0, 5);
+        Shoot(0, 1);
+        Assert.InRange(enemy.currentHealth, 1, enemy.startingHealth - WeaponManager.currentWeaponDamage);
+        for (int shot = 0; shot < 4 && enemy.thisEnemyIsAlive; shot++)
+        {
+            Shoot(0, 1);
+        }
+        Assert.False(enemy.thisEnemyIsAlive);
+        Assert.Equal("1", Shown("killCounterText"));
+
+        var loot = Engine.Objects.Select(o => o.GetComponent<LootObjectScript>())
+            .Where(l => l != null && l.gameObject.activeInHierarchy && !l.siloMark).ToList();
+        Assert.NotEmpty(loot);
+        TestScene.Run("move 0 1", "wait 1.6", "release move", "wait 1");
+        Assert.All(loot, l => Assert.False(l.gameObject.activeSelf));
+        Assert.True(GameManager.currencyThisGame + GameManager.specialCurrencyThisGame > 0);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void EnemyAmmoLowersThePlayersHealthAndInvincibilityBlocksTheNextHit()
+    {
+        StartRound();
+        int health = GameManager.currentPlayerHealth;
+        // A shooter 3 units north of the player, facing it, its barrel 0.5 ahead as on an enemy.
+        var shooter = new GameObject("Shooter");
+        shooter.transform.position = new Vector2(0, 3);
+        shooter.transform.rotation = Quaternion.Euler(0, 0, 180);
+        var barrel = new GameObject("Barrel");
+        barrel.transform.SetParent(shooter.transform);
+        barrel.transform.localPosition = new Vector2(0, 0.5f);
+
+        GameManager.instance.EnemyFire(barrel, shooter, false, true, 5, 10, 1, 1, 0, false);
+        Assert.Contains(Engine.Objects, o => o.activeInHierarchy && o.tag == "EnemyAmmo");
+        TestScene.Run("wait 0.1");
+        GameManager.instance.EnemyFire(barrel, shooter, false, true, 5, 10, 1, 1, 0, false);
+        TestScene.Run("wait 0.4");
+        Assert.Equal(health - 1, GameManager.currentPlayerHealth);
+        Assert.Equal((health - 1) + "", Shown("playerHealthText"));
+
+        TestScene.Run("wait 0.3");
+        GameManager.instance.EnemyFire(barrel, shooter, false, true, 5, 10, 1, 1, 0, false);
+        TestScene.Run("wait 0.4");
+        Assert.Equal(health - 2, GameManager.currentPlayerHealth);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void AGrenadeSpendsOneGrenadeAndItsFragmentsDamageTheEnemy()
+    {
+        StartRound(("GrenadeAmount", 2));
+        EnemyScript enemy = Park(AliveEnemies()[0], 0, 4);
+        enemy.startingHealth = enemy.currentHealth = 100;
+
+        TestScene.Run("press WeaponManager.ChooseGrenade");
+        Assert.Equal("GRENADE 2", Shown("ingameAmmoText"));
+        Shoot(0, 1);
+        TestScene.Run("wait 1");
+
+        Assert.Equal(1, GameManager.grenadeAmount);
+        Assert.Equal(1, PlayerPrefs.GetInt("GrenadeAmount"));
+        // More than one fragment of 5 hit it.
+        Assert.True(enemy.currentHealth <= 90, "health " + enemy.currentHealth);
+        Assert.StartsWith("PISTOL", Shown("ingameAmmoText"));
+        Assert.Empty(Engine.Exceptions);
+    }
+}
