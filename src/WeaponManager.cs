@@ -22,10 +22,6 @@ public class WeaponManager : MonoBehaviour
     public static float currentWeaponCritical;
     public static float currentWeaponTimeBetweenShots;
     public static WeaponFireRate currentWeaponFireRateType;
-    /// <summary>
-    /// Rounds left in the hand weapon; SpendAmmo takes one, AddAmmoToCurrentWeapon adds.
-    /// </summary>
-    public static int currentWeaponAmmo;
 
     public static bool specialWeaponInUse;
     public static AudioClip currentSpecialWeaponShootSound;
@@ -339,7 +335,6 @@ public class WeaponManager : MonoBehaviour
     void UpdateAmmoText()
     {
         int weapon = equippedWeapons[activeWeaponSlot - 1];
-        currentWeaponAmmo = ammoLeft[weapon];
 
         if (currentWeaponInHand == -10)
         {

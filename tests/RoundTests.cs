@@ -53,9 +53,12 @@ public class RoundTests
         Assert.Equal("PISTOL 998/999", Shown("ingameAmmoText"));
 
         // Nobody shoots back: the enemies walk up and fire.
-        TestScene.Run("wait 25");
-        Assert.True(GameManager.currentPlayerHealth < GameManager.maxPlayerHealth);
-        Assert.Equal(GameManager.currentPlayerHealth + "", Shown("playerHealthText") ?? "0");
+        for (int second = 0; second < 30 && GameManager.currentPlayerHealth == GameManager.maxPlayerHealth; second++)
+        {
+            TestScene.Run("wait 1");
+        }
+        Assert.InRange(GameManager.currentPlayerHealth, 1, GameManager.maxPlayerHealth - 1);
+        Assert.Equal(GameManager.currentPlayerHealth + "", Shown("playerHealthText"));
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -131,6 +134,16 @@ public class RoundTests
         TestScene.Run("wait 0.4");
         Assert.Equal(health - 2, GameManager.currentPlayerHealth);
         Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void TheNoKeyInfoShowsTheTierAndHidesAgain()
+    {
+        StartRound();
+        TestScene.Run("press GameManager.ShowIngameInfo NoKey 2");
+        Assert.Equal("TIER 2 KEY NEEDED", Shown("ingameInfoNoKeyText"));
+        TestScene.Run("press GameManager.HideIngameInfo NoKey");
+        Assert.Null(Shown("ingameInfoNoKeyText"));
     }
 
     [Fact]
