@@ -86,17 +86,11 @@ namespace UnityEngine.Purchasing
 
     public class ProductMetadata
     {
-        public string localizedPriceString { get; }
-        public string localizedTitle { get; }
-        public string localizedDescription { get; }
         public string isoCurrencyCode { get; }
         public decimal localizedPrice { get; }
 
-        public ProductMetadata(string priceString, string title, string description, string currencyCode, decimal price)
+        public ProductMetadata(string currencyCode, decimal price)
         {
-            localizedPriceString = priceString;
-            localizedTitle = title;
-            localizedDescription = description;
             isoCurrencyCode = currencyCode;
             localizedPrice = price;
         }
@@ -197,7 +191,7 @@ namespace UnityEngine.Purchasing
         {
             this.listener = listener;
             products = new ProductCollection(definitions.ConvertAll(d =>
-                new Product(d, new ProductMetadata("$0.99", d.id, d.id, "USD", 0.99m))));
+                new Product(d, new ProductMetadata("USD", 0.99m))));
         }
 
         public void InitiatePurchase(Product product)
