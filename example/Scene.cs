@@ -190,10 +190,10 @@ public static class Scene
         Obj("CrateSpawnPosition1", map.crateSpawnPositionsHolder.transform, -15, 0);
         Obj("CrateSpawnPosition2", map.crateSpawnPositionsHolder.transform, 0, 15);
 
-        // 13 blocks (door numbers 0..12) north of the spawn, each with a gateway 8 units south of it.
+        // 13 blocks (door numbers 0..12) north of the spawn, each holding its gateway 8 units south of it, so an
+        // opened block hidden at launch takes its gateway with it.
         maps.map0blocksHolder = Obj("Map0Blocks", Map0.transform);
         maps.map0gateWayHolders = new List<GameObject>();
-        var gates = Obj("Map0Gateways", Map0.transform);
         for (int d = 0; d < 13; d++)
         {
             float x = -44 + 22 * (d % 5), y = 30 + 20 * (d / 5);
@@ -203,7 +203,7 @@ public static class Scene
             Add<BoxCollider2D>(wall).size = new Vector2(10, 2);
             Add<BoxCollider2D>(Obj("Block" + d + "SubWall", wall.transform)).size = new Vector2(2, 10);
 
-            var gate = Obj("Gate" + d, gates.transform, x, y - 8);
+            var gate = Obj("Gate" + d, block.transform, 0, -8);
             Obj("Gate" + d + "HasKey", gate.transform);
             var door = Add<MapDoorScript>(gate);
             door.doorNumber = d;
@@ -576,11 +576,12 @@ public static class Scene
         Fill(items, items.itemSelectorScreen);
 
         // Inspector data: index 0 is "no item"; item n sits at list child n-1 and unlocks at round 2n.
-        items.itemNames.AddRange(new[] { "None", "Frost Charm", "Field Kit", "Iron Skin", "Swift Boots", "Eagle Eye", "Lucky Clover" });
-        items.itemDescriptions.AddRange(new[] { "", "Enemies move slower", "Medkits heal more", "More health",
-            "Move faster", "Longer range", "More coins" });
-        items.itemBoostTypes.AddRange(new[] { "None", "EnemySlow", "Medkit", "Health", "Speed", "Range", "Coins" });
-        items.itemBoostAmounts.AddRange(new[] { 0f, 0.1f, 1f, 1f, 0.1f, 0.1f, 0.1f });
+        // Boost types are the ones the scripts ask for.
+        items.itemNames.AddRange(new[] { "None", "Frost Charm", "Field Kit", "Shadow Cloak", "Sticky Pin", "Shock Pin", "Mine Kit" });
+        items.itemDescriptions.AddRange(new[] { "", "Enemies move slower", "Medkits heal more", "Enemies notice you later",
+            "Grenades slow enemies", "Grenades stun enemies", "Stronger mines" });
+        items.itemBoostTypes.AddRange(new[] { "None", "EnemySlow", "Medkit", "Sneaky", "GrenadeSlow", "GrenadeStun", "MineBuff" });
+        items.itemBoostAmounts.AddRange(new[] { 0f, 0.1f, 1f, 0.2f, 1f, 1f, 1f });
         items.itemSprites.AddRange(Sprites("itemSprite", Items + 1));
         items.itemRoundRequirements.AddRange(new[] { 0, 2, 4, 6, 8, 10, 12 });
         items.itemRequirementTypes.AddRange(new[] { "Round", "Round", "Round", "Round", "Round", "Round", "Round" });
@@ -620,13 +621,14 @@ public static class Scene
         // Inspector data: mark letters (a = none) with one mark per tier 1..5; gear lists by tier.
         int m = Marks + 1;
         characters.allModifiers = new List<string> { "a", "b", "c", "d", "e", "f" };
-        characters.modifierTypes = new List<string> { "None", "Health", "Damage", "Speed", "Range", "Critical" };
+        characters.modifierTypes = new List<string> { "None", "Health", "Sneaky", "GrenadeSlow", "GrenadeStun", "MineBuff" };
         characters.modifierTiers = new List<int> { 0, 1, 2, 3, 4, 5 };
-        characters.modifierNames = new List<string> { "None", "Sturdy", "Sharp", "Swift", "Farsight", "Deadly" };
-        characters.modifierDescriptions = new List<string> { "", "More health", "More damage", "Faster", "Longer range", "More criticals" };
-        characters.modifierDescriptionFollowUps = new List<string> { "", " health", "% damage", "% speed", "% range", "% critical" };
-        characters.modifierDescriptionAmounts = new List<string> { "", "+1", "+5", "+5", "+5", "+5" };
-        characters.modifierAmountFloats = new List<float> { 0, 1, 0.05f, 0.05f, 0.05f, 0.05f };
+        characters.modifierNames = new List<string> { "None", "Sturdy", "Quiet", "Sticky", "Shocking", "Blasting" };
+        characters.modifierDescriptions = new List<string> { "", "More health", "Enemies notice you later", "Grenades slow enemies",
+            "Grenades stun enemies", "Stronger mines" };
+        characters.modifierDescriptionFollowUps = new List<string> { "", " health", "% sneaky", "", "", "" };
+        characters.modifierDescriptionAmounts = new List<string> { "", "+1", "+10", "", "", "" };
+        characters.modifierAmountFloats = new List<float> { 0, 1, 0.1f, 1, 1, 1 };
         characters.modifierSprites = Sprites("modifierSprite", m);
         characters.modifierSymbolSprites = Sprites("modifierSymbolSprite", m);
         characters.headGearUiSprites = Sprites("headGearUiSprite", Gear);
@@ -884,6 +886,8 @@ public static class Scene
         gm.rangeRadiusCircleSr = Find(Player.transform, "PlayerRangeCircle").GetComponent<SpriteRenderer>();
         gm.feetAnimator = Find(Player.transform, "PlayerFeet").GetComponent<Animator>();
         gm.playerRunAnimator = Find(PlayerGraphics.transform, "PlayerRun").GetComponent<Animator>();
+        gm.moveStick = MoveStick;
+        gm.aimStick = AimStick;
         gm.cameraShakes = Add<Animation>(Obj("cameraShakes", World.transform));
         // The no-key text and the boss bar show and hide with their holders.
         gm.ingameInfoNoKeyHolder = Obj("ingameInfoNoKeyHolder", IngameHolder.transform);
@@ -936,6 +940,11 @@ public static class Scene
         gm.newWeaponsBallText.transform.SetParent(gm.newWeaponsBall.transform);
         gm.newItemsBallText.transform.SetParent(gm.newItemsBall.transform);
         gm.newCharacterBallText.transform.SetParent(gm.newCharacterBall.transform);
+        // Shown only when the game calls for them.
+        foreach (var hidden in new[] { gm.castleBoostIcon, gm.crateBoostIcon, gm.weaponSmallGuide, gm.itemSmallGuide })
+        {
+            hidden.SetActive(false);
+        }
         Fill(weapons, WeaponMenu);
     }
 

@@ -523,6 +523,9 @@ public class GameManager : MonoBehaviour
             return;
         }
         gameOn = false;
+        aiming = false;
+        moveStick.ResetStick();
+        aimStick.ResetStick();
 
         //bank coins, diamonds and experience
         int bankedCurrency = currencyThisGame;
@@ -569,6 +572,7 @@ public class GameManager : MonoBehaviour
         SocialManager.instance.HandleLeaderboards("Level", playerLevel + 1);
         SocialManager.instance.HandleAchievements("Hiscore", hiscore);
         SocialManager.instance.HandleAchievements("Kills", killsThisGame);
+        SocialManager.instance.DoLoadLeaderboard();
         DataManager.instance.AddToAnalytics(currentRound, "RoundReached");
 
         ShopManager.instance.SetRandomEndScreenMonetisationAd();
@@ -953,6 +957,9 @@ public class GameManager : MonoBehaviour
     public Animator feetAnimator;
     public Animator playerRunAnimator;
     public SpriteRenderer rangeRadiusCircleSr;
+    // Zeroed at the end of a game, so a stick held then does not move or aim in the next one.
+    public VirtualJoystick moveStick;
+    public VirtualJoystick aimStick;
     public Animation cameraShakes;
 
     // Health display: the bar is x-scaled by the health fraction and coloured like the enemies' bars.

@@ -1,0 +1,63 @@
+// Doors and keys, the end screen's leaderboard, and the sticks between games.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class WorldTests
+{
+    static void StartGame(params (string key, int value)[] saved)
+    {
+        TestScene.Launch(saved.Append(("TutorialCompleted", 1)).ToArray());
+        TestScene.Run("wait 1", "press GameManager.StartGame", "wait 0.5");
+    }
+
+    static void Die()
+    {
+        GameManager.currentPlayerHealth = 1;
+        GameManager.invincibilityDuration = 0;
+        PlayerScript.instance.DamagePlayer(1, Scene.EnemyPool);
+    }
+
+    [Fact]
+    public void ADoorOpensWithAKeyOfItsTierAndStaysOpenAfterARestart()
+    {
+        string tier3keys = DataManager.keySaveStringStart + 3;
+        StartGame((tier3keys, 1));
+        GameObject gate = MapManager.instance.map0gateWayHolders[2];
+        Assert.Equal(3, gate.GetComponent<MapDoorScript>().doorTier);
+
+        GameManager.instance.playerHolder.transform.position = gate.transform.position;
+        string screen = TestScene.Run("wait 0.1", "press MapManager.UnlockArea", "screen");
+        Assert.Contains("NEW AREA UNLOCKED", screen);
+        Assert.Equal('b', PlayerPrefs.GetString("Map0doors")[2]);
+        Assert.Equal(0, PlayerPrefs.GetInt(tier3keys));
+
+        // Its block and gateway are gone in the next launch's game: no second key is asked for.
+        TestScene.Restart();
+        TestScene.Run("wait 1", "press GameManager.StartGame");
+        Assert.Equal("no active object named Gate2", TestScene.Run("where Gate2"));
+        Assert.Equal("no active object named Block2", TestScene.Run("where Block2"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void TheEndScreenShowsTheSignedInPlayersBestRoundOnTheLeaderboard()
+    {
+        StartGame((DataManager.hiscoreSaveString, 3));
+        Die();
+        string screen = TestScene.Run("wait 1", "screen");
+        Assert.Contains("endScreenLeaderboardScoreText1: 3", screen);
+        Assert.Contains("endScreenLeaderboardMyScoreText: 3", screen);
+    }
+
+    [Fact]
+    public void AStickHeldWhenAGameEndsDoesNotMoveThePlayerInTheNext()
+    {
+        StartGame();
+        TestScene.Run("move 1 0", "aim 0 1", "wait 0.5");
+        Die();
+        TestScene.Run("press GameManager.CloseEndScreen", "press GameManager.StartGame", "wait 1");
+        Assert.Equal("Player: 0 0", TestScene.Run("where Player"));
+        Assert.False(GameManager.aiming);
+    }
+}
