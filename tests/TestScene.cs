@@ -38,6 +38,8 @@ public static class TestScene
         {
             field.SetValue(null, value);
         }
+        // The same rolls every run.
+        UnityEngine.Random.InitState(1);
         Scene.Build(PlayerPrefs.FilePath);
     }
 
