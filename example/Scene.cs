@@ -1,5 +1,5 @@
 // The scene in code: builds the objects the Unity scene would hold (managers, player, map 0, pools, UI lists and
-// inspector data), wires them, wakes them and runs one frame. Map positions are in world units; UI in screen pixels.
+// inspector data), wires them, wakes them and runs its first frames. Map positions are in world units; UI in screen pixels.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -82,6 +82,8 @@ public static class Scene
         BuildGameManager(characters, weapons);
 
         Engine.Begin();
+        // The first frames pass before the player can touch anything: the services answer in them.
+        Engine.Frame();
         Engine.Frame();
     }
 
