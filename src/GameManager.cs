@@ -165,25 +165,129 @@ public class GameManager : MonoBehaviour
     bool weaponGuideDismissed;
     bool itemGuideDismissed;
 
+    //playing a round: pools, the player and the in-game screen
+
+    // Pools: every child of ammoPoolHolder carries an AmmoScript (inactive when free); every child of
+    // enemyPoolHolder is a pool entry whose child 0 carries the EnemyScript (EnemyScript deactivates
+    // its parent when the dead enemy reaches an exit).
+    public GameObject ammoPoolHolder;
+    public GameObject enemyPoolHolder;
+
+    // The player root, its rotating graphics (the same object as GrenadeScript.playerGraphicsHolder)
+    // and the barrel, a child of the graphics offset along local up.
+    public GameObject playerHolder;
+    public GameObject playerGraphicsHolder;
+    public GameObject playerBarrel;
+
+    public Animator feetAnimator;
+    public Animator playerRunAnimator;
+    public SpriteRenderer rangeRadiusCircleSr;
+    // Zeroed at the end of a game, so a stick held then does not move or aim in the next one.
+    public VirtualJoystick moveStick;
+    public VirtualJoystick aimStick;
+    public Animation cameraShakes;
+
+    // Health display: the bar is x-scaled by the health fraction and coloured like the enemies' bars.
+    public Text playerHealthText;
+    public Image playerHealthBar;
+    public Color greenHealthColor;
+    public Color yellowHealthColor;
+    public Color orangeHealthColor;
+    public Color redHealthColor;
+    // Turned toward the attacker on every hit.
+    public Animation damageDirectionAnim;
+
+    public Text roundText;
+    public Text killCounterText;
+    public Text playerCounterText;
+    public Image killFeedImage;
+    public Animation killFeedAnim;
+
+    public Text midGameAlertText;
+    public Animation midGameAlertAnim;
+
+    public GameObject ingameInfoNoKeyHolder;
+    public Text ingameInfoNoKeyText;
+
+    public GameObject bossHealthBarHolder;
+    public Image bossHealthBar;
+
+    // Identifiers carry a tier digit 1-5; boss identifiers contain "Boss". The sprite lists are
+    // indexed like the identifier lists.
+    public List<string> enemyTypeIdentifiers;
+    public List<string> bossTypeIdentifiers;
+    public List<Sprite> enemyBodySprites;
+    public List<Sprite> enemyHandSprites;
+    public List<Sprite> bossBodySprites;
+    public List<Sprite> bossHandSprites;
+
+
+    //the running game
+
+    public static bool gameOn;
+
+    public static int currentRound;
+    public static int totalAmountOfEnemiesThisRound;
+    public static int wantedEnemyAmount;
+    public static int killsThisGame;
+
+    public static bool bossHasSpawned;
+    public static int bossStartingHealth;
+    public static int currentBossHealth;
+
+    public static int currentPlayerHealth;
+    public static int maxPlayerHealth;
+    public static float invincibilityDuration;
+
+    public static bool ableToExitTree;
+    public static float movementSpeedX;
+    public static float movementSpeedY;
+    public static bool aiming;
+    public static float aimX;
+    public static float aimY;
+    public static float playerFireRateCooldown;
+
+    public static bool inAtree;
+    // Multiplies the player's range; 1 outside a tree (at 0 every player shot would have no range).
+    public static float currentRangeBonusFromTree = 1f;
+
+    public bool dashing;
+    public float doubleTapTimer;
+
+
+    //tuning and state of the running game
+
+    float playerSpeed = 3f;
+    float invincibilityAfterHit = 0.5f;
+
+    // Two presses 0.35 each reach the 0.45 dash threshold while at least 0.1 of the first remains,
+    // so draining 1 per second gives a 0.25 s double tap window.
+    float doubleTapDrainPerSecond = 1f;
+    float dashSpeed = 12f;
+    float dashDuration = 0.2f;
+    float dashCooldown = 1f;
+    float dashTimeLeft;
+    float dashCooldownLeft;
+    Vector2 dashDirection;
+
+    // The player climbs a tree after standing still this long within this distance of it.
+    float treeClimbDelay = 0.5f;
+    float treeClimbDistance = 0.75f;
+    float treeRangeBonus = 1.25f;
+    float standingStillTime;
+
+    // Enemies parachute in one by one, as AudioManager.PlanesAndParachutes times its sounds.
+    float firstEnemySpawnDelay = 1.25f;
+    float timeBetweenEnemySpawns = 0.25f;
+    float enemySpawnTimer;
+    List<string> enemiesToSpawn = new List<string>();
+    int playersLeft;
+
     ///////////////////////////
 
     void Awake()
     {
         instance = this;
-
-        // A launch starts a new session: no game, scroll or unseen count carries over from before.
-        gameOn = false;
-        currencyThisGame = 0;
-        specialCurrencyThisGame = 0;
-        experienceThisGame = 0;
-        newWeaponsGlobal = 0;
-        newItemsGlobal = 0;
-        newGearPiecesGlobal = 0;
-        newModifiersGlobal = 0;
-        iapScrollRectAdjustInProgress = false;
-        itemScrollRectAdjustInProgress = false;
-        progressScrollRectAdjustInProgress = false;
-        currentItemSelectedForPurchaseScreen = string.Empty;
 
         //saved values first, other scripts read them from their Start
         LoadSavedProgress();
@@ -344,7 +448,7 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// Per-frame menu work, called first in Update: list scrolling and the chest timer.
     /// </summary>
-    public void MenuUpdate()
+    void MenuUpdate()
     {
         if (iapScrollRectAdjustInProgress)
         {
@@ -378,9 +482,9 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Closes about 14% of the gap each frame, as the gear and unlock lists do, and lands exactly
-    /// on the wanted position once it is close.
+    /// on the wanted position once it is close. WeaponManager eases its list with it too.
     /// </summary>
-    float EaseScrollRect(ScrollRect scrollRect, float current, float wanted)
+    public float EaseScrollRect(ScrollRect scrollRect, float current, float wanted)
     {
         current = Mathf.Lerp(current, wanted, Mathf.Sin(3f));
         if (Mathf.Abs(wanted - current) < 0.001f)
@@ -940,127 +1044,7 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    #region Inspector fields: playing a round
-
-    // Pools: every child of ammoPoolHolder carries an AmmoScript (inactive when free); every child of
-    // enemyPoolHolder is a pool entry whose child 0 carries the EnemyScript (EnemyScript deactivates
-    // its parent when the dead enemy reaches an exit).
-    public GameObject ammoPoolHolder;
-    public GameObject enemyPoolHolder;
-
-    // The player root, its rotating graphics (the same object as GrenadeScript.playerGraphicsHolder)
-    // and the barrel, a child of the graphics offset along local up.
-    public GameObject playerHolder;
-    public GameObject playerGraphicsHolder;
-    public GameObject playerBarrel;
-
-    public Animator feetAnimator;
-    public Animator playerRunAnimator;
-    public SpriteRenderer rangeRadiusCircleSr;
-    // Zeroed at the end of a game, so a stick held then does not move or aim in the next one.
-    public VirtualJoystick moveStick;
-    public VirtualJoystick aimStick;
-    public Animation cameraShakes;
-
-    // Health display: the bar is x-scaled by the health fraction and coloured like the enemies' bars.
-    public Text playerHealthText;
-    public Image playerHealthBar;
-    public Color greenHealthColor;
-    public Color yellowHealthColor;
-    public Color orangeHealthColor;
-    public Color redHealthColor;
-    // Turned toward the attacker on every hit.
-    public Animation damageDirectionAnim;
-
-    public Text roundText;
-    public Text killCounterText;
-    public Text playerCounterText;
-    public Image killFeedImage;
-    public Animation killFeedAnim;
-
-    public Text midGameAlertText;
-    public Animation midGameAlertAnim;
-
-    public GameObject ingameInfoNoKeyHolder;
-    public Text ingameInfoNoKeyText;
-
-    public GameObject bossHealthBarHolder;
-    public Image bossHealthBar;
-
-    // Identifiers carry a tier digit 1-5; boss identifiers contain "Boss". The sprite lists are
-    // indexed like the identifier lists.
-    public List<string> enemyTypeIdentifiers;
-    public List<string> bossTypeIdentifiers;
-    public List<Sprite> enemyBodySprites;
-    public List<Sprite> enemyHandSprites;
-    public List<Sprite> bossBodySprites;
-    public List<Sprite> bossHandSprites;
-
-    #endregion
-
-    #region Game state
-
-    public static bool gameOn;
-
-    public static int currentRound;
-    public static int totalAmountOfEnemiesThisRound;
-    public static int wantedEnemyAmount;
-    public static int killsThisGame;
-
-    public static bool bossHasSpawned;
-    public static int bossStartingHealth;
-    public static int currentBossHealth;
-
-    public static int currentPlayerHealth;
-    public static int maxPlayerHealth;
-    public static float invincibilityDuration;
-
-    public static bool ableToExitTree;
-    public static float movementSpeedX;
-    public static float movementSpeedY;
-    public static bool aiming;
-    public static float aimX;
-    public static float aimY;
-    public static float playerFireRateCooldown;
-
-    public static bool inAtree;
-    // Multiplies the player's range; 1 outside a tree (at 0 every player shot would have no range).
-    public static float currentRangeBonusFromTree = 1f;
-
-    public bool dashing;
-    public float doubleTapTimer;
-
-    #endregion
-
-    #region Private tuning and state
-
-    float playerSpeed = 3f;
-    float invincibilityAfterHit = 0.5f;
-
-    // Two presses 0.35 each reach the 0.45 dash threshold while at least 0.1 of the first remains,
-    // so draining 1 per second gives a 0.25 s double tap window.
-    float doubleTapDrainPerSecond = 1f;
-    float dashSpeed = 12f;
-    float dashDuration = 0.2f;
-    float dashCooldown = 1f;
-    float dashTimeLeft;
-    float dashCooldownLeft;
-    Vector2 dashDirection;
-
-    // The player climbs a tree after standing still this long within this distance of it.
-    float treeClimbDelay = 0.5f;
-    float treeClimbDistance = 0.75f;
-    float treeRangeBonus = 1.25f;
-    float standingStillTime;
-
-    // Enemies parachute in one by one, as AudioManager.PlanesAndParachutes times its sounds.
-    float firstEnemySpawnDelay = 1.25f;
-    float timeBetweenEnemySpawns = 0.25f;
-    float enemySpawnTimer;
-    List<string> enemiesToSpawn = new List<string>();
-    int playersLeft;
-
-    #endregion
+    ///////////////////////////
 
     void Update()
     {
@@ -1077,7 +1061,7 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    #region Starting a game and rounds
+    ///////////////////////////
 
     /// <summary>
     /// Resets the game's state and starts round 1. While the tutorial is on, the player stays where
@@ -1175,7 +1159,7 @@ public class GameManager : MonoBehaviour
     /// Deactivates enemies, ammo, loot, mines, grenades and crates, and drops enemies still waiting
     /// to spawn.
     /// </summary>
-    public void ClearWorld()
+    void ClearWorld()
     {
         enemiesToSpawn.Clear();
 
@@ -1413,9 +1397,7 @@ public class GameManager : MonoBehaviour
         return farPoints[Random.Range(0, farPoints.Count)].position;
     }
 
-    #endregion
-
-    #region Moving, dashing and trees
+    ///////////////////////////
 
     void MovePlayer()
     {
@@ -1577,9 +1559,7 @@ public class GameManager : MonoBehaviour
         AudioManager.instance.TreeClimbSound();
     }
 
-    #endregion
-
-    #region Firing
+    ///////////////////////////
 
     void HandleFiring()
     {
@@ -1693,9 +1673,7 @@ public class GameManager : MonoBehaviour
         return null;
     }
 
-    #endregion
-
-    #region Health
+    ///////////////////////////
 
     public void ResetInvincibilityTimeAfterHit()
     {
@@ -1767,9 +1745,7 @@ public class GameManager : MonoBehaviour
         return redHealthColor;
     }
 
-    #endregion
-
-    #region Kill feed, counters and alerts
+    ///////////////////////////
 
     /// <summary>
     /// Shows the weapon of the last kill: -10 a grenade, -11 a mine, otherwise the weapon's sprite.
@@ -1844,6 +1820,4 @@ public class GameManager : MonoBehaviour
             ingameInfoNoKeyHolder.SetActive(false);
         }
     }
-
-    #endregion
 }

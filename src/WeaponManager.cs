@@ -90,6 +90,7 @@ public class WeaponManager : MonoBehaviour
     float specialTimeLeft;
 
     bool weaponScrollAdjustInProgress;
+    float currentWeaponScrollRectX;
     float wantedWeaponScrollRectX;
 
     /// <summary>
@@ -105,16 +106,6 @@ public class WeaponManager : MonoBehaviour
     {
         instance = this;
 
-        // Statics outlive a scene, so everything starts plain here.
-        specialWeaponInUse = false;
-        playerMinigunIsActive = false;
-        currentSpecialWeaponShootSound = null;
-        additionalSneakyFromBoosts = 0;
-        grenadeSlowActivated = false;
-        grenadeStunActivated = false;
-        mineBuffActivated = false;
-        specialCrystals = 0;
-
         LoadSelectedWeapons();
 
         // every weapon starts full
@@ -125,31 +116,13 @@ public class WeaponManager : MonoBehaviour
         TakeSlotIntoHand(1);
     }
 
-    void Start()
-    {
-        UpdateWeaponSelection();
-    }
-
     void Update()
     {
-        //weapon list scrolling, a few frames toward the wanted entry
+        //weapon list scrolling, eased as the other lists are
         if (weaponScrollAdjustInProgress)
         {
-            float pos = weaponSelectionScrollRect.horizontalNormalizedPosition;
-            float step = 3f * Time.deltaTime;
-            if (Mathf.Abs(wantedWeaponScrollRectX - pos) <= step)
-            {
-                weaponSelectionScrollRect.horizontalNormalizedPosition = wantedWeaponScrollRectX;
-                weaponScrollAdjustInProgress = false;
-            }
-            else if (pos < wantedWeaponScrollRectX)
-            {
-                weaponSelectionScrollRect.horizontalNormalizedPosition = pos + step;
-            }
-            else
-            {
-                weaponSelectionScrollRect.horizontalNormalizedPosition = pos - step;
-            }
+            currentWeaponScrollRectX = GameManager.instance.EaseScrollRect(weaponSelectionScrollRect, currentWeaponScrollRectX, wantedWeaponScrollRectX);
+            weaponScrollAdjustInProgress = currentWeaponScrollRectX != wantedWeaponScrollRectX;
         }
 
         //special weapon timer
@@ -506,6 +479,7 @@ public class WeaponManager : MonoBehaviour
         else
         {
             //multiple-frame scrolling
+            currentWeaponScrollRectX = weaponSelectionScrollRect.horizontalNormalizedPosition;
             weaponScrollAdjustInProgress = true;
             wantedWeaponScrollRectX = (float)entryWeaponIndex / (float)weaponListContentHolder.transform.childCount;
         }

@@ -22,11 +22,6 @@ namespace UnityEngine.Advertisements
             return true;
         }
 
-        public static bool IsReady(string placementId)
-        {
-            return true;
-        }
-
         // The ad plays in no time: the callback gets Finished at the start of the next frame.
         public static void Show(string placementId, ShowOptions showOptions)
         {

@@ -6,14 +6,7 @@ namespace UnityEngine.Analytics
 {
     public enum AnalyticsResult
     {
-        Ok,
-        NotInitialized,
-        AnalyticsDisabled,
-        TooManyItems,
-        SizeLimitReached,
-        TooManyRequests,
-        InvalidData,
-        UnsupportedPlatform
+        Ok
     }
 
     public static class Analytics

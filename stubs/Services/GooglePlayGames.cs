@@ -15,14 +15,11 @@ namespace GooglePlayGames.BasicApi
 
     public enum LeaderboardCollection
     {
-        Public = 1,
-        Social = 2
+        Public = 1
     }
 
     public enum LeaderboardTimeSpan
     {
-        Daily = 1,
-        Weekly = 2,
         AllTime = 3
     }
 

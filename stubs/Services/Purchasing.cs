@@ -15,33 +15,22 @@ namespace UnityEngine.Purchasing
     public enum ProductType
     {
         Consumable = 0,
-        NonConsumable = 1,
-        Subscription = 2
+        NonConsumable = 1
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete = 0,
-        Pending = 1
+        Complete = 0
     }
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
+        PurchasingUnavailable
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
-        ExistingPurchasePending,
-        ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        PaymentDeclined
     }
 
     public class StandardPurchasingModule : IPurchasingModule
