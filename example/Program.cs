@@ -13,7 +13,7 @@ using UnityEngine.UI;
 public static class Program
 {
     const string Help = "commands: press TARGET.Method [args] | move X Y | aim X Y | release move|aim | swipe X Y | "
-        + "wait S | screen | where NAME";
+        + "drag NAME DX | wait S | screen | where NAME";
 
     // The sticks held down at present (a new scene has new sticks, so old entries never match).
     static readonly HashSet<VirtualJoystick> held = new HashSet<VirtualJoystick>();
@@ -54,6 +54,8 @@ public static class Program
                     return Release(words);
                 case "swipe":
                     return words.Length != 3 ? "swipe needs X Y" : Swipe(Number(words[1]), Number(words[2]));
+                case "drag":
+                    return words.Length != 3 ? "drag needs NAME DX" : Drag(words[1], Number(words[2]));
                 case "wait":
                     if (words.Length != 2)
                     {
@@ -84,7 +86,8 @@ public static class Program
         return float.Parse(s, CultureInfo.InvariantCulture);
     }
 
-    // press TARGET.Method [args]: TARGET is a class with one component in the scene, else an object's name.
+    // press TARGET.Method [args]: clicks the scene's button that calls that method (TARGET its script's class, the
+    // object it calls, or the button's own name) with those fixed arguments, if the button is on screen.
     static string Press(string target, string[] args)
     {
         int dot = target.LastIndexOf('.');
@@ -92,43 +95,61 @@ public static class Program
         {
             return "press needs TARGET.Method, e.g. press TutorialManager.PressPlayOnWelcomeScreen";
         }
-        string name = target.Substring(0, dot), method = target.Substring(dot + 1);
+        string name = target.Substring(0, dot), method = target.Substring(dot + 1), argument = string.Join(" ", args);
+        var buttons = Scene.Buttons.Where(b => b.method == method && (b.button.name == name
+            || (b.target is GameObject go ? go.name : b.target.GetType().Name) == name)).ToList();
+        if (buttons.Count == 0)
+        {
+            return "no button calls " + target;
+        }
+        buttons = buttons.Where(b => (b.argument ?? "") == argument).ToList();
+        if (buttons.Count == 0)
+        {
+            return "no button calls " + target + (argument.Length == 0 ? " without an argument" : " with " + argument);
+        }
+        var (button, c, _, _) = buttons.FirstOrDefault(b => b.button.activeInHierarchy);
+        if (button == null)
+        {
+            return "the button for " + target + " is not on screen";
+        }
+        var m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).First(x => x.Name == method && x.GetParameters().Length == args.Length);
+        var parameters = m.GetParameters();
+        var values = new object[args.Length];
+        for (int i = 0; i < args.Length; i++)
+        {
+            values[i] = Convert.ChangeType(args[i], parameters[i].ParameterType, CultureInfo.InvariantCulture);
+        }
+        m.Invoke(c, values);
+        return "";
+    }
 
-        // A button calls a script's method, or the object's own (SetActive), as its click event names it.
-        var ofClass = Engine.Objects.SelectMany(o => o.GetComponents<MonoBehaviour>()).Where(c => c.GetType().Name == name).ToList();
-        var named = Engine.Objects.Where(o => o.name == name).OrderBy(o => o.activeInHierarchy ? 0 : 1).ToList();
-        var candidates = ofClass.Count == 1 ? ofClass.Cast<object>().ToList()
-            : named.SelectMany(o => o.GetComponents<MonoBehaviour>().Cast<object>().Append(o)).ToList();
-        if (candidates.Count == 0)
+    // drag NAME DX: a finger dragged DX pixels across a list, as Unity's event system delivers it: begin-drag on the
+    // list's handlers, its content moved over three frames, end-drag.
+    static string Drag(string name, float dx)
+    {
+        var list = Engine.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy && o.GetComponent<ScrollRect>() != null);
+        if (list == null)
         {
-            return ofClass.Count > 1 ? "there are " + ofClass.Count + " " + name + "s; name the object instead"
-                : "no component or object named " + name;
+            return "no list named " + name + " on screen";
         }
-        foreach (object c in candidates)
+        var scroll = list.GetComponent<ScrollRect>();
+        var data = new PointerEventData(EventSystem.current);
+        foreach (var handler in list.GetComponents<MonoBehaviour>().OfType<IBeginDragHandler>())
         {
-            var m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
-            if (m == null)
-            {
-                continue;
-            }
-            GameObject owner = c as GameObject ?? ((Component)c).gameObject;
-            bool onScreen = c is GameObject ? owner.transform.parent == null || owner.transform.parent.gameObject.activeInHierarchy
-                : owner.activeInHierarchy;
-            if (ofClass.Count != 1 && !onScreen)
-            {
-                return name + " is not on screen";
-            }
-            var parameters = m.GetParameters();
-            var values = new object[args.Length];
-            for (int i = 0; i < args.Length; i++)
-            {
-                values[i] = Convert.ChangeType(args[i], parameters[i].ParameterType, CultureInfo.InvariantCulture);
-            }
-            object result = m.Invoke(c, values);
-            return m.ReturnType == typeof(void) ? "" : Convert.ToString(result, CultureInfo.InvariantCulture);
+            handler.OnBeginDrag(data);
         }
-        return name + " has no method " + method + " taking " + args.Length + " argument(s)";
+        float start = scroll.horizontalNormalizedPosition;
+        float length = scroll.content.childCount * ((RectTransform)scroll.content.GetChild(0)).sizeDelta.x;
+        for (int i = 1; i <= 3; i++)
+        {
+            scroll.horizontalNormalizedPosition = start - dx * (i / 3f) / length;
+            Engine.Frame();
+        }
+        foreach (var handler in list.GetComponents<MonoBehaviour>().OfType<IEndDragHandler>())
+        {
+            handler.OnEndDrag(data);
+        }
+        return "";
     }
 
     // move/aim X Y: touches the stick at (X, Y) in -1..1 of its size from its centre and holds it there.

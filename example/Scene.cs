@@ -27,6 +27,10 @@ public static class Scene
 
     public static ScrollRect ItemScrollRect, ProgressScrollRect, StoreScrollRect, WeaponScrollRect;
 
+    // The scene's buttons: the object each sits on, the component or object its click calls, the method and the
+    // inspector's fixed argument (null for none). A button reacts only while its object is active in the hierarchy.
+    public static List<(GameObject button, object target, string method, string argument)> Buttons;
+
     public static void Build(string prefsFile = null)
     {
         if (prefsFile != null)
@@ -34,6 +38,7 @@ public static class Scene
             PlayerPrefs.FilePath = prefsFile;
         }
         Engine.Reset();
+        Buttons = new List<(GameObject, object, string, string)>();
 
         // The managers' objects come first so that their Awakes (instance = this) run before the others';
         // GameManager's object comes last, since its Awake launches the game.
@@ -54,7 +59,7 @@ public static class Scene
         var damageTexts = Add<DamageTexts>(Obj("DamageTexts", Managers.transform));
         var mines = Add<MineManager>(Obj("MineManager", Managers.transform));
         var grenades = Add<GrenadeManager>(Obj("GrenadeManager", Managers.transform));
-        Add<Purchases>(Obj("Purchases", Managers.transform));
+        var purchases = Add<Purchases>(Obj("Purchases", Managers.transform));
 
         BuildScreens();
         World = Obj("World", null);
@@ -69,7 +74,7 @@ public static class Scene
         BuildCharacters(characters);
         BuildLoot(loot);
         BuildProgress(progress);
-        BuildShop(shop);
+        BuildShop(shop, purchases);
         BuildQuickMenu();
         BuildMapUi(maps);
 
@@ -78,6 +83,17 @@ public static class Scene
         roundProgress.number3text = Add<Text>(Obj("RoundNumber3", tutorial.roundProgressHolder.transform, 1060, 1020));
         Fill(social, EndScreen, ("restore", MenuHolder));
         Fill(settings, MenuHolder, ("tutorial", WelcomeScreen));
+        Button(social.restorePurchasesButton, purchases, "RestorePurchases");
+        Button(social.endScreenLeaderboardLogIn, social, "Init");
+        Button(social.endScreenLeaderboardLoggedIn, social, "ToLeaderboard");
+        Button(Obj("leaderboardButton", MenuHolder.transform), social, "ToLeaderboard");
+        Button(Obj("achievementsButton", MenuHolder.transform), social, "ToAchievement");
+        Button(settings.settingsAudioSymbol.gameObject, settings, "AudioOnOff");
+        Button(settings.tutorialAudioSymbol.gameObject, settings, "AudioOnOff");
+        Button(settings.settingsMusicSymbol.gameObject, settings, "MusicOnOff");
+        Button(settings.tutorialMusicSymbol.gameObject, settings, "MusicOnOff");
+        Button(Obj("settingsEnglish", MenuHolder.transform), settings, "SetEnglish", "false");
+        Button(Obj("settingsFinnish", MenuHolder.transform), settings, "SetFinnish", "false");
 
         BuildGameManager(characters, weapons);
 
@@ -108,6 +124,11 @@ public static class Scene
         ProgressMenu = Page("progressSelectionMenu", false);
         UnlockScreen = Page("unlockPathScreen", false);
         ChestScreen = Page("chestScreen", false);
+        foreach (var screen in new[] { WeaponMenu, ItemMenu, CharacterMenu, ProgressMenu, ShopScreen })
+        {
+            ScreenButtons(screen);
+        }
+        Button(Obj("purchaseScreenCloseButton", PurchaseScreen.transform), PurchaseScreen, "SetActive", "false");
 
         // The sticks: lower left (movement) and lower right (aiming).
         MoveStick = Stick("MoveStick", Obj("ingameCanvasMoveStick", IngameHolder.transform), 250);
@@ -408,6 +429,9 @@ public static class Scene
         Caption("welcomeEnglish", settings.welcomeEnglishBallAnimator.gameObject, 0, -80, "English");
         Caption("welcomeFinnish", settings.welcomeFinnishBallAnimator.gameObject, 0, -80, "Suomi");
         Caption("welcomePlay", tutorial.welcomeScreenPlayObject, 0, 0, "PLAY");
+        Button(tutorial.welcomeScreenPlayObject, tutorial, "PressPlayOnWelcomeScreen");
+        Button(settings.welcomeEnglishBallAnimator.gameObject, settings, "SetEnglish", "true");
+        Button(settings.welcomeFinnishBallAnimator.gameObject, settings, "SetFinnish", "true");
 
         tutorial.tutorialMasterHolder = TutorialHolder;
         tutorial.tutorialMessageText = Add<Text>(Obj("tutorialMessageText", TutorialHolder.transform, 960, 900));
@@ -501,7 +525,8 @@ public static class Scene
         }
         for (int i = 1; i <= 4; i++)
         {
-            weapons.menuWeaponSlotTexts.Add(Add<Text>(Obj("menuWeaponSlot" + i, WeaponMenu.transform, 600 + 240 * i, 150)));
+            weapons.menuWeaponSlotTexts.Add(Add<Text>(Button(Obj("menuWeaponSlot" + i, WeaponMenu.transform, 600 + 240 * i, 150),
+                weapons, "PressedWeaponSlot", i.ToString())));
         }
         weapons.weaponUiSprites = Sprites("weaponUiSprite", Weapons);
         weapons.grenadeHands = Find(PlayerGraphics.transform, "PlayerGrenadeHands").gameObject;
@@ -525,10 +550,10 @@ public static class Scene
         weapons.specialWeaponCritical = 5;
 
         var slots = Find(IngameHolder.transform, "ingameCanvasWeapons");
-        weapons.ingameWeaponSlot1animator = Add<Animator>(Obj("ingameWeaponSlot1", slots, 1400, 450));
-        weapons.ingameWeaponSlot2animator = Add<Animator>(Obj("ingameWeaponSlot2", slots, 1400, 550));
-        weapons.ingameWeaponSlot3animator = Add<Animator>(Obj("ingameWeaponSlot3", slots, 1400, 650));
-        weapons.ingameWeaponSlot4animator = Add<Animator>(Obj("ingameWeaponSlot4", slots, 1400, 750));
+        weapons.ingameWeaponSlot1animator = Add<Animator>(Button(Obj("ingameWeaponSlot1", slots, 1400, 450), weapons, "ChooseWeapon1"));
+        weapons.ingameWeaponSlot2animator = Add<Animator>(Button(Obj("ingameWeaponSlot2", slots, 1400, 550), weapons, "ChooseWeapon2"));
+        weapons.ingameWeaponSlot3animator = Add<Animator>(Button(Obj("ingameWeaponSlot3", slots, 1400, 650), weapons, "ChooseWeapon3"));
+        weapons.ingameWeaponSlot4animator = Add<Animator>(Button(Obj("ingameWeaponSlot4", slots, 1400, 750), weapons, "ChooseWeapon4"));
         weapons.ingameAmmoText = Add<Text>(Obj("ingameAmmoText", slots, 1670, 450));
     }
 
@@ -573,9 +598,21 @@ public static class Scene
         items.menuItemArsenal3slots = layouts[2];
         items.menuItemArsenal4slots = layouts[3];
 
+        // The menu's four slot buttons put the list's item in that slot; the slot chooser that a list entry opens
+        // has its own four, shown by the slots owned, and a close button.
+        for (int j = 1; j <= 4; j++)
+        {
+            Button(Obj("menuItemSlot" + j, ItemMenu.transform, 600 + 240 * j, 150), items, "SetItem" + j);
+        }
         items.itemSelectorScreen = Obj("itemSelectorScreen", ItemMenu.transform);
         Add<Animator>(items.itemSelectorScreen);
         Fill(items, items.itemSelectorScreen);
+        Button(items.itemSelectorItemSlot1, items, "ClickSlot1onItemSelector");
+        Button(items.itemSelectorItemSlot2, items, "ClickSlot2onItemSelector");
+        Button(items.itemSelectorItemSlot3, items, "ClickSlot3onItemSelector");
+        Button(items.itemSelectorItemSlot4, items, "ClickSlot4onItemSelector");
+        Button(Obj("itemSelectorCloseButton", items.itemSelectorScreen.transform), items, "CloseItemSelectorScreen");
+        items.itemSelectorScreen.SetActive(false);
 
         // Inspector data: index 0 is "no item"; item n sits at list child n-1 and unlocks at round 2n.
         // Boost types are the ones the scripts ask for.
@@ -619,6 +656,10 @@ public static class Scene
         characters.notOwnedMarkColor = Grey;
         characters.lockedModifierColor = Grey;
         Fill(characters, CharacterMenu);
+        Button(characters.gearTypeHeadSelectedForMarkingAnimator.gameObject, characters, "SelectHeadForMarking");
+        Button(characters.gearTypeBodySelectedForMarkingAnimator.gameObject, characters, "SelectBodyForMarking");
+        Button(characters.gearTypeLegSelectedForMarkingAnimator.gameObject, characters, "SelectLegForMarking");
+        Button(Obj("modifierListCloseButton", characters.modifierListHolder.transform), characters, "CloseModifierList");
 
         // Inspector data: mark letters (a = none) with one mark per tier 1..5; gear lists by tier.
         int m = Marks + 1;
@@ -726,6 +767,7 @@ public static class Scene
         }
 
         progress.unlockPathScreen = UnlockScreen;
+        Button(Obj("claimButton", UnlockScreen.transform, 960, 200), progress, "ClaimNextReward");
         progress.unlockPathLevelScrollRect = Add<ScrollRect>(Obj("UnlockScrollRect", UnlockScreen.transform, 0, 540));
         progress.unlockPathContentHolder = Content(progress.unlockPathLevelScrollRect, "UnlockPath");
         progress.dotsHolder = Obj("Dots", UnlockScreen.transform, 960, 100);
@@ -769,7 +811,7 @@ public static class Scene
         Fill(progress, ProgressMenu);
     }
 
-    static void BuildShop(ShopManager shop)
+    static void BuildShop(ShopManager shop, Purchases purchases)
     {
         shop.shopScreen = ShopScreen;
         StoreScrollRect = shop.storeScrollRect = Add<ScrollRect>(Obj("StoreScrollRect", ShopScreen.transform, 0, 540));
@@ -808,6 +850,44 @@ public static class Scene
         shop.shopBottomButtonAnimator3 = Add<Animator>(Obj("shopBottomButton3", ShopScreen.transform, 1080, 80));
         shop.shopBottomButtonAnimator4 = Add<Animator>(Obj("shopBottomButton4", ShopScreen.transform, 1320, 80));
         Fill(shop, ShopScreen, ("endScreen", EndScreen));
+
+        // The tabs, the views and each entry's purchase button; the shop shows or hides a button itself (grenade and
+        // mine by level, bought boosts), so it sits on its entry.
+        string[] tabs = { "Iap", "Diamonds", "Consumable", "Key" };
+        var bottomButtons = new[] { shop.shopBottomButtonAnimator1, shop.shopBottomButtonAnimator2, shop.shopBottomButtonAnimator3,
+            shop.shopBottomButtonAnimator4 };
+        for (int i = 0; i < 4; i++)
+        {
+            Button(bottomButtons[i].gameObject, shop, "IapStoreJumpTo", tabs[i]);
+        }
+        Button(shop.shopIapButtonImage.gameObject, shop, "OpenShopIapBoostView");
+        Button(shop.shopDiamondButtonImage.gameObject, shop, "OpenShopIapDiamondView");
+        Button(shop.shopConsumableButtonImage.gameObject, shop, "OpenShopItemsView");
+        var purchaseButtons = new (GameObject button, string entry, object target, string method)[]
+        {
+            (shop.doubleCoinsPurchaseButton, "DoubleCoins", purchases, "PurchaseDoubleCoins"),
+            (shop.doubleXpPurchaseButton, "DoubleXp", purchases, "PurchaseDoubleXp"),
+            (shop.weaponSlotPurchaseButton, "WeaponSlot", purchases, "PurchaseWeaponSlot"),
+            (shop.itemSlotPurchaseButton, "ItemSlot", purchases, "PurchaseItemSlot"),
+            (Obj("diamonds50PurchaseButton", null), "Diamonds50", purchases, "Purchase50diamonds"),
+            (Obj("diamonds250PurchaseButton", null), "Diamonds250", purchases, "Purchase250diamonds"),
+            (Obj("diamonds1000PurchaseButton", null), "Diamonds1000", purchases, "Purchase1000diamonds"),
+            (shop.grenadePurchaseButton, "Grenade", shop, "PurchaseGrenade"),
+            (shop.minePurchaseButton, "Mine", shop, "PurchaseMine"),
+            (Obj("medkitPurchaseButton", null), "Medkit", shop, "PurchaseMedkit"),
+        };
+        foreach (var (button, entry, target, method) in purchaseButtons)
+        {
+            button.transform.SetParent(entries[entry].transform);
+            Button(button, target, method);
+        }
+        for (int t = 1; t <= 5; t++)
+        {
+            Button(Obj("key" + t + "PurchaseButton", entries["Key" + t].transform), shop, "PurchaseKey", t.ToString());
+        }
+        Button(Obj("diamonds10PurchaseButton", shop.shopDiamondMasterHolder.transform), shop, "PurchaseDiamonds10");
+        Button(Obj("purchaseScreenBuyButton", PurchaseScreen.transform), purchases, "PurchaseFromPurchaseScreen");
+        Button(shop.endScreenMonetisationAdHolder, shop, "ClickEndScreenMonetisationAd");
     }
 
     static void BuildQuickMenu()
@@ -872,6 +952,9 @@ public static class Scene
         maps.doorOpeningOpenText = Obj("doorOpeningOpenText", maps.worldDoorUiHolder.transform);
         maps.doorOpeningGetText = Obj("doorOpeningGetText", maps.worldDoorUiHolder.transform);
         maps.doorCostText = Add<TextMesh>(Obj("doorCostText", maps.worldDoorUiHolder.transform));
+        // Open (a key is owned) or get (the purchase screen): the door shows one of the two.
+        Button(maps.doorOpeningOpenText, maps, "UnlockArea").SetActive(false);
+        Button(maps.doorOpeningGetText, maps, "UnlockArea").SetActive(false);
         Add<Renderer>(maps.doorCostText.gameObject);
         maps.keyTierSprites = Sprites("keyTierSprite", 5);
         maps.mapSiloMarkRequirements = new List<int>();
@@ -948,6 +1031,9 @@ public static class Scene
             hidden.SetActive(false);
         }
         Fill(weapons, WeaponMenu);
+        Button(Obj("playButton", MenuHolder.transform), gm, "StartGame");
+        Button(gm.chestTimerText.gameObject, gm, "OpenChestScreen");
+        Button(Obj("endScreenContinueButton", EndScreen.transform), gm, "CloseEndScreen");
     }
 
     // ---------------------------------------------------------------- helpers
@@ -965,6 +1051,20 @@ public static class Scene
     }
 
     static readonly Color Grey = new Color(0.5f, 0.5f, 0.5f);
+
+    // Makes go a button whose click calls target's method, with the inspector's fixed argument if any.
+    static GameObject Button(GameObject go, object target, string method, string argument = null)
+    {
+        Buttons.Add((go, target, method, argument));
+        return go;
+    }
+
+    // The buttons on a menu that open a screen, and the screen's own button that closes it.
+    static void ScreenButtons(GameObject screen)
+    {
+        Button(Obj(screen.name + "OpenButton", MenuHolder.transform), screen, "SetActive", "true");
+        Button(Obj(screen.name + "CloseButton", screen.transform), screen, "SetActive", "false");
+    }
 
     // A fixed label, as the scene's art would show it.
     static void Caption(string name, GameObject parent, float x, float y, string text)
@@ -1028,7 +1128,9 @@ public static class Scene
         var go = Obj(name, list.transform);
         go.GetComponent<RectTransform>().sizeDelta = new Vector2(300, 400);
         Add<Animator>(go);
-        return Add<UiElementScript>(go);
+        var element = Add<UiElementScript>(go);
+        Button(go, element, "ClickListElement");
+        return element;
     }
 
     // The entry's "new" badge (Animator at State 0, inactive), added after the entry's indexed children.

@@ -419,10 +419,11 @@ public class GameManager : MonoBehaviour
         CharacterManager.instance.UpdateWorldPlayerGraphics();
         CharacterManager.instance.UpdatePlayerAvatar();
 
-        //items, weapons, progress path
+        //items, weapons, progress path, shop
         ItemManager.instance.UpdateItemSelection();
         WeaponManager.instance.UpdateWeaponSelection();
         ProgressManager.instance.UpdateProgressPath();
+        ShopManager.instance.UpdateShopSelection();
 
         HandleIapBoostIcons();
         HandleNewBalls();

@@ -27,8 +27,8 @@ public class JobsTests
     {
         // Item 2, "Field Kit" (Medkit +1), unlocks at round 4 and sits at list entry 1.
         Launch((DataManager.hiscoreSaveString, 4), ("MedKitAmount", 1));
-        TestScene.Run("press itemSelectionMenu.SetActive true", "wait 0.5", "press ItemManager.PressedItemElement 1", "wait 1",
-            "press ItemManager.PressedItemElement 1");
+        TestScene.Run("press itemSelectionMenu.SetActive true", "wait 0.5", "press ItemEntry1.ClickListElement", "wait 1",
+            "press ItemEntry1.ClickListElement");
         Assert.Equal(2, PlayerPrefs.GetInt("SelIt1"));
 
         TestScene.Run("press itemSelectionMenu.SetActive false", "press GameManager.StartGame", "wait 0.5");

@@ -222,7 +222,7 @@ public class MenusTests
     public void AFinishedAdPaysTenDiamondsOrATierOneKeyAndClosesThePurchaseScreen()
     {
         TestScene.Launch(("TutorialCompleted", 1));
-        TestScene.Run("wait 1", "press ShopManager.PurchaseMedkit");
+        TestScene.Run("wait 1", "press shopScreen.SetActive true", "press ShopManager.PurchaseMedkit");
         Assert.Contains("purchaseScreen", OpenScreens());
         string screen = TestScene.Run("press Purchases.PurchaseFromPurchaseScreen", "wait 0.1", "screen");
         Assert.DoesNotContain("purchaseScreen", screen.Split('\n')[0]);
@@ -243,7 +243,7 @@ public class MenusTests
     public void TheChestTimerCarriesAcrossARestartAndAReadyChestOpensOnce()
     {
         TestScene.Launch(("TutorialCompleted", 1));
-        TestScene.Run("wait 61", "press AudioManager.ClickSound");
+        TestScene.Run("wait 61", "press characterSelectionMenu.SetActive true", "press HeadEntry0.ClickListElement");
         TestScene.Restart();
         // Saved in whole seconds: a minute less than a fresh 30:00.
         Assert.StartsWith("28:5", Shown(TestScene.Run("wait 0.5", "screen"), "chestTimerText"));
@@ -255,8 +255,7 @@ public class MenusTests
         TestScene.Run("wait 0.5");
         Assert.True(GameManager.instance.chestIsReady);
 
-        GameManager.instance.OpenChestScreen();
-        string screen = TestScene.Run("screen");
+        string screen = TestScene.Run("press GameManager.OpenChestScreen", "screen");
         Assert.Contains("chestScreen", screen.Split('\n')[0]);
         Assert.Equal("50", Shown(screen, "currencyText"));
         Assert.Equal("5", Shown(screen, "specialCurrencyText"));

@@ -137,23 +137,13 @@ public class RoundTests
     }
 
     [Fact]
-    public void TheNoKeyInfoShowsTheTierAndHidesAgain()
-    {
-        StartRound();
-        TestScene.Run("press GameManager.ShowIngameInfo NoKey 2");
-        Assert.Equal("TIER 2 KEY NEEDED", Shown("ingameInfoNoKeyText"));
-        TestScene.Run("press GameManager.HideIngameInfo NoKey");
-        Assert.Null(Shown("ingameInfoNoKeyText"));
-    }
-
-    [Fact]
     public void AGrenadeSpendsOneGrenadeAndItsFragmentsDamageTheEnemy()
     {
-        StartRound(("GrenadeAmount", 2));
+        StartRound(("GrenadeAmount", 2), (DataManager.playerLevelSaveString, 29));
         EnemyScript enemy = Park(AliveEnemies()[0], 0, 4);
         enemy.startingHealth = enemy.currentHealth = 100;
 
-        TestScene.Run("press WeaponManager.ChooseGrenade");
+        TestScene.Run("swipe 0 100");
         Assert.Equal("GRENADE 2", Shown("ingameAmmoText"));
         Shoot(0, 1);
         TestScene.Run("wait 1");

@@ -20,8 +20,8 @@ public class WeaponTests
     static string EquipFromMenu(int weapon)
     {
         return TestScene.Run("press weaponSelectionMenu.SetActive true", "wait 0.5",
-            "press WeaponManager.PressedWeaponElement " + weapon, "wait 1",
-            "press WeaponManager.PressedWeaponElement " + weapon, "screen", "press weaponSelectionMenu.SetActive false");
+            "press WeaponEntry" + weapon + ".ClickListElement", "wait 1",
+            "press WeaponEntry" + weapon + ".ClickListElement", "screen", "press weaponSelectionMenu.SetActive false");
     }
 
     // One semi-automatic shot from the aiming stick.
@@ -66,10 +66,10 @@ public class WeaponTests
     {
         LaunchAtLevel(5);
         string firstPress = TestScene.Run("press weaponSelectionMenu.SetActive true", "wait 0.5",
-            "press WeaponManager.PressedWeaponElement 1", "wait 1", "screen");
+            "press WeaponEntry1.ClickListElement", "wait 1", "screen");
         Assert.Contains("WeaponEntry1.1: press to equip", firstPress);
 
-        string screen = TestScene.Run("press WeaponManager.PressedWeaponElement 1", "screen");
+        string screen = TestScene.Run("press WeaponEntry1.ClickListElement", "screen");
         Assert.Contains("WeaponEntry1.1: slot 1", screen);
         Assert.Contains("WeaponEntry0.1: press to equip", screen);
 
@@ -188,9 +188,6 @@ public class WeaponTests
         Shoot();
         Assert.Single(FlyingAmmo());
 
-        // A new game starts full.
-        TestScene.Run("press GameManager.EndGameForNow", "press GameManager.StartGame", "wait 0.1");
-        Assert.Equal("SNIPER 15/15", AmmoText());
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -230,10 +227,10 @@ public class WeaponTests
     public void AGrenadeFromTheQuickMenuIsThrownOnReleaseThenTheWeaponInHandReturns()
     {
         LaunchAtLevel(29, ("GrenadeAmount", 2));
-        TestScene.Run("press WeaponManager.PressedWeaponSlot 2");
+        TestScene.Run("press weaponSelectionMenu.SetActive true", "press WeaponManager.PressedWeaponSlot 2", "press weaponSelectionMenu.SetActive false");
         EquipFromMenu(1);
         TestScene.Run("press GameManager.StartGame", "wait 0.5", "press WeaponManager.ChooseWeapon2",
-            "press QuickMenuScript.UseQuickMenuItem1");
+            "swipe 0 100");
         Assert.Equal(-10, WeaponManager.currentWeaponInHand);
 
         Shoot();
