@@ -573,6 +573,12 @@ public static class Scene
         items.menuItemArsenal3slots = layouts[2];
         items.menuItemArsenal4slots = layouts[3];
 
+        items.itemOwnedColor = Color.white;
+        items.itemLockedColor = Grey;
+        items.activeColor = Color.green;
+        items.notActiveColor = Color.white;
+        items.itemSelectionColor1 = Color.white;
+        items.itemSelectionColor2 = Grey;
         items.itemSelectorScreen = Obj("itemSelectorScreen", ItemMenu.transform);
         Add<Animator>(items.itemSelectorScreen);
         Fill(items, items.itemSelectorScreen);
@@ -618,6 +624,12 @@ public static class Scene
         characters.equippedMarkColor = Color.green;
         characters.notOwnedMarkColor = Grey;
         characters.lockedModifierColor = Grey;
+        characters.brokenModifierColor = Color.red;
+        characters.damagedModifierColor = new Color(1, 0.5f, 0);
+        characters.uncommonModifierColor = Color.green;
+        characters.rareModifierColor = Color.blue;
+        characters.epicModifierColor = Color.magenta;
+        characters.legendaryModifierColor = Color.yellow;
         Fill(characters, CharacterMenu);
 
         // Inspector data: mark letters (a = none) with one mark per tier 1..5; gear lists by tier.
@@ -764,6 +776,13 @@ public static class Scene
         }
         progress.levelSymbolSprites = Sprites("levelSymbolSprite", Rows);
         progress.waitingUnlockStrings = new List<string>();
+        progress.levelProgressBackgroundColor = Color.yellow;
+        progress.roundProgressBackgroundColor = Color.green;
+        progress.greyBackground = Grey;
+        progress.progressElementbackgroundColor1 = Color.white;
+        progress.progressElementbackgroundColor2 = Grey;
+        progress.unlockedColor = Color.white;
+        progress.lockedColor = Grey;
         progress.selectedDotColor = Color.white;
         progress.unselectedDotColor = Grey;
         Fill(progress, ProgressMenu);

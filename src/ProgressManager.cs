@@ -1005,13 +1005,13 @@ public class ProgressManager : MonoBehaviour
             if (roundReward == "Coins")
             {
                 roundCurGo.SetActive(true);
-                roundCurGo.transform.GetChild(1).GetComponent<Text>().text = GetReward("Coins", "Round", trueIndex) + string.Empty;
+                roundCurGo.transform.GetChild(1).GetComponent<Text>().text = GetReward("Coins", "Round", trueIndex + 1) + string.Empty;
                 whatIs2.text = "coins";
             }
             if (roundReward == "Diamonds")
             {
                 roundCoinGo.SetActive(true);
-                roundCoinGo.transform.GetChild(1).GetComponent<Text>().text = GetReward("Diamonds", "Round", trueIndex) + string.Empty;
+                roundCoinGo.transform.GetChild(1).GetComponent<Text>().text = GetReward("Diamonds", "Round", trueIndex + 1) + string.Empty;
                 whatIs2.text = "diamonds";
             }
 

@@ -2,6 +2,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
+using UnityEngine.UI;
 using Xunit;
 
 public class MenusTests
@@ -171,6 +172,35 @@ public class MenusTests
         PlayerScript.instance.DamagePlayer(1, Scene.EnemyPool);
         Assert.Equal(2, PlayerPrefs.GetInt(DataManager.hiscoreSaveString));
         Assert.Equal(114, PlayerPrefs.GetInt(DataManager.moneySaveString));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void ARoundRowShowsTheRewardItsClaimPaysAndIsGreyUntilReached()
+    {
+        TestScene.Launch(("TutorialCompleted", 1), (DataManager.playerLevelSaveString, 4), (DataManager.hiscoreSaveString, 4));
+        string screen = TestScene.Run("wait 1", "press progressSelectionMenu.SetActive true", "screen");
+        Assert.Equal("05", Shown(screen, "ProgressRow4.0.1.5.1"));
+        Assert.Equal("50", Shown(screen, "ProgressRow4.0.1.5.4.1"));
+        // Round 4's row is reached, round 5's is not.
+        Transform rows = ProgressManager.instance.progressPathContentHolder.transform;
+        Assert.NotEqual(rows.GetChild(3).GetChild(0).GetChild(1).GetChild(3).GetComponent<Image>().color,
+            rows.GetChild(4).GetChild(0).GetChild(1).GetChild(3).GetComponent<Image>().color);
+
+        // A game that survives round 5: the end screen's path shows round 5's reward, paid by the time the menu is back.
+        TestScene.Run("press progressSelectionMenu.SetActive false", "press GameManager.StartGame", "wait 0.5");
+        for (int round = 2; round <= 6; round++)
+        {
+            GameManager.instance.NewRound();
+        }
+        int coins = GameManager.currencyThisGame;
+        GameManager.currentPlayerHealth = 1;
+        GameManager.invincibilityDuration = 0;
+        PlayerScript.instance.DamagePlayer(1, Scene.EnemyPool);
+        Assert.Equal("50", Shown(TestScene.Run("wait 1", "screen"), "UnlockEntry0.0.0.5.5.1"));
+        screen = TestScene.Run("press ProgressManager.ClaimNextReward", "screen");
+        Assert.StartsWith("screens: menuHolder", screen);
+        Assert.Equal(coins + 50 + "", Shown(screen, "currencyText"));
         Assert.Empty(Engine.Exceptions);
     }
 
