@@ -598,6 +598,12 @@ public static class Scene
         items.menuItemArsenal3slots = layouts[2];
         items.menuItemArsenal4slots = layouts[3];
 
+        items.itemOwnedColor = Color.white;
+        items.itemLockedColor = Grey;
+        items.activeColor = Color.green;
+        items.notActiveColor = Color.white;
+        items.itemSelectionColor1 = Color.white;
+        items.itemSelectionColor2 = Grey;
         // The menu's four slot buttons put the list's item in that slot; the slot chooser that a list entry opens
         // has its own four, shown by the slots owned, and a close button.
         for (int j = 1; j <= 4; j++)
@@ -655,6 +661,12 @@ public static class Scene
         characters.equippedMarkColor = Color.green;
         characters.notOwnedMarkColor = Grey;
         characters.lockedModifierColor = Grey;
+        characters.brokenModifierColor = Color.red;
+        characters.damagedModifierColor = new Color(1, 0.5f, 0);
+        characters.uncommonModifierColor = Color.green;
+        characters.rareModifierColor = Color.blue;
+        characters.epicModifierColor = Color.magenta;
+        characters.legendaryModifierColor = Color.yellow;
         Fill(characters, CharacterMenu);
         Button(characters.gearTypeHeadSelectedForMarkingAnimator.gameObject, characters, "SelectHeadForMarking");
         Button(characters.gearTypeBodySelectedForMarkingAnimator.gameObject, characters, "SelectBodyForMarking");
@@ -806,6 +818,13 @@ public static class Scene
         }
         progress.levelSymbolSprites = Sprites("levelSymbolSprite", Rows);
         progress.waitingUnlockStrings = new List<string>();
+        progress.levelProgressBackgroundColor = Color.yellow;
+        progress.roundProgressBackgroundColor = Color.green;
+        progress.greyBackground = Grey;
+        progress.progressElementbackgroundColor1 = Color.white;
+        progress.progressElementbackgroundColor2 = Grey;
+        progress.unlockedColor = Color.white;
+        progress.lockedColor = Grey;
         progress.selectedDotColor = Color.white;
         progress.unselectedDotColor = Grey;
         Fill(progress, ProgressMenu);
