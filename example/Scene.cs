@@ -36,7 +36,7 @@ public static class Scene
         Engine.Reset();
 
         // The managers' objects come first so that their Awakes (instance = this) run before the others';
-        // GameManager's object comes last, since its Awake launches the game.
+        // GameManager's object comes last, since its Start launches the game.
         Managers = Obj("Managers", null);
         var audio = Add<AudioManager>(Obj("AudioManager", Managers.transform));
         Add<DataManager>(Obj("DataManager", Managers.transform));

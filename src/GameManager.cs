@@ -161,10 +161,6 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public static int currentSelectetWeaponInList;
 
-    //a guide stays away once the player has used what it points at
-    bool weaponGuideDismissed;
-    bool itemGuideDismissed;
-
     //playing a round: pools, the player and the in-game screen
 
     // Pools: every child of ammoPoolHolder carries an AmmoScript (inactive when free); every child of
@@ -197,7 +193,6 @@ public class GameManager : MonoBehaviour
     // Turned toward the attacker on every hit.
     public Animation damageDirectionAnim;
 
-    public Text roundText;
     public Text killCounterText;
     public Text playerCounterText;
     public Image killFeedImage;
@@ -684,11 +679,6 @@ public class GameManager : MonoBehaviour
         AudioManager.instance.GameOverSound();
         AudioManager.instance.EndScreenAudio();
 
-        // Banked now, so nothing is banked twice.
-        currencyThisGame = 0;
-        specialCurrencyThisGame = 0;
-        experienceThisGame = 0;
-
         if (ProgressManager.instance.waitingUnlockStrings.Count > 0)
         {
             ProgressManager.instance.ShowUnlockPath();
@@ -756,11 +746,7 @@ public class GameManager : MonoBehaviour
         }
         if (reason.StartsWith("WeaponSlot"))
         {
-            if (reason.Length > 10)
-            {
-                id = "Weapon" + reason.Substring(10);
-            }
-            else if (!WeaponManager.instance.HasAccessToWeaponSlot(2))
+            if (!WeaponManager.instance.HasAccessToWeaponSlot(2))
             {
                 id = "Weapon2";
             }
@@ -1015,16 +1001,15 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// type is "Weapon" or "Item". Called again each time an entry is centred; a guide the player
-    /// has already followed stays hidden.
+    /// type is "Weapon" or "Item". Called again each time an entry is centred.
     /// </summary>
     public void ActivateSmallGuide(string type)
     {
-        if (type == "Weapon" && !weaponGuideDismissed)
+        if (type == "Weapon")
         {
             weaponSmallGuide.SetActive(true);
         }
-        if (type == "Item" && !itemGuideDismissed)
+        if (type == "Item")
         {
             itemSmallGuide.SetActive(true);
         }
@@ -1034,12 +1019,10 @@ public class GameManager : MonoBehaviour
     {
         if (type == "Weapon")
         {
-            weaponGuideDismissed = true;
             weaponSmallGuide.SetActive(false);
         }
         if (type == "Item")
         {
-            itemGuideDismissed = true;
             itemSmallGuide.SetActive(false);
         }
     }
@@ -1256,7 +1239,6 @@ public class GameManager : MonoBehaviour
 
         playersLeft = enemiesToSpawn.Count;
         playerCounterText.text = playersLeft + "";
-        roundText.text = "ROUND " + currentRound;
     }
 
     void SpawnWaitingEnemies()
@@ -1352,9 +1334,11 @@ public class GameManager : MonoBehaviour
     {
         foreach (char c in identifier)
         {
-            if (c >= '1' && c <= '5')
+            int tier = 0;
+            int.TryParse(c.ToString(), out tier);
+            if (tier >= 1 && tier <= 5)
             {
-                return c - '0';
+                return tier;
             }
         }
         return 1;

@@ -59,13 +59,6 @@ public class WeaponManager : MonoBehaviour
     public AudioClip specialWeaponShootSound;
 
     [Space(10)]
-    [Header("Boost types (as in the item and mark data) that give the weapon boosts")]
-    public string sneakyBoostType = "Sneaky";
-    public string grenadeSlowBoostType = "GrenadeSlow";
-    public string grenadeStunBoostType = "GrenadeStun";
-    public string mineBuffBoostType = "MineBuff";
-
-    [Space(10)]
     public GameObject weaponListContentHolder;
     public ScrollRect weaponSelectionScrollRect;
     public List<Text> menuWeaponSlotTexts = new List<Text>();
@@ -299,10 +292,26 @@ public class WeaponManager : MonoBehaviour
 
     void UpdateIngameSlotAnimators()
     {
-        ingameWeaponSlot1animator.SetInteger("State", currentWeaponInHand != -10 && activeWeaponSlot == 1 ? 1 : 0);
-        ingameWeaponSlot2animator.SetInteger("State", currentWeaponInHand != -10 && activeWeaponSlot == 2 ? 1 : 0);
-        ingameWeaponSlot3animator.SetInteger("State", currentWeaponInHand != -10 && activeWeaponSlot == 3 ? 1 : 0);
-        ingameWeaponSlot4animator.SetInteger("State", currentWeaponInHand != -10 && activeWeaponSlot == 4 ? 1 : 0);
+        ingameWeaponSlot1animator.SetInteger("State", 0);
+        ingameWeaponSlot2animator.SetInteger("State", 0);
+        ingameWeaponSlot3animator.SetInteger("State", 0);
+        ingameWeaponSlot4animator.SetInteger("State", 0);
+        if (currentWeaponInHand != -10 && activeWeaponSlot == 1)
+        {
+            ingameWeaponSlot1animator.SetInteger("State", 1);
+        }
+        if (currentWeaponInHand != -10 && activeWeaponSlot == 2)
+        {
+            ingameWeaponSlot2animator.SetInteger("State", 1);
+        }
+        if (currentWeaponInHand != -10 && activeWeaponSlot == 3)
+        {
+            ingameWeaponSlot3animator.SetInteger("State", 1);
+        }
+        if (currentWeaponInHand != -10 && activeWeaponSlot == 4)
+        {
+            ingameWeaponSlot4animator.SetInteger("State", 1);
+        }
     }
 
     void UpdateAmmoText()
@@ -410,26 +419,15 @@ public class WeaponManager : MonoBehaviour
 
     void UpdateBoostsFromItemsAndGear()
     {
-        additionalSneakyFromBoosts = RequestBoost(sneakyBoostType);
-        // enemies keep some range
-        if (additionalSneakyFromBoosts > 0.9f)
-        {
-            additionalSneakyFromBoosts = 0.9f;
-        }
-        grenadeSlowActivated = RequestBoost(grenadeSlowBoostType) > 0;
-        grenadeStunActivated = RequestBoost(grenadeStunBoostType) > 0;
-        mineBuffActivated = RequestBoost(mineBuffBoostType) > 0;
+        additionalSneakyFromBoosts = RequestBoost("Sneaky");
+        grenadeSlowActivated = RequestBoost("GrenadeSlow") > 0;
+        grenadeStunActivated = RequestBoost("GrenadeStun") > 0;
+        mineBuffActivated = RequestBoost("MineBuff") > 0;
     }
 
     float RequestBoost(string boostType)
     {
-        float amount = ItemManager.instance.RequestCurrentBoostFromItems(boostType);
-        // The gear's mark letters are unset until CharacterManager first refreshes them.
-        if (CharacterManager.currentHeadPieceModifier != null)
-        {
-            amount += CharacterManager.instance.RequestCurrentBoostFromGear(boostType);
-        }
-        return amount;
+        return ItemManager.instance.RequestCurrentBoostFromItems(boostType) + CharacterManager.instance.RequestCurrentBoostFromGear(boostType);
     }
 
     ///////////////////////////
@@ -552,7 +550,11 @@ public class WeaponManager : MonoBehaviour
         for (int i = 1; i < 4; i++)
         {
             string key = "SelWe" + (i + 1);
-            equippedWeapons[i] = PlayerPrefs.HasKey(key) ? PlayerPrefs.GetInt(key) : -1;
+            equippedWeapons[i] = -1;
+            if (PlayerPrefs.HasKey(key))
+            {
+                equippedWeapons[i] = PlayerPrefs.GetInt(key);
+            }
         }
     }
 
@@ -612,7 +614,11 @@ public class WeaponManager : MonoBehaviour
             string slotString = "LOCKED";
             if (HasAccessToWeaponSlot(i + 1))
             {
-                slotString = equippedWeapons[i] >= 0 ? weaponNames[equippedWeapons[i]] : "EMPTY";
+                slotString = "EMPTY";
+                if (equippedWeapons[i] >= 0)
+                {
+                    slotString = weaponNames[equippedWeapons[i]];
+                }
             }
             if (menuSelectedWeaponSlot == i + 1)
             {
@@ -672,10 +678,6 @@ public class WeaponManager : MonoBehaviour
             {
                 amountActive++;
             }
-        }
-        if (amountActive == 0)
-        {
-            amountActive = 1;
         }
         return amountActive;
     }

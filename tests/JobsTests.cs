@@ -1,4 +1,4 @@
-// Items, gear and marks, airdrops and mines: each job from the example's commands to what the player sees or what is saved.
+// Items, gear and marks, and mines: each job from the example's commands to what the player sees or what is saved.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -55,35 +55,6 @@ public class JobsTests
         TestScene.Run("wait 0.5", "press GameManager.StartGame");
         Assert.Equal(2 + 2 + 1 + 1, GameManager.maxPlayerHealth);
         Assert.Equal("6", Shown("playerHealthText"));
-        Assert.Empty(Engine.Exceptions);
-    }
-
-    [Fact]
-    public void TheNextRoundsAirdropAppearsAndWalkingOntoItOpensItAndDropsLoot()
-    {
-        Launch();
-        TestScene.Run("press GameManager.StartGame", "wait 3");
-        // Round 1's three enemies, each held at a spot around the player with 1 health and shot from the aiming stick.
-        int[] x = { 0, 1, -1 }, y = { 1, 0, 0 };
-        EnemyScript[] enemies = Active<EnemyScript>();
-        for (int i = 0; i < 3; i++)
-        {
-            enemies[i].transform.position = new Vector2(4 * x[i], 4 * y[i]);
-            enemies[i].aipath.maxSpeed = 0;
-            enemies[i].currentHealth = 1;
-            TestScene.Run("aim " + x[i] + " " + y[i], "wait 0.1", "release aim", "wait 0.5");
-        }
-        Assert.Equal(2, GameManager.currentRound);
-        TestScene.Run("wait 3");
-        Assert.StartsWith("AirDropCrate: ", TestScene.Run("where AirDropCrate"));
-        Vector3 crate = Scene.AirDrops.transform.GetChild(0).position;
-
-        // 10 to 25 coins or diamonds come out where it stood, and the player's reach collects them.
-        int collected = GameManager.currencyThisGame + GameManager.specialCurrencyThisGame;
-        GameManager.instance.playerHolder.transform.position = crate;
-        TestScene.Run("wait 1");
-        Assert.Equal("no active object named AirDropCrate", TestScene.Run("where AirDropCrate"));
-        Assert.InRange(GameManager.currencyThisGame + GameManager.specialCurrencyThisGame - collected, 10, 25);
         Assert.Empty(Engine.Exceptions);
     }
 

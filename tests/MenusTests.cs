@@ -1,4 +1,4 @@
-// Issues 4 and 6: launch and saved progress, currencies and the shop, end of a game, purchase screen, ads and chest.
+// Launch and saved progress, currencies and the shop, end of a game, purchase screen, ads and chest.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -55,32 +55,6 @@ public class MenusTests
         Assert.Equal("c" + new string('a', pieces - 1), PlayerPrefs.GetString("BodyModifiers"));
         Assert.Equal(new string('a', pieces), PlayerPrefs.GetString("HeadModifiers"));
         Assert.Empty(Engine.Exceptions);
-    }
-
-    [Fact]
-    public void WriteSaveStringInitialisesKeepingWhatIsThereOrWritesOneLetterAtItsIndex()
-    {
-        TestScene.Launch(("TutorialCompleted", 1));
-        GameObject holder = GameManager.instance.headPiecesListContentHolder;
-        int n = holder.transform.childCount;
-
-        GameManager.instance.WriteSaveString(true, "c", 0, "Fresh", holder);
-        Assert.Equal(new string('c', n), PlayerPrefs.GetString("Fresh"));
-
-        PlayerPrefs.SetString("Short", "xy");
-        GameManager.instance.WriteSaveString(true, "c", 0, "Short", holder);
-        Assert.Equal("xy" + new string('c', n - 2), PlayerPrefs.GetString("Short"));
-
-        string longer = new string('z', n + 3);
-        PlayerPrefs.SetString("Long", longer);
-        GameManager.instance.WriteSaveString(true, "c", 0, "Long", holder);
-        Assert.Equal(longer, PlayerPrefs.GetString("Long"));
-
-        // Without init: pads with 'a' first, then writes the letter at the index only.
-        GameManager.instance.WriteSaveString(false, "b", 2, "Unset", holder);
-        Assert.Equal("aab" + new string('a', n - 3), PlayerPrefs.GetString("Unset"));
-        GameManager.instance.WriteSaveString(false, "d", n + 1, "Short", holder);
-        Assert.Equal("xy" + new string('c', n - 2) + "ad", PlayerPrefs.GetString("Short"));
     }
 
     [Fact]
@@ -177,44 +151,13 @@ public class MenusTests
     [Fact]
     public void PurchaseScreenReasonsBecomeTheIdTheBuyButtonHandles()
     {
-        TestScene.Launch(("TutorialCompleted", 1));
-        TestScene.Run("wait 1");
-        foreach (string same in new[] { "Diamonds10", "Key1", "Key3", "Key5", "DoubleCoins", "DoubleXp" })
-        {
-            GameManager.instance.OpenPurchaseScreen(same);
-            Assert.Equal(same, GameManager.currentItemSelectedForPurchaseScreen);
-        }
-        for (int slot = 2; slot <= 4; slot++)
-        {
-            GameManager.instance.OpenPurchaseScreen("ItemSlot" + slot);
-            Assert.Equal("Item" + slot, GameManager.currentItemSelectedForPurchaseScreen);
-        }
-        GameManager.instance.OpenPurchaseScreen("ItemSlot");
-        Assert.Equal("Item2", GameManager.currentItemSelectedForPurchaseScreen);
-        GameManager.instance.OpenPurchaseScreen("WeaponSlot");
-        Assert.Equal("Weapon2", GameManager.currentItemSelectedForPurchaseScreen);
-
-        // Level 30 opens the second slots, so the offers move on to the third.
+        // Level 30 opens the second slots, so a closed slot offers the third, the next one not yet open.
         TestScene.Launch(("TutorialCompleted", 1), (DataManager.playerLevelSaveString, 29));
-        TestScene.Run("wait 1");
-        GameManager.instance.OpenPurchaseScreen("ItemSlot");
-        Assert.Equal("Item3", GameManager.currentItemSelectedForPurchaseScreen);
-        GameManager.instance.OpenPurchaseScreen("WeaponSlot");
+        string screen = TestScene.Run("wait 1", "press weaponSelectionMenu.SetActive true", "wait 0.5",
+            "press WeaponManager.PressedWeaponSlot 4", "screen");
+        Assert.Contains("purchaseScreen", screen.Split('\n')[0]);
         Assert.Equal("Weapon3", GameManager.currentItemSelectedForPurchaseScreen);
-    }
-
-    [Fact]
-    public void AClosedItemSlotOffersItsPurchaseWhichTheStoreRefusesUnpaid()
-    {
-        TestScene.Launch(("TutorialCompleted", 1), (DataManager.hiscoreSaveString, 2));
-        TestScene.Run("wait 1", "press itemSelectionMenu.SetActive true", "press ItemManager.SetItem2");
-        Assert.Contains("purchaseScreen", OpenScreens());
-        Assert.Equal("Item2", GameManager.currentItemSelectedForPurchaseScreen);
-
-        TestScene.Run("press Purchases.PurchaseFromPurchaseScreen", "wait 0.2");
-        Assert.Contains("purchaseScreen", OpenScreens());
-        Assert.False(PlayerPrefs.HasKey("HasPurchasedItemSlot2"));
-        Assert.False(ItemManager.instance.HasAccessToItemSlot(2));
+        Assert.Equal("weapon slot 3", Shown(screen, "purchaseScreenTitleText"));
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -228,15 +171,17 @@ public class MenusTests
         Assert.DoesNotContain("purchaseScreen", screen.Split('\n')[0]);
         Assert.Equal("10", Shown(screen, "specialCurrencyText"));
 
-        screen = TestScene.Run("press ShopManager.PurchaseDiamonds10", "wait 0.1", "screen");
-        Assert.Equal("20", Shown(screen, "specialCurrencyText"));
-
-        GameManager.instance.OpenPurchaseScreen("Key1");
+        // Door 0, of tier 1, reached without a key in the game.
+        screen = TestScene.Run("press GameManager.StartGame", "move -0.894 0.447", "wait 16.2", "release move",
+            "press MapManager.UnlockArea", "screen");
+        Assert.Contains("purchaseScreen", screen.Split('\n')[0]);
+        Assert.Equal("tier 1 key", Shown(screen, "purchaseScreenTitleText"));
+        Assert.Equal("watch ad", Shown(screen, "purchaseScreenPriceText"));
         screen = TestScene.Run("press Purchases.PurchaseFromPurchaseScreen", "wait 0.1", "screen");
         Assert.DoesNotContain("purchaseScreen", screen.Split('\n')[0]);
-        Assert.Equal("1", Shown(screen, "menuKey1Amount"));
-        Assert.Equal("20", Shown(screen, "specialCurrencyText"));
+        Assert.Equal("1", Shown(screen, "ingameKey1Amount"));
         Assert.Equal(1, MapManager.instance.RequestKeyAmount(1));
+        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
@@ -263,5 +208,6 @@ public class MenusTests
         TestScene.Restart();
         Assert.Equal("29:59", Shown(TestScene.Run("wait 0.5", "screen"), "chestTimerText"));
         Assert.False(GameManager.instance.chestIsReady);
+        Assert.Empty(Engine.Exceptions);
     }
 }

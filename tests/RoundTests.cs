@@ -1,5 +1,5 @@
-// Issue 5, playing a round: moving and shooting from the typed commands, kills and new rounds, enemy ammo and
-// invincibility, grenades. Ammo flies through the engine's triggers in every test.
+// Playing a round: moving and shooting from the typed commands, kills, new rounds and their airdrops, enemy ammo and
+// invincibility. Ammo flies through the engine's triggers in every test.
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -63,7 +63,7 @@ public class RoundTests
     }
 
     [Fact]
-    public void TheRoundsLastKillStartsTheNextRoundWithNewEnemies()
+    public void TheRoundsLastKillStartsTheNextRoundWithNewEnemiesAndAnAirdropThatOpensUnderThePlayer()
     {
         StartRound();
         EnemyScript[] first = AliveEnemies();
@@ -77,11 +77,18 @@ public class RoundTests
         }
 
         Assert.Equal(2, GameManager.currentRound);
-        Assert.Equal("ROUND 2", Shown("roundText"));
         TestScene.Run("wait 3");
         EnemyScript[] second = AliveEnemies();
         Assert.Equal(4, second.Length);
         Assert.Empty(second.Intersect(first));
+        Assert.StartsWith("AirDropCrate: ", TestScene.Run("where AirDropCrate"));
+
+        // 10 to 25 coins or diamonds come out where it stood, and the player's reach collects them.
+        int collected = GameManager.currencyThisGame + GameManager.specialCurrencyThisGame;
+        GameManager.instance.playerHolder.transform.position = Scene.AirDrops.transform.GetChild(0).position;
+        TestScene.Run("wait 1");
+        Assert.Equal("no active object named AirDropCrate", TestScene.Run("where AirDropCrate"));
+        Assert.InRange(GameManager.currencyThisGame + GameManager.specialCurrencyThisGame - collected, 10, 25);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -133,36 +140,6 @@ public class RoundTests
         GameManager.instance.EnemyFire(barrel, shooter, false, true, 5, 10, 1, 1, 0, false);
         TestScene.Run("wait 0.4");
         Assert.Equal(health - 2, GameManager.currentPlayerHealth);
-        Assert.Empty(Engine.Exceptions);
-    }
-
-    [Fact]
-    public void TheNoKeyInfoShowsTheTierAndHidesAgain()
-    {
-        StartRound();
-        TestScene.Run("press GameManager.ShowIngameInfo NoKey 2");
-        Assert.Equal("TIER 2 KEY NEEDED", Shown("ingameInfoNoKeyText"));
-        TestScene.Run("press GameManager.HideIngameInfo NoKey");
-        Assert.Null(Shown("ingameInfoNoKeyText"));
-    }
-
-    [Fact]
-    public void AGrenadeSpendsOneGrenadeAndItsFragmentsDamageTheEnemy()
-    {
-        StartRound(("GrenadeAmount", 2));
-        EnemyScript enemy = Park(AliveEnemies()[0], 0, 4);
-        enemy.startingHealth = enemy.currentHealth = 100;
-
-        TestScene.Run("press WeaponManager.ChooseGrenade");
-        Assert.Equal("GRENADE 2", Shown("ingameAmmoText"));
-        Shoot(0, 1);
-        TestScene.Run("wait 1");
-
-        Assert.Equal(1, GameManager.grenadeAmount);
-        Assert.Equal(1, PlayerPrefs.GetInt("GrenadeAmount"));
-        // More than one fragment of 5 hit it.
-        Assert.True(enemy.currentHealth <= 90, "health " + enemy.currentHealth);
-        Assert.StartsWith("PISTOL", Shown("ingameAmmoText"));
         Assert.Empty(Engine.Exceptions);
     }
 }

@@ -1,4 +1,4 @@
-// The first-run tutorial (issue 8), walked with the example's typed commands.
+// The first-run tutorial, walked with the example's typed commands.
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -57,5 +57,6 @@ public class TutorialTests
         // Not offered again.
         TestScene.Restart();
         Assert.DoesNotContain("welcomeScreen", TestScene.Run("wait 1", "screen"));
+        Assert.Empty(Engine.Exceptions);
     }
 }

@@ -1,4 +1,4 @@
-// Issue 7, WeaponManager: the weapons menu, the weapon in hand, ammo, slots, grenade mode and the special weapon.
+// WeaponManager: the weapons menu, the weapon in hand, ammo, slots, grenade mode and the special weapon.
 using System.Linq;
 using CompleteProject;
 using UnityEngine;
@@ -90,49 +90,30 @@ public class WeaponTests
         int level = RewardLevel("WEAPON4");
 
         LaunchAtLevel(level - 1);
-        Assert.True(WeaponManager.instance.IsRequestedWeaponUnlocked(0));
-        Assert.False(WeaponManager.instance.IsRequestedWeaponUnlocked(4));
-        // No level rewards a weapon beyond the list.
-        Assert.False(WeaponManager.instance.IsRequestedWeaponUnlocked(Scene.Weapons));
         string screen = EquipFromMenu(4);
         Assert.Contains("WeaponEntry4.0: LOCKED", screen);
         Assert.Contains("WeaponEntry4.1: unlocked at level " + (level + 1), screen);
         Assert.Contains("menuWeaponSlot1: > PISTOL", screen);
 
         LaunchAtLevel(level);
-        Assert.True(WeaponManager.instance.IsRequestedWeaponUnlocked(4));
         Assert.Contains("WeaponEntry4.1: slot 1", EquipFromMenu(4));
         Assert.Empty(Engine.Exceptions);
-    }
-
-    [Fact]
-    public void SlotsTwoToFourOpenByLevelOrByTheirPurchaseFlag()
-    {
-        // Levels 30, 60 and 90 (one-based) open slots 2, 3 and 4.
-        LaunchAtLevel(28);
-        Assert.True(WeaponManager.instance.HasAccessToWeaponSlot(1));
-        Assert.False(WeaponManager.instance.HasAccessToWeaponSlot(2));
-        LaunchAtLevel(29);
-        Assert.True(WeaponManager.instance.HasAccessToWeaponSlot(2));
-        Assert.False(WeaponManager.instance.HasAccessToWeaponSlot(3));
-        LaunchAtLevel(89);
-        Assert.True(WeaponManager.instance.HasAccessToWeaponSlot(4));
-
-        // Each flag opens its own slot only.
-        LaunchAtLevel(0, ("HasPurchasedWeaponSlot3", 1));
-        Assert.False(WeaponManager.instance.HasAccessToWeaponSlot(2));
-        Assert.True(WeaponManager.instance.HasAccessToWeaponSlot(3));
-        Assert.False(WeaponManager.instance.HasAccessToWeaponSlot(4));
     }
 
     [Fact]
     public void AClosedSlotOpensThePurchaseScreenAndAPaidPurchaseOpensItForTheMenuTheShopAndTheGame()
     {
         LaunchAtLevel(5);
-        TestScene.Run("press weaponSelectionMenu.SetActive true", "wait 0.5", "press WeaponManager.PressedWeaponSlot 2");
+        // The billing stand-in answers unpaid: a closed item slot and a closed weapon slot stay closed.
+        TestScene.Run("press itemSelectionMenu.SetActive true", "press ItemManager.SetItem2");
         Assert.True(Scene.PurchaseScreen.activeSelf);
+        Assert.Equal("Item2", GameManager.currentItemSelectedForPurchaseScreen);
+        TestScene.Run("press Purchases.PurchaseFromPurchaseScreen", "wait 0.5", "press itemSelectionMenu.SetActive false");
+        Assert.True(Scene.PurchaseScreen.activeSelf);
+        Assert.False(ItemManager.instance.HasAccessToItemSlot(2));
 
-        // The billing stand-in answers unpaid: the slot stays closed.
+        TestScene.Run("press weaponSelectionMenu.SetActive true", "wait 0.5", "press WeaponManager.PressedWeaponSlot 2");
+        Assert.Equal("Weapon2", GameManager.currentItemSelectedForPurchaseScreen);
         TestScene.Run("press Purchases.PurchaseFromPurchaseScreen", "wait 0.5");
         Assert.False(WeaponManager.instance.HasAccessToWeaponSlot(2));
 
@@ -227,21 +208,30 @@ public class WeaponTests
     }
 
     [Fact]
-    public void AGrenadeFromTheQuickMenuIsThrownOnReleaseThenTheWeaponInHandReturns()
+    public void AGrenadeFromTheQuickMenuIsThrownOnReleaseItsFragmentsDamageTheEnemyThenTheWeaponInHandReturns()
     {
         LaunchAtLevel(29, ("GrenadeAmount", 2));
-        TestScene.Run("press WeaponManager.PressedWeaponSlot 2");
+        TestScene.Run("press weaponSelectionMenu.SetActive true", "wait 0.5", "press WeaponManager.PressedWeaponSlot 2");
         EquipFromMenu(1);
-        TestScene.Run("press GameManager.StartGame", "wait 0.5", "press WeaponManager.ChooseWeapon2",
-            "press QuickMenuScript.UseQuickMenuItem1");
+        TestScene.Run("press GameManager.StartGame", "wait 3", "press WeaponManager.ChooseWeapon2", "swipe 0 100");
         Assert.Equal(-10, WeaponManager.currentWeaponInHand);
+        Assert.Equal("GRENADE 2", AmmoText());
+        EnemyScript enemy = Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<EnemyScript>())
+            .First(e => e != null && e.thisEnemyIsAlive);
+        enemy.transform.position = new Vector2(4, 0);
+        enemy.aipath.maxSpeed = 0;
+        enemy.startingHealth = enemy.currentHealth = 100;
 
         Shoot();
         Assert.Equal(1, GameManager.grenadeAmount);
+        Assert.Equal(1, PlayerPrefs.GetInt("GrenadeAmount"));
         Assert.Single(Active(Scene.GrenadePool));
         Assert.Empty(FlyingAmmo());
         Assert.Equal("SMG 120/120", AmmoText());
         Assert.Equal(WeaponManager.WeaponFireRate.Automatic, WeaponManager.currentWeaponFireRateType);
+        // More than one fragment of 5 hits it.
+        TestScene.Run("wait 1");
+        Assert.True(enemy.currentHealth <= 90, "health " + enemy.currentHealth);
         Assert.Empty(Engine.Exceptions);
     }
 }

@@ -48,6 +48,7 @@ public class WorldTests
         string screen = TestScene.Run("wait 1", "screen");
         Assert.Contains("endScreenLeaderboardScoreText1: 3", screen);
         Assert.Contains("endScreenLeaderboardMyScoreText: 3", screen);
+        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
@@ -59,5 +60,6 @@ public class WorldTests
         TestScene.Run("press GameManager.CloseEndScreen", "press GameManager.StartGame", "wait 1");
         Assert.Equal("Player: 0 0", TestScene.Run("where Player"));
         Assert.False(GameManager.aiming);
+        Assert.Empty(Engine.Exceptions);
     }
 }

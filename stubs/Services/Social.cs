@@ -153,14 +153,25 @@ namespace UnityEngine
             Engine.Later(() => callback(users));
         }
 
+        // The platform's screens, as plain lines: what the account holds.
         public static void ShowAchievementsUI()
         {
-            Debug.Log("Social: achievements UI");
+            foreach (var achievement in LocalAccount.progress)
+            {
+                Console.WriteLine("achievement " + achievement.Key + ": " + achievement.Value + "%");
+            }
+            foreach (var achievement in LocalAccount.steps)
+            {
+                Console.WriteLine("achievement " + achievement.Key + ": " + achievement.Value + " steps");
+            }
         }
 
         public static void ShowLeaderboardUI()
         {
-            Debug.Log("Social: leaderboard UI");
+            foreach (var board in LocalAccount.scores)
+            {
+                Console.WriteLine("leaderboard " + board.Key + ": " + board.Value);
+            }
         }
 
         internal static void Answer(Action<bool> callback, bool success)

@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public class Collider2D : Behaviour
     {
-        public Vector2 offset { get; set; }
-
         [NonSerialized] internal Vector2 centre;
         [NonSerialized] internal Vector2 half;
         [NonSerialized] internal float worldRadius = -1;
@@ -43,7 +41,7 @@ namespace UnityEngine
         internal override void UpdateShape()
         {
             Vector3 s = transform.LossyScale;
-            centre = transform.TransformPoint(offset);
+            centre = transform.position;
             worldRadius = radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
         }
     }
@@ -56,7 +54,7 @@ namespace UnityEngine
         internal override void UpdateShape()
         {
             Vector3 s = transform.LossyScale;
-            centre = transform.TransformPoint(offset);
+            centre = transform.position;
             half = new Vector2(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2);
         }
     }

@@ -1,6 +1,5 @@
 // Stand-in for Unity's Time, Screen, Input (fed by the host), Debug, Application and the inspector attributes.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -37,28 +36,23 @@ namespace UnityEngine
         public TouchPhase phase { get; }
     }
 
-    // The host sets axes, touches (for the next frame only) and the mouse position.
+    // The host sets the touches (for the next frame only); no axes and no mouse.
     public static class Input
     {
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static Touch[] current = new Touch[0];
 
         public static Touch[] touches => current;
-        public static Vector3 mousePosition { get; private set; }
+        public static Vector3 mousePosition => Vector3.zero;
 
-        public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
+        public static float GetAxis(string axisName) => 0f;
 
-        public static void SetAxis(string name, float v) { axes[name] = v; }
         public static void SetTouches(params Touch[] t) { current = t ?? new Touch[0]; }
-        public static void SetMousePosition(Vector3 p) { mousePosition = p; }
 
         internal static void EndFrame() { current = new Touch[0]; }
 
         internal static void Clear()
         {
-            axes.Clear();
             current = new Touch[0];
-            mousePosition = Vector3.zero;
         }
     }
 
@@ -80,16 +74,12 @@ namespace UnityEngine
         public static RuntimePlatform platform => RuntimePlatform.Android;
     }
 
-    public class PropertyAttribute : Attribute
-    {
-    }
-
-    public class HeaderAttribute : PropertyAttribute
+    public class HeaderAttribute : Attribute
     {
         public HeaderAttribute(string header) { }
     }
 
-    public class SpaceAttribute : PropertyAttribute
+    public class SpaceAttribute : Attribute
     {
         public SpaceAttribute(float height) { }
     }

@@ -9,16 +9,12 @@ namespace UnityEngine.UI
         public RectTransform rectTransform => (RectTransform)transform;
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-    }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite { get; set; }
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public virtual string text { get; set; } = "";
         public int fontSize { get; set; } = 14;
