@@ -230,16 +230,16 @@ public static class Scene
         maps.currentAllExitsHolder = ExitsHolder;
         maps.currentCrateSpawnPositionsHolder = map.crateSpawnPositionsHolder;
 
-        // Trees, a bird on the first, a bush, a car and a building.
+        // Trees (the last in area 0, which door 0 or 2 opens), a bird on the first, a bush, a car and two buildings.
         TreesHolder = maps.currentAllTreesHolder = Obj("Trees", Map0.transform);
-        float[,] trees = { { 10, 10 }, { 14, 12 }, { -12, 8 }, { -16, 10 } };
-        for (int i = 0; i < 4; i++)
+        float[,] trees = { { 10, 10 }, { 14, 12 }, { -12, 8 }, { -16, 10 }, { 0, 36 } };
+        for (int i = 0; i < 5; i++)
         {
             var go = Obj("Tree" + i, TreesHolder.transform, trees[i, 0], trees[i, 1]);
             Add<Animation>(go);
             var tree = Add<TreeScript>(go);
             tree.treeTop = Obj("Tree" + i + "Top", go.transform);
-            tree.treeAreaNumber = -1;
+            tree.treeAreaNumber = i == 4 ? 0 : -1;
         }
         var birds = Obj("Birds", Map0.transform);
         Add<BirdsScript>(birds);
@@ -262,12 +262,23 @@ public static class Scene
         Add<BoxCollider2D>(car).size = new Vector2(2, 4);
         Add<CarScript>(car).alarm = Add<Animation>(Obj("CarAlarm", car.transform));
 
-        var buildingGo = Obj("Castle", Map0.transform, 25, -15);
-        var building = Add<BuildingScript>(buildingGo);
-        building.buildingIdentifier = "Castle";
-        building.roofAnimator = Add<Animator>(Obj("CastleRoof", buildingGo.transform));
-        BuildingPoint("CastleEntry", "BuildingEntry", buildingGo, -4);
-        BuildingPoint("CastleExit", "BuildingExit", buildingGo, 4);
+        Building("Castle", 25, -15);
+        Building("House", -25, 15);
+    }
+
+    // A doorway on the south and north sides, each with its entry point inside and its exit point outside, so
+    // leaving either way crosses an exit last.
+    static void Building(string name, float x, float y)
+    {
+        var go = Obj(name, Map0.transform, x, y);
+        var building = Add<BuildingScript>(go);
+        building.buildingIdentifier = name;
+        building.roofAnimator = Add<Animator>(Obj(name + "Roof", go.transform));
+        foreach (float side in new[] { -1f, 1f })
+        {
+            BuildingPoint(name + "Entry", "BuildingEntry", go, 3 * side);
+            BuildingPoint(name + "Exit", "BuildingExit", go, 5 * side);
+        }
     }
 
     static void BuildingPoint(string name, string tag, GameObject building, float dy)
@@ -296,8 +307,11 @@ public static class Scene
 
     static void BuildPools(LootManager loot, MineManager mines, GrenadeManager grenades, DamageTexts damageTexts)
     {
+        // As much ammo as can fly at once (a shot lasts its flight and 0.7 s): the fastest weapon's stream (about 25),
+        // three shots from each of the 20 pooled enemies (60), a burst of 10 from each of the 10 mines the quick menu
+        // allows (100) and a grenade's (10).
         AmmoPool = Obj("AmmoPool", World.transform);
-        for (int i = 0; i < 60; i++)
+        for (int i = 0; i < 200; i++)
         {
             var go = Obj("Ammo", AmmoPool.transform);
             var ammo = Add<AmmoScript>(go);
@@ -318,7 +332,8 @@ public static class Scene
             var go = Obj("Enemy", entry.transform);
             go.tag = "Enemy";
             Add<CircleCollider2D>(go).radius = 0.5f;
-            Add<AIPath>(go);
+            // An enemy that reaches the player stops where their bodies (0.5 each) meet.
+            Add<AIPath>(go).endReachedDistance = 1;
             var enemy = Add<EnemyScript>(go);
             enemy.playerHolder = Player;
             enemy.pathfinderHolder = go;
@@ -807,12 +822,18 @@ public static class Scene
         shop.shopBottomButtonAnimator2 = Add<Animator>(Obj("shopBottomButton2", ShopScreen.transform, 840, 80));
         shop.shopBottomButtonAnimator3 = Add<Animator>(Obj("shopBottomButton3", ShopScreen.transform, 1080, 80));
         shop.shopBottomButtonAnimator4 = Add<Animator>(Obj("shopBottomButton4", ShopScreen.transform, 1320, 80));
-        Fill(shop, ShopScreen, ("endScreen", EndScreen));
+        // The end-screen offer: each offer's image and texts sit in its holder, all inside the offer's holder.
+        shop.endScreenMonetisationAdHolder = Obj("endScreenMonetisationAdHolder", EndScreen.transform);
+        shop.endScreenMonetisationDiamondHolder = Obj("endScreenMonetisationDiamondHolder", shop.endScreenMonetisationAdHolder.transform);
+        shop.endScreenMonetisationIapHolder = Obj("endScreenMonetisationIapHolder", shop.endScreenMonetisationAdHolder.transform);
+        Fill(shop, ShopScreen, ("endScreenDiamond", shop.endScreenMonetisationDiamondHolder),
+            ("endScreenIap", shop.endScreenMonetisationIapHolder), ("endScreen", shop.endScreenMonetisationAdHolder));
     }
 
     static void BuildQuickMenu()
     {
-        var go = Obj("QuickMenu", Ui.transform);
+        // In the game's screen: swipes elsewhere open nothing.
+        var go = Obj("QuickMenu", IngameHolder.transform);
         var quick = Add<QuickMenuScript>(go);
         quick.myCanvas = Canvas;
         quick.canvasGrouppi = Add<CanvasGroup>(go);

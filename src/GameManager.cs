@@ -714,14 +714,15 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// "Purchase": a door's key is missing mid-game. The game keeps running (gameOn stays true, so
-    /// the world's key markers update when a key arrives).
+    /// "Purchase": a door's key is missing mid-game. Time stops until the purchase screen closes
+    /// (Update); gameOn stays true, so the world's key markers update when a key arrives.
     /// </summary>
     public void PauseGame(string reason)
     {
         if (reason == "Purchase")
         {
             AudioManager.instance.PauseSound();
+            Time.timeScale = 0;
         }
     }
 
@@ -1048,6 +1049,12 @@ public class GameManager : MonoBehaviour
 
     void Update()
     {
+        // The purchase screen that paused the game is closed, by whichever button or purchase.
+        if (Time.timeScale == 0 && !purchaseScreen.activeSelf)
+        {
+            Time.timeScale = 1;
+        }
+
         MenuUpdate();
 
         if (gameOn)

@@ -109,6 +109,24 @@ public class RoundTests
     }
 
     [Fact]
+    public void AnEnemyThatWalksUpToThePlayerStopsAtItsBodyAndDiesToPistolShots()
+    {
+        StartRound();
+        EnemyScript enemy = AliveEnemies()[0];
+        Vector2 way = (enemy.transform.position - Scene.Player.transform.position).normalized;
+        TestScene.Run(string.Format(CultureInfo.InvariantCulture, "move {0} {1}", way.x, way.y), "wait 5", "release move", "wait 3");
+        Assert.InRange(Vector2.Distance(enemy.transform.position, Scene.Player.transform.position), 0.99f, 1.01f);
+        Vector2 at = enemy.transform.position - Scene.Player.transform.position;
+
+        for (int shot = 0; shot < 5 && enemy.thisEnemyIsAlive; shot++)
+        {
+            Shoot(at.x, at.y);
+        }
+        Assert.False(enemy.thisEnemyIsAlive);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void EnemyAmmoLowersThePlayersHealthAndInvincibilityBlocksTheNextHit()
     {
         StartRound();

@@ -41,6 +41,25 @@ public class WorldTests
     }
 
     [Fact]
+    public void ADoorWithoutItsKeyStopsTheGameWhileThePurchaseScreenIsOpen()
+    {
+        StartGame();
+        // Door 2 (tier 3) is north of the spawn.
+        string screen = TestScene.Run("move 0 1", "wait 6.6", "release move", "press MapManager.UnlockArea", "screen");
+        Assert.Contains("purchaseScreenTitleText: tier 3 key", screen);
+        string enemies = TestScene.Run("where Enemy");
+        int health = GameManager.currentPlayerHealth;
+
+        TestScene.Run("wait 3");
+        Assert.Equal(enemies, TestScene.Run("where Enemy"));
+        Assert.Equal(health, GameManager.currentPlayerHealth);
+
+        TestScene.Run("press purchaseScreen.SetActive false", "wait 1");
+        Assert.NotEqual(enemies, TestScene.Run("where Enemy"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void TheEndScreenShowsTheSignedInPlayersBestRoundOnTheLeaderboard()
     {
         StartGame((DataManager.hiscoreSaveString, 3));

@@ -13,15 +13,15 @@ namespace Pathfinding
         void SearchPath();
     }
 
-    // Moves its own transform toward destination at maxSpeed units per second in the XY plane,
-    // and turns its local up toward the way it moves at rotationSpeed degrees per second.
+    // Moves its own transform toward destination at maxSpeed units per second in the XY plane, stopping
+    // endReachedDistance short of it, and turns its local up toward the way it moves at rotationSpeed
+    // degrees per second.
     public class AIPath : VersionedMonoBehaviour, IAstarAI
     {
         public float maxSpeed = 1;
         public float rotationSpeed = 360;
         public float repathRate = 0.5f;
-
-        const float endReachedDistance = 0.2f;
+        public float endReachedDistance = 0.2f;
 
         float lastRepath = float.NegativeInfinity;
         bool reached;
@@ -85,7 +85,7 @@ namespace Pathfinding
             {
                 return;
             }
-            float move = Math.Min(step, distance);
+            float move = Math.Min(step, distance - endReachedDistance);
             transform.position = new Vector3(position.x + dx / distance * move, position.y + dy / distance * move, position.z);
             if (distance - move <= endReachedDistance)
             {

@@ -20,6 +20,8 @@ namespace UnityEngine
         internal static bool begun;
         internal static int frame;
         internal static double now;
+        // Game time: the frames' deltaTime added up, what WaitForSeconds waits on.
+        static double scaledNow;
 
         public static float FrameTime => 1f / 30f;
 
@@ -41,6 +43,8 @@ namespace UnityEngine
             begun = false;
             frame = 0;
             now = 0;
+            scaledNow = 0;
+            Time.timeScale = 1;
             Input.Clear();
             AudioListener.volume = 1;
             EventSystem.current = null;
@@ -76,6 +80,7 @@ namespace UnityEngine
         {
             frame++;
             now += FrameTime;
+            scaledNow += Time.deltaTime;
             var calls = later.ToArray();
             later.Clear();
             foreach (var a in calls)
@@ -282,7 +287,7 @@ namespace UnityEngine
             object y = c.routine.Current;
             c.yieldFrame = frame;
             c.endOfFrame = y is WaitForEndOfFrame;
-            c.resumeAt = y is WaitForSeconds w ? (float)now + w.seconds : 0f;
+            c.resumeAt = y is WaitForSeconds w ? (float)scaledNow + w.seconds : 0f;
             c.waitFor = y as Coroutine;
         }
 
@@ -299,7 +304,7 @@ namespace UnityEngine
                 {
                     c.done = true;
                 }
-                else if (endOfFrame || (c.yieldFrame < frame && now >= c.resumeAt - 1e-4 && (c.waitFor == null || c.waitFor.done)))
+                else if (endOfFrame || (c.yieldFrame < frame && scaledNow >= c.resumeAt - 1e-4 && (c.waitFor == null || c.waitFor.done)))
                 {
                     Step(c);
                 }

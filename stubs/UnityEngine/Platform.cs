@@ -6,7 +6,9 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float deltaTime => Engine.FrameTime;
+        // Scales deltaTime and WaitForSeconds (0 pauses the game); Time.time stays unscaled.
+        public static float timeScale = 1;
+        public static float deltaTime => Engine.FrameTime * timeScale;
         public static float time => (float)Engine.now;
     }
 
