@@ -813,16 +813,24 @@ public class GameManager : MonoBehaviour
         return Advertisement.IsReady();
     }
 
-    public void ShowAdForDiamonds()
+    /// <summary>
+    /// A rewarded ad whose result goes to resultCallback, or the error sound when none is ready.
+    /// </summary>
+    void ShowRewardedAd(System.Action<ShowResult> resultCallback)
     {
         if (RequestAdAvailability())
         {
-            Advertisement.Show(adPlacement, new ShowOptions { resultCallback = HandleDiamondAdResult });
+            Advertisement.Show(adPlacement, new ShowOptions { resultCallback = resultCallback });
         }
         else
         {
             AudioManager.instance.ErrorSound2();
         }
+    }
+
+    public void ShowAdForDiamonds()
+    {
+        ShowRewardedAd(HandleDiamondAdResult);
     }
 
     void HandleDiamondAdResult(ShowResult result)
@@ -838,14 +846,7 @@ public class GameManager : MonoBehaviour
 
     public void ShowAdForKey()
     {
-        if (RequestAdAvailability())
-        {
-            Advertisement.Show(adPlacement, new ShowOptions { resultCallback = HandleKeyAdResult });
-        }
-        else
-        {
-            AudioManager.instance.ErrorSound2();
-        }
+        ShowRewardedAd(HandleKeyAdResult);
     }
 
     void HandleKeyAdResult(ShowResult result)
@@ -885,13 +886,9 @@ public class GameManager : MonoBehaviour
             SaveChestTimer();
             OpenChest();
         }
-        else if (RequestAdAvailability())
-        {
-            Advertisement.Show(adPlacement, new ShowOptions { resultCallback = HandleChestAdResult });
-        }
         else
         {
-            AudioManager.instance.ErrorSound2();
+            ShowRewardedAd(HandleChestAdResult);
         }
     }
 
