@@ -986,15 +986,17 @@ public static class Scene
         maps.menuUiKey5AddAnim = anims[4];
 
         // The door's world UI: a TextMesh cost with its renderer, the key sprite, open/get captions.
+        // Its clips show it in State 1 only (at a door), so it starts hidden.
         maps.worldDoorUiHolder = Obj("worldDoorUi", World.transform);
-        Add<Animator>(maps.worldDoorUiHolder);
+        Add<Animator>(maps.worldDoorUiHolder).showsObjectInState = 1;
+        maps.worldDoorUiHolder.SetActive(false);
         maps.worldDoorKeySr = Add<SpriteRenderer>(Obj("worldDoorKey", maps.worldDoorUiHolder.transform));
         maps.doorOpeningOpenText = Obj("doorOpeningOpenText", maps.worldDoorUiHolder.transform);
         maps.doorOpeningGetText = Obj("doorOpeningGetText", maps.worldDoorUiHolder.transform);
         maps.doorCostText = Add<TextMesh>(Obj("doorCostText", maps.worldDoorUiHolder.transform));
         // Open (a key is owned) or get (the purchase screen): the door shows one of the two.
-        Button(maps.doorOpeningOpenText, maps, "UnlockArea").SetActive(false);
-        Button(maps.doorOpeningGetText, maps, "UnlockArea").SetActive(false);
+        Button(maps.doorOpeningOpenText, maps, "UnlockArea");
+        Button(maps.doorOpeningGetText, maps, "UnlockArea");
         Add<Renderer>(maps.doorCostText.gameObject);
         maps.keyTierSprites = Sprites("keyTierSprite", 5);
         maps.mapSiloMarkRequirements = new List<int>();

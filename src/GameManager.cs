@@ -1034,6 +1034,7 @@ public class GameManager : MonoBehaviour
         if (Time.timeScale == 0 && !purchaseScreen.activeSelf)
         {
             Time.timeScale = 1;
+            AudioManager.instance.ResumeSound();
         }
 
         MenuUpdate();

@@ -19,18 +19,26 @@ public class WorldTests
     }
 
     [Fact]
-    public void ADoorOpensWithAKeyOfItsTierAndStaysOpenAfterARestart()
+    public void ADoorOpensWithAKeyOfItsTierOnlyAtTheDoorAndStaysOpenAfterARestart()
     {
         string tier3keys = DataManager.keySaveStringStart + 3;
-        StartGame((tier3keys, 1));
+        StartGame((tier3keys, 2));
         GameObject gate = MapManager.instance.map0gateWayHolders[2];
         Assert.Equal(3, gate.GetComponent<MapDoorScript>().doorTier);
+        string refused = "the button for MapManager.UnlockArea is not on screen";
+
+        // The prompt shows only while the player stands at the door.
+        GameManager.instance.playerHolder.transform.position = gate.transform.position;
+        TestScene.Run("wait 0.1");
+        GameManager.instance.playerHolder.transform.position = Vector3.zero;
+        Assert.Equal(refused, TestScene.Run("wait 0.1", "press MapManager.UnlockArea"));
 
         GameManager.instance.playerHolder.transform.position = gate.transform.position;
         string screen = TestScene.Run("wait 0.1", "press MapManager.UnlockArea", "screen");
         Assert.Contains("NEW AREA UNLOCKED", screen);
         Assert.Equal('b', PlayerPrefs.GetString("Map0doors")[2]);
-        Assert.Equal(0, PlayerPrefs.GetInt(tier3keys));
+        Assert.Equal(refused, TestScene.Run("wait 0.1", "press MapManager.UnlockArea"));
+        Assert.Equal(1, PlayerPrefs.GetInt(tier3keys));
 
         // Its block and gateway are gone in the next launch's game: no second key is asked for.
         TestScene.Restart();

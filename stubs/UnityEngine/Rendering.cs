@@ -68,12 +68,24 @@ namespace UnityEngine
     }
 
     // Integer parameters only; reset when the object is deactivated, as Unity's Animator does.
+    // No clip plays, save one effect the scene may give it: its object shows only in one "State".
     public class Animator : Behaviour
     {
         [NonSerialized] Dictionary<string, int> ints = new Dictionary<string, int>();
 
+        // Set by the scene where the clips show the object in this "State" alone and hide it in the others.
+        public int? showsObjectInState;
+
         public int GetInteger(string name) => ints.TryGetValue(name, out int v) ? v : 0;
-        public void SetInteger(string name, int value) { ints[name] = value; }
+
+        public void SetInteger(string name, int value)
+        {
+            ints[name] = value;
+            if (name == "State" && showsObjectInState != null)
+            {
+                gameObject.SetActive(value == showsObjectInState);
+            }
+        }
 
         internal override void Deactivated() { ints.Clear(); }
     }
