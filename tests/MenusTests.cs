@@ -141,9 +141,7 @@ public class MenusTests
         // A shorter game later keeps the best round.
         TestScene.Restart();
         TestScene.Run("wait 1", "press GameManager.StartGame");
-        GameManager.currentPlayerHealth = 1;
-        GameManager.invincibilityDuration = 0;
-        PlayerScript.instance.DamagePlayer(1, Scene.EnemyPool);
+        TestScene.Die();
         Assert.Equal(2, PlayerPrefs.GetInt(DataManager.hiscoreSaveString));
         Assert.Equal(114, PlayerPrefs.GetInt(DataManager.moneySaveString));
         Assert.Empty(Engine.Exceptions);
@@ -168,9 +166,7 @@ public class MenusTests
             GameManager.instance.NewRound();
         }
         int coins = GameManager.currencyThisGame;
-        GameManager.currentPlayerHealth = 1;
-        GameManager.invincibilityDuration = 0;
-        PlayerScript.instance.DamagePlayer(1, Scene.EnemyPool);
+        TestScene.Die();
         Assert.Equal("50", Shown(TestScene.Run("wait 1", "screen"), "UnlockEntry0.0.0.5.5.1"));
         screen = TestScene.Run("press ProgressManager.ClaimNextReward", "screen");
         Assert.StartsWith("screens: menuHolder", screen);

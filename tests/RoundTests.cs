@@ -14,20 +14,6 @@ public class RoundTests
         TestScene.Run("wait 0.5", "press GameManager.StartGame", "wait 3");
     }
 
-    static EnemyScript[] AliveEnemies()
-    {
-        return Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<EnemyScript>())
-            .Where(e => e != null && e.thisEnemyIsAlive).ToArray();
-    }
-
-    // Holds the enemy still at (x, y).
-    static EnemyScript Park(EnemyScript enemy, float x, float y)
-    {
-        enemy.transform.position = new Vector2(x, y);
-        enemy.aipath.maxSpeed = 0;
-        return enemy;
-    }
-
     // A semi-automatic shot (or a grenade throw) toward (x, y) with the aiming stick.
     static void Shoot(float x, float y)
     {
@@ -66,19 +52,19 @@ public class RoundTests
     public void TheRoundsLastKillStartsTheNextRoundWithNewEnemiesAndAnAirdropThatOpensUnderThePlayer()
     {
         StartRound();
-        EnemyScript[] first = AliveEnemies();
+        EnemyScript[] first = TestScene.AliveEnemies();
         Assert.Equal(3, first.Length);
         Vector2[] spots = { new Vector2(0, 4), new Vector2(4, 0), new Vector2(-4, 0) };
         for (int i = 0; i < 3; i++)
         {
-            Park(first[i], spots[i].x, spots[i].y).currentHealth = 1;
+            TestScene.Park(first[i], spots[i].x, spots[i].y).currentHealth = 1;
             Shoot(spots[i].x / 4, spots[i].y / 4);
             Assert.False(first[i].thisEnemyIsAlive);
         }
 
         Assert.Equal(2, GameManager.currentRound);
         TestScene.Run("wait 3");
-        EnemyScript[] second = AliveEnemies();
+        EnemyScript[] second = TestScene.AliveEnemies();
         Assert.Equal(4, second.Length);
         Assert.Empty(second.Intersect(first));
         Assert.StartsWith("AirDropCrate: ", TestScene.Run("where AirDropCrate"));
@@ -96,7 +82,7 @@ public class RoundTests
     public void PlayerAmmoKillsAnEnemyWhoseLootIsPickedUpByWalkingOverIt()
     {
         StartRound();
-        EnemyScript enemy = Park(AliveEnemies()[0], 0, 5);
+        EnemyScript enemy = TestScene.Park(TestScene.AliveEnemies()[0], 0, 5);
         Shoot(0, 1);
         Assert.InRange(enemy.currentHealth, 1, enemy.startingHealth - WeaponManager.currentWeaponDamage);
         for (int shot = 0; shot < 4 && enemy.thisEnemyIsAlive; shot++)
@@ -119,7 +105,7 @@ public class RoundTests
     public void AnEnemyThatWalksUpToThePlayerStopsAtItsBodyAndDiesToPistolShots()
     {
         StartRound();
-        EnemyScript enemy = AliveEnemies()[0];
+        EnemyScript enemy = TestScene.AliveEnemies()[0];
         Vector2 way = (enemy.transform.position - Scene.Player.transform.position).normalized;
         TestScene.Run(string.Format(CultureInfo.InvariantCulture, "move {0} {1}", way.x, way.y), "wait 5", "release move", "wait 3");
         Assert.InRange(Vector2.Distance(enemy.transform.position, Scene.Player.transform.position), 0.99f, 1.01f);

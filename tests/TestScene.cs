@@ -43,6 +43,28 @@ public static class TestScene
         Scene.Build(PlayerPrefs.FilePath);
     }
 
+    // The killing hit: an enemy's damage on the player's last health, with no invincibility to stop it.
+    public static void Die()
+    {
+        GameManager.currentPlayerHealth = 1;
+        GameManager.invincibilityDuration = 0;
+        PlayerScript.instance.DamagePlayer(1, Scene.EnemyPool);
+    }
+
+    public static EnemyScript[] AliveEnemies()
+    {
+        return Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<EnemyScript>())
+            .Where(e => e != null && e.thisEnemyIsAlive).ToArray();
+    }
+
+    // Holds the enemy still at (x, y).
+    public static EnemyScript Park(EnemyScript enemy, float x, float y)
+    {
+        enemy.transform.position = new Vector2(x, y);
+        enemy.aipath.maxSpeed = 0;
+        return enemy;
+    }
+
     // Typed commands, as the example reads them; returns what they print.
     public static string Run(params string[] lines)
     {

@@ -213,10 +213,7 @@ public class WeaponTests
         TestScene.Run("press GameManager.StartGame", "wait 3", "press WeaponManager.ChooseWeapon2", "swipe 0 100");
         Assert.Equal(-10, WeaponManager.currentWeaponInHand);
         Assert.Equal("GRENADE 2", AmmoText());
-        EnemyScript enemy = Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<EnemyScript>())
-            .First(e => e != null && e.thisEnemyIsAlive);
-        enemy.transform.position = new Vector2(4, 0);
-        enemy.aipath.maxSpeed = 0;
+        EnemyScript enemy = TestScene.Park(TestScene.AliveEnemies()[0], 4, 0);
         enemy.startingHealth = enemy.currentHealth = 100;
 
         Shoot();

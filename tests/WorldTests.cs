@@ -11,13 +11,6 @@ public class WorldTests
         TestScene.Run("wait 1", "press GameManager.StartGame", "wait 0.5");
     }
 
-    static void Die()
-    {
-        GameManager.currentPlayerHealth = 1;
-        GameManager.invincibilityDuration = 0;
-        PlayerScript.instance.DamagePlayer(1, Scene.EnemyPool);
-    }
-
     [Fact]
     public void ADoorOpensWithAKeyOfItsTierOnlyAtTheDoorAndStaysOpenAfterARestart()
     {
@@ -71,7 +64,7 @@ public class WorldTests
     public void TheEndScreenShowsTheSignedInPlayersBestRoundOnTheLeaderboard()
     {
         StartGame((DataManager.hiscoreSaveString, 3));
-        Die();
+        TestScene.Die();
         string screen = TestScene.Run("wait 1", "screen");
         Assert.Contains("endScreenLeaderboardScoreText1: 3", screen);
         Assert.Contains("endScreenLeaderboardMyScoreText: 3", screen);
@@ -83,7 +76,7 @@ public class WorldTests
     {
         StartGame();
         TestScene.Run("move 1 0", "aim 0 1", "wait 0.5");
-        Die();
+        TestScene.Die();
         TestScene.Run("press GameManager.CloseEndScreen", "press GameManager.StartGame", "wait 1");
         Assert.Equal("Player: 0 0", TestScene.Run("where Player"));
         Assert.False(GameManager.aiming);
