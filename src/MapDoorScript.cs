@@ -25,11 +25,15 @@ public class MapDoorScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs for any collider leaving, not only the player, so an exiting enemy or projectile also
-    /// hides the prompt.
+    /// Runs only for the player leaving, as the enter does, so an exiting enemy or projectile leaves
+    /// the prompt up.
     /// </summary>
     void OnTriggerExit2D(Collider2D col)
     {
+        if (col.gameObject.tag != "Player")
+        {
+            return;
+        }
         MapManager.instance.DisableWorldOpenElement();
         AudioManager.instance.HideWorldUiSound();
         QuickMenuScript.instance.HideIngameCollectibles();

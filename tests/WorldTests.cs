@@ -26,7 +26,12 @@ public class WorldTests
         GameManager.instance.playerHolder.transform.position = Vector3.zero;
         Assert.Equal(refused, TestScene.Run("wait 0.1", "press MapManager.UnlockArea"));
 
+        // An enemy crossing the door's trigger while the player stands there leaves the prompt up.
         GameManager.instance.playerHolder.transform.position = gate.transform.position;
+        TestScene.Run("wait 2.5");
+        EnemyScript enemy = TestScene.Park(TestScene.AliveEnemies()[0], gate.transform.position.x + 2, gate.transform.position.y);
+        TestScene.Run("wait 0.1");
+        TestScene.Park(enemy, 0, -20);
         string screen = TestScene.Run("wait 0.1", "press MapManager.UnlockArea", "screen");
         Assert.Contains("NEW AREA UNLOCKED", screen);
         Assert.Equal('b', PlayerPrefs.GetString("Map0doors")[2]);
