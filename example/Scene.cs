@@ -635,7 +635,8 @@ public static class Scene
         Button(Obj("itemSelectorCloseButton", items.itemSelectorScreen.transform), items, "CloseItemSelectorScreen");
         items.itemSelectorScreen.SetActive(false);
 
-        // Inspector data: index 0 is "no item"; item n sits at list child n-1 and unlocks at round 2n.
+        // Inspector data: index 0 is "no item"; item n sits at list child n-1 and unlocks at round 2n, but the last
+        // after finding one silo mark.
         // Boost types are the ones the scripts ask for.
         items.itemNames.AddRange(new[] { "None", "Frost Charm", "Field Kit", "Shadow Cloak", "Sticky Pin", "Shock Pin", "Mine Kit" });
         items.itemDescriptions.AddRange(new[] { "", "Enemies move slower", "Medkits heal more", "Enemies notice you later",
@@ -643,8 +644,8 @@ public static class Scene
         items.itemBoostTypes.AddRange(new[] { "None", "EnemySlow", "Medkit", "Sneaky", "GrenadeSlow", "GrenadeStun", "MineBuff" });
         items.itemBoostAmounts.AddRange(new[] { 0f, 0.1f, 1f, 0.2f, 1f, 1f, 1f });
         items.itemSprites.AddRange(Sprites("itemSprite", Items + 1));
-        items.itemRoundRequirements.AddRange(new[] { 0, 2, 4, 6, 8, 10, 12 });
-        items.itemRequirementTypes.AddRange(new[] { "Round", "Round", "Round", "Round", "Round", "Round", "Round" });
+        items.itemRoundRequirements.AddRange(new[] { 0, 2, 4, 6, 8, 10, 1 });
+        items.itemRequirementTypes.AddRange(new[] { "Round", "Round", "Round", "Round", "Round", "Round", "Silo" });
     }
 
     static void BuildCharacters(CharacterManager characters)

@@ -419,7 +419,7 @@ public class AudioManager : MonoBehaviour
             volume1 = 0.1f;
         }
 
-        mainSource.PlayOneShot(mineSound, 0.7f);
+        mainSource.PlayOneShot(mineSound, volume1);
     }
 
     public void MineDropSound()

@@ -472,6 +472,7 @@ public class EnemyScript : MonoBehaviour
                     {                        
                         enemyHandAnimator.SetInteger("State", 1); // enemyDie
                         healthBarSecondHolder.SetActive(false);
+                        bossArrowHolder.SetActive(false);
                         GameManager.instance.HandleKillFeed(sourceWeaponIndex);
                         GameManager.instance.HandlePlayerCounter(-1);
                         AudioManager.instance.EnemyDieSound();
@@ -497,7 +498,6 @@ public class EnemyScript : MonoBehaviour
                     if (thisEnemyIsBoss && bossSpecialIsActivated == true)
                     {
                         EndBossAbility();
-                        bossArrowHolder.SetActive(false);
                     }
 
                     thisEnemyIsAlive = false;

@@ -120,6 +120,10 @@ public class ItemManager : MonoBehaviour
             {
                 playerHasAccessToItem = true;
             }            
+            if (entryRequirementType == "Silo" && currentSiloMarks >= itemRoundRequirements[entryIndex])
+            {
+                playerHasAccessToItem = true;
+            }
             
             //color of item back panel
             if ((entryIndex - 1) % 2 == 0)
@@ -182,7 +186,7 @@ public class ItemManager : MonoBehaviour
                 entry.GetChild(0).GetChild(3).gameObject.SetActive(false);
                 entry.GetChild(0).GetChild(4).gameObject.SetActive(true);
                 // The same requirement number is shown for every type, so for "Silo" items
-                // itemRoundRequirements holds the count shown.
+                // itemRoundRequirements holds the number of silo marks needed.
                 entry.GetChild(0).GetChild(4).GetChild(2).GetComponent<Text>().text = itemRoundRequirements[entryIndex] + "";
                 if (entryRequirementType == "Round")
                 {
@@ -214,6 +218,10 @@ public class ItemManager : MonoBehaviour
         // itemIndex is an item index, already shifted by one from the list entry index.
         string entryRequirementType = itemRequirementTypes[itemIndex];
         if (entryRequirementType == "Round" && PlayerPrefs.GetInt(DataManager.hiscoreSaveString) >= itemRoundRequirements[itemIndex])
+        {
+            isReqItemUnlocked = true;
+        }
+        if (entryRequirementType == "Silo" && PlayerPrefs.GetInt(DataManager.siloMarksSaveString) >= itemRoundRequirements[itemIndex])
         {
             isReqItemUnlocked = true;
         }

@@ -624,13 +624,16 @@ public class LootManager : MonoBehaviour
 
 		#endregion
 		#region Handle Slot Check Availabilities
-		if (currentSlot1type == "Empty" || currentSlot1type == entryLootType) 
+		// A slot already showing this type takes it; an empty slot is claimed only when none does.
+		bool typeShown = currentSlot1type == entryLootType || currentSlot2type == entryLootType || currentSlot3type == entryLootType
+			|| currentSlot4type == entryLootType || currentSlot5type == entryLootType;
+		if ((currentSlot1type == "Empty" && !typeShown) || currentSlot1type == entryLootType) 
 		{
 			canDoInSlot = true;
 			//do function for slot 1
 			currentSlot1type = entryLootType;
 		}
-		if (currentSlot2type == "Empty" || currentSlot2type == entryLootType) 
+		if ((currentSlot2type == "Empty" && !typeShown) || currentSlot2type == entryLootType) 
 		{
 			if (canDoInSlot == false) 
 			{
@@ -639,7 +642,7 @@ public class LootManager : MonoBehaviour
 				currentSlot2type = entryLootType;
 			}
 		}
-		if (currentSlot3type == "Empty" || currentSlot3type == entryLootType)
+		if ((currentSlot3type == "Empty" && !typeShown) || currentSlot3type == entryLootType)
 		{
 			if (canDoInSlot == false) 
 			{
@@ -648,7 +651,7 @@ public class LootManager : MonoBehaviour
 				currentSlot3type = entryLootType;
 			}
 		}
-		if (currentSlot4type == "Empty" || currentSlot4type == entryLootType)
+		if ((currentSlot4type == "Empty" && !typeShown) || currentSlot4type == entryLootType)
 		{
 			if (canDoInSlot == false) 
 			{
@@ -657,7 +660,7 @@ public class LootManager : MonoBehaviour
 				currentSlot4type = entryLootType;
 			}
 		}
-		if (currentSlot5type == "Empty" || currentSlot5type == entryLootType)
+		if ((currentSlot5type == "Empty" && !typeShown) || currentSlot5type == entryLootType)
 		{
 			if (canDoInSlot == false)
 			{

@@ -123,9 +123,10 @@ public class MapManager : MonoBehaviour
         {
             GameManager.instance.WriteSaveString(false, "b", sourceObject.transform.GetSiblingIndex(), "Map1silos", map1siloMarksHolder);
         }
+        // Items that unlock after finding silo marks read this count.
+        PlayerPrefs.SetInt(DataManager.siloMarksSaveString, RequestSiloMarkTotalAmount(false));
 
-        // Example: with "bab" for map 0 and "b" for map 1 the alert reads "3/3", since the total
-        // counts only map 0's length while looted counts both maps.
+        // Example: with "bab" for map 0 and "b" for map 1 the alert reads "3/4".
         GameManager.instance.ShowMidGameAlert(RequestSiloMarkTotalAmount(false) + "/" + RequestSiloMarkTotalAmount(true) + " SILO MARKS");
 
     }
@@ -133,7 +134,7 @@ public class MapManager : MonoBehaviour
 
 	/// <summary>
 	/// With total false, returns looted marks ("b" characters) across both maps; with total true,
-	/// returns the length of the map 0 string only. An absent key yields an empty string and 0.
+	/// returns the length of both maps' strings. An absent key yields an empty string and 0.
 	/// </summary>
 	public int RequestSiloMarkTotalAmount(bool total)
     {
@@ -157,11 +158,10 @@ public class MapManager : MonoBehaviour
                 {
                     amount++;
                 }
+                sizeAmount++;
             }
             if (total)
             {
-                // The size is counted only in the map 0 loop, so map 1 marks never add to the
-                // total.
                 amount = sizeAmount; 
             }
         }
@@ -223,13 +223,17 @@ public class MapManager : MonoBehaviour
 	}
 
     /// <summary>
-    /// Only map 0 is handled; on map 1 the crate holder keeps its previous value.
+    /// Crates spawn in the selected map's crate holder.
     /// </summary>
     public void UpdateCurrentMapHolders()
     {
         if (selectedMapNumber == 0)
         {
 			currentCrateSpawnPositionsHolder = map0masterHolder.GetComponent<MapScript>().crateSpawnPositionsHolder;
+        }
+        if (selectedMapNumber == 1)
+        {
+			currentCrateSpawnPositionsHolder = map1masterHolder.GetComponent<MapScript>().crateSpawnPositionsHolder;
         }
     }
 
@@ -277,23 +281,23 @@ public class MapManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the chosen map and applies the saved door states. With withKey, opened blocks animate
-	/// and lose their colliders; without it, for example on load, they are simply deactivated. Only
-	/// map 0's blocks are processed, yet the scan always runs.
+	/// Shows the chosen map and applies the saved door states. With withKey, the block just unlocked
+	/// animates and loses its colliders; other opened blocks, and all of them without withKey, for
+	/// example on load, are simply deactivated. The scan always runs.
 	/// </summary>
 	public void UpdateMap(int mapNumber, bool withKey)
 	{
-        if (mapNumber == 0)
+        if (mapNumber == 0 || mapNumber == 1)
 		{
-            string blockStringArray = PlayerPrefs.GetString("Map0doors");
-            map0masterHolder.SetActive(true);
-            map1masterHolder.SetActive(false);
-            foreach (Transform childBlockEntry in map0blocksHolder.transform)
+            string blockStringArray = PlayerPrefs.GetString(mapNumber == 0 ? "Map0doors" : "Map1doors");
+            map0masterHolder.SetActive(mapNumber == 0);
+            map1masterHolder.SetActive(mapNumber == 1);
+            foreach (Transform childBlockEntry in (mapNumber == 0 ? map0blocksHolder : map1blocksHolder).transform)
             {
 				char c = blockStringArray[childBlockEntry.GetSiblingIndex()];
 				if (c.ToString() == "b")
 				{
-					if (withKey)
+					if (withKey && childBlockEntry.GetSiblingIndex() == currentDoorSelectedForOpening)
 					{
 						Debug.Log(childBlockEntry.name);
 						childBlockEntry.GetComponent<Animation>().Play();

@@ -211,6 +211,14 @@ public class QuickMenuScript : MonoBehaviour
 
 				currentQuickMenuTouchIndex = -1;
 			}
+
+			// A touch the system cancels hides the menu without using an item.
+			if (myTouch.phase == TouchPhase.Canceled && myTouch.fingerId == currentQuickMenuTouchIndex)
+			{
+				HideQuickMenu ();
+
+				currentQuickMenuTouchIndex = -1;
+			}
 		}
 	}
 

@@ -831,7 +831,7 @@ public class ShopManager : MonoBehaviour
         //If we are wanting to replace the item last monetisaion item, check for it's string data to ensure plarer don't see same monetisation screen twice in a row.
         if (itemList.Contains(currentItemSelectedToMonetisationAd))
 		{
-			itemList.Remove(currentItemSelectedToMonetisationAd);
+			itemList.RemoveAll(item => item == currentItemSelectedToMonetisationAd);
 		}
 
         //Check if items to monetize are available and then parse the widgets and links to each one of them to corrent displayed one.

@@ -159,14 +159,18 @@ public class SocialManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// No authentication check here. The callback runs whether or not the increment succeeded, and
-	/// only the diamonds achievement triggers LoadDiamonds.
+	/// No authentication check here. A failed diamonds increment puts its steps back in the upload
+	/// queue, and only a successful increment of the diamonds achievement triggers LoadDiamonds.
 	/// </summary>
 	public void AddToAchievement (string achiString, int amount, bool diamonds) 
 	{
 		PlayGamesPlatform.Instance.IncrementAchievement (achiString, amount, success =>
 		{
-			if (achiString == "DIAMONDS_ACHIEVEMENT_ID") 
+			if (!success && diamonds)
+			{
+				PlayerPrefs.SetInt ("DiaConvToPush", PlayerPrefs.GetInt ("DiaConvToPush") + amount);
+			}
+			if (success && achiString == "DIAMONDS_ACHIEVEMENT_ID") 
 			{
 				LoadDiamonds ();
 			}
@@ -262,7 +266,7 @@ public class SocialManager : MonoBehaviour
 		{
 			AddToAchievement ("DIAMONDS_ACHIEVEMENT_ID", PlayerPrefs.GetInt ("DiaConvToPush"), true);
 
-			// Cleared right after the increment call starts, before its result is known.
+			// Cleared right after the increment call starts; a failed increment queues them again.
 			PlayerPrefs.SetInt ("DiaConvToPush", 0);
 		}
 	}
@@ -310,8 +314,7 @@ public class SocialManager : MonoBehaviour
 			}
 
 			Dictionary<string, string> userNames = new Dictionary<string, string>();
-			// Names load in a second call; every score's userID needs a matching profile, or the
-			// name lookup throws.
+			// Names load in a second call; a score without a matching profile shows no name.
 			Social.LoadUsers(userids.ToArray(), (IUserProfile[] users) => 
 			{
 				for (int j = 0; j < users.Length; j++)
@@ -321,7 +324,8 @@ public class SocialManager : MonoBehaviour
 				for (int i = 0; i < data.Scores.Length; i++) 
 				{
 					IScore score = data.Scores [i];
-					string playerName = userNames [score.userID];
+					string playerName;
+					userNames.TryGetValue (score.userID, out playerName);
 
 					if (i == 0) 
 					{
@@ -354,6 +358,12 @@ public class SocialManager : MonoBehaviour
 			LeaderboardTimeSpan.AllTime,
 			(LeaderboardScoreData data) =>
 			{
+				// A player who has never submitted a score has none to show.
+				if (data.PlayerScore == null)
+				{
+					endScreenHiscoresLoadingObject.SetActive (false);
+					return;
+				}
 				endScreenLeaderboardMyScoreText.text = data.PlayerScore.value + string.Empty;
 
 				int tempRank = data.PlayerScore.rank;

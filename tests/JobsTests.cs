@@ -40,6 +40,22 @@ public class JobsTests
     }
 
     [Fact]
+    public void AnItemUnlockedByFindingASiloMarkIsEquippedAfterTheGameWhereTheMarkWasFound()
+    {
+        // Item 6, "Mine Kit", unlocks after finding one silo mark and sits at list entry 5.
+        Launch();
+        TestScene.Run("press GameManager.StartGame", "wait 0.5");
+        GameManager.instance.playerHolder.transform.position = MapManager.instance.map0siloMarksHolder.transform.GetChild(1).position;
+        Assert.Contains("midGameAlertText: 1/3 SILO MARKS", TestScene.Run("wait 0.1", "screen"));
+        TestScene.Die();
+        TestScene.Run("wait 1", "press GameManager.CloseEndScreen", "press itemSelectionMenu.SetActive true", "wait 0.5",
+            "press ItemEntry5.ClickListElement", "wait 1", "press ItemEntry5.ClickListElement");
+        Assert.Equal("Mine Kit", Shown("ItemEntry5.0.1"));
+        Assert.Equal(6, PlayerPrefs.GetInt("SelIt1"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void AnOwnedHeadPieceWithTheHealthMarkRaisesMaxHealthAndStaysOnAfterARestart()
     {
         // Head piece 1 (armour 2 instead of 1) and mark 1, "Health" +1.

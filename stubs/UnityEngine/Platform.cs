@@ -21,7 +21,8 @@ namespace UnityEngine
     {
         Began = 0,
         Moved = 1,
-        Ended = 3
+        Ended = 3,
+        Canceled = 4
     }
 
     public struct Touch
