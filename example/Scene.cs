@@ -635,8 +635,8 @@ public static class Scene
         Button(Obj("itemSelectorCloseButton", items.itemSelectorScreen.transform), items, "CloseItemSelectorScreen");
         items.itemSelectorScreen.SetActive(false);
 
-        // Inspector data: index 0 is "no item"; item n sits at list child n-1 and unlocks at round 2n, but the last
-        // after finding one silo mark.
+        // Inspector data: index 0 is "no item"; item n sits at list child n-1 and unlocks at round 2n, the last
+        // instead after finding one silo mark.
         // Boost types are the ones the scripts ask for.
         items.itemNames.AddRange(new[] { "None", "Frost Charm", "Field Kit", "Shadow Cloak", "Sticky Pin", "Shock Pin", "Mine Kit" });
         items.itemDescriptions.AddRange(new[] { "", "Enemies move slower", "Medkits heal more", "Enemies notice you later",
