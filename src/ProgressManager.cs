@@ -159,8 +159,7 @@ public class ProgressManager : MonoBehaviour
     /// </summary>
     public void AddRoundToUnlocs(int round)
     {
-        string heyo = "Round" + round.ToString();
-        waitingUnlockStrings.Add(heyo);
+        waitingUnlockStrings.Add("Round" + round.ToString());
     }
 
     /// <summary>
@@ -169,8 +168,7 @@ public class ProgressManager : MonoBehaviour
     /// </summary>
     public void AddLevelToUnlocs(int level)
     {
-        string heyo = "Level" + level.ToString();
-        waitingUnlockStrings.Add(heyo);
+        waitingUnlockStrings.Add("Level" + level.ToString());
     }
 
     public void AddToUnlockLists(string identifierString, int rewardAmount)
@@ -190,58 +188,46 @@ public class ProgressManager : MonoBehaviour
             string identifierString = waitingUnlockStrings[0];
             if (identifierString.Contains("Level"))
             {
-                int _level = 0;
+                int level = 0;
                 // "Level" and "Round" are both five characters, so length 6 means one digit and
                 // length 7 means two. Any other length leaves the value at 0.
                 if (identifierString.Length == 6)
                 {
-                    char s = identifierString[5];
-                    string sentString = s.ToString();
-                    int.TryParse(sentString, out _level);
+                    int.TryParse(identifierString[5].ToString(), out level);
                 }
                 else if (identifierString.Length == 7)
                 {
-                    char s;
-                    string sentString;
-                    s = identifierString[5];
-                    sentString = s.ToString();
-                    sentString += identifierString[6].ToString();
-                    int.TryParse(sentString, out _level);
+                    string sentString = identifierString[5].ToString() + identifierString[6].ToString();
+                    int.TryParse(sentString, out level);
                 }
 
                 // Levels are zero-based here, while rounds subtract one below.
-                string levelUnlockName = levelRewardIdentifiers[_level];
+                string levelUnlockName = levelRewardIdentifiers[level];
 
                 if (levelUnlockName == "Coins")
                 {
-                    GameManager.instance.ModifyCurrency(GetReward("Coins", "Level", _level));
+                    GameManager.instance.ModifyCurrency(GetReward("Coins", "Level", level));
                 }
                 if (levelUnlockName == "Diamonds")
                 {
-                    GameManager.instance.ModifySpecialCurrency(GetReward("Diamonds", "Level", _level));
+                    GameManager.instance.ModifySpecialCurrency(GetReward("Diamonds", "Level", level));
                 }
                 if (levelUnlockName.Contains("WEAPON"))
                 {
-                    int amount = 0;
+                    int weaponIndex = 0;
                     // "WEAPON" is six characters, so the weapon index sits at character 6 and, for
                     // two digits, character 7.
                     if (levelUnlockName.Length == 7)
                     {
-                        char s = levelUnlockName[6];
-                        string sentString = s.ToString();
-                        int.TryParse(sentString, out amount);
+                        int.TryParse(levelUnlockName[6].ToString(), out weaponIndex);
                     }
                     else if (levelUnlockName.Length == 8)
                     {
-                        char s;
-                        string sentString;
-                        s = levelUnlockName[6];
-                        sentString = s.ToString();
-                        sentString += levelUnlockName[7].ToString();
-                        int.TryParse(sentString, out amount);
+                        string sentString = levelUnlockName[6].ToString() + levelUnlockName[7].ToString();
+                        int.TryParse(sentString, out weaponIndex);
                     }
 
-                    HandleNewUnlockAmounts("Weapon", amount);
+                    HandleNewUnlockAmounts("Weapon", weaponIndex);
                 }
 
 
@@ -253,17 +239,11 @@ public class ProgressManager : MonoBehaviour
                 int round = 0;
                 if (identifierString.Length == 6)
                 {
-                    char s = identifierString[5];
-                    string sentString = s.ToString();
-                    int.TryParse(sentString, out round);
+                    int.TryParse(identifierString[5].ToString(), out round);
                 }
                 else if (identifierString.Length == 7)
                 {
-                    char s;
-                    string sentString;
-                    s = identifierString[5];
-                    sentString = s.ToString();
-                    sentString += identifierString[6].ToString();
+                    string sentString = identifierString[5].ToString() + identifierString[6].ToString();
                     int.TryParse(sentString, out round);
                 }
                 // Round 0, from a failed parse, would index -1 here.
@@ -283,17 +263,11 @@ public class ProgressManager : MonoBehaviour
                     // "ITEM" is four characters, so the item index starts at character 4.
                     if (roundUnlockName.Length == 5)
                     {
-                        char s = roundUnlockName[4];
-                        string sentString = s.ToString();
-                        int.TryParse(sentString, out itemIndex);
+                        int.TryParse(roundUnlockName[4].ToString(), out itemIndex);
                     }
                     else if (roundUnlockName.Length == 6)
                     {
-                        char s;
-                        string sentString;
-                        s = roundUnlockName[4];
-                        sentString = s.ToString();
-                        sentString += roundUnlockName[5].ToString();
+                        string sentString = roundUnlockName[4].ToString() + roundUnlockName[5].ToString();
                         int.TryParse(sentString, out itemIndex);
                     }
                     HandleNewUnlockAmounts("Item", itemIndex);
@@ -371,23 +345,6 @@ public class ProgressManager : MonoBehaviour
         }
 
 
-        bool unlocksNotEmpty = false;
-
-        foreach (string s in copyList)
-        {
-            if (s.Contains("Round"))
-            {
-                unlocksNotEmpty = true;
-            }
-        }
-
-        if (waitingUnlockStrings.Count > 0)
-        {
-            if (unlocksNotEmpty)
-            {
-            }
-        }
-       
         foreach (string s in copyList)
         {
             if (s.Contains("Round"))
@@ -494,9 +451,9 @@ public class ProgressManager : MonoBehaviour
                 trans.gameObject.SetActive(true);
                 amountOfActiveRewardElements++;
 
-                string heyo = waitingUnlockStrings[trueIndex];
+                string unlockString = waitingUnlockStrings[trueIndex];
                 // An "Empty" entry keeps its slot in the path but hides all of its content.
-                if (heyo == "Empty")
+                if (unlockString == "Empty")
                 {
                     trans.GetChild(0).GetChild(0).gameObject.SetActive(false);
                 }
@@ -505,7 +462,7 @@ public class ProgressManager : MonoBehaviour
                     trans.GetChild(0).GetChild(0).gameObject.SetActive(true);
                 }
 
-                if (heyo.Contains("Level"))
+                if (unlockString.Contains("Level"))
                 {
                     backgroundImageLeft.color = levelProgressBackgroundColor;
                     backgroundImageTop.color = levelProgressBackgroundColor;
@@ -540,35 +497,29 @@ public class ProgressManager : MonoBehaviour
 
                     trans.GetChild(0).GetChild(0).GetChild(6).GetComponent<Text>().text = "LEVEL UP";
                     int levelNumber = 0;
-                    if (heyo.Length == 6)
+                    if (unlockString.Length == 6)
                     {
-                        char s = heyo[5];
-                        string sentString = s.ToString();
-                        int.TryParse(sentString, out levelNumber);
+                        int.TryParse(unlockString[5].ToString(), out levelNumber);
                     }
-                    else if (heyo.Length == 7)
+                    else if (unlockString.Length == 7)
                     {
-                        char s;
-                        string sentString;
-                        s = heyo[5];
-                        sentString = s.ToString();
-                        sentString += heyo[6].ToString();
+                        string sentString = unlockString[5].ToString() + unlockString[6].ToString();
                         int.TryParse(sentString, out levelNumber);
                     }
 
                     // Stored levels are zero-based, so index 4 shows as "05".
                     int number = levelNumber + 1;
-                    string ohYes = string.Empty;
+                    string numberText = string.Empty;
                     if (number < 10)
                     {
-                        ohYes = "0" + number.ToString();
+                        numberText = "0" + number.ToString();
                     }
                     else
                     {
-                        ohYes = number.ToString();
+                        numberText = number.ToString();
                     }
 
-                    trans.GetChild(0).GetChild(0).GetChild(7).GetComponent<Text>().text = ohYes;
+                    trans.GetChild(0).GetChild(0).GetChild(7).GetComponent<Text>().text = numberText;
                     // Both lists are indexed by the zero-based level, so they must hold at least
                     // as many entries as the highest queued level.
                     trans.GetChild(0).GetChild(0).GetChild(8).GetComponent<Image>().sprite = levelSymbolSprites[levelNumber];
@@ -587,7 +538,7 @@ public class ProgressManager : MonoBehaviour
                     coinGo.SetActive(false);
                     diaGo.SetActive(false);
 
-                    Text whatIs = trans.GetChild(0).GetChild(0).GetChild(5).GetChild(2).GetComponent<Text>();
+                    Text rewardTypeText = trans.GetChild(0).GetChild(0).GetChild(5).GetChild(2).GetComponent<Text>();
 
                     if (theLevReward.Contains("WEAPON"))
                     {
@@ -599,35 +550,33 @@ public class ProgressManager : MonoBehaviour
                         // sprite 0 is shown.
                         if (theLevReward.Length == 7)
                         {
-                            char s = theLevReward[6];
-                            sentString = s.ToString();
+                            sentString = theLevReward[6].ToString();
                         }
                         if (theLevReward.Length == 8)
                         {
-                            char s = theLevReward[6];
-                            sentString = s.ToString();
+                            sentString = theLevReward[6].ToString();
                             sentString += theLevReward[7].ToString();
                         }
                         int.TryParse(sentString, out weaponInt);
                         weaponGo.transform.GetChild(0).GetComponent<Image>().sprite = WeaponManager.instance.weaponUiSprites[weaponInt];
                         GameManager.instance.FixImageSize(weaponGo.transform.GetChild(0).GetComponent<Image>(), 200, 200);
 
-                        whatIs.text = "weapon";
+                        rewardTypeText.text = "weapon";
                     }
                     if (theLevReward == "Coins")
                     {
                         coinGo.SetActive(true);
                         coinGo.transform.GetChild(1).GetComponent<Text>().text = GetReward("Coins", "Level", levelNumber) + string.Empty;
-                        whatIs.text = "coins";
+                        rewardTypeText.text = "coins";
                     }
                     if (theLevReward == "Diamonds")
                     {
                         diaGo.SetActive(true);
                         diaGo.transform.GetChild(1).GetComponent<Text>().text = GetReward("Diamonds", "Level", levelNumber) + string.Empty;
-                        whatIs.text = "diamonds";
+                        rewardTypeText.text = "diamonds";
                     }
                 }
-                if (heyo.Contains("Round"))
+                if (unlockString.Contains("Round"))
                 {
                     backgroundImageLeft.color = roundProgressBackgroundColor;
                     backgroundImageTop.color = roundProgressBackgroundColor;
@@ -661,38 +610,32 @@ public class ProgressManager : MonoBehaviour
 
 
                     int theRound = 0;
-                    if (heyo.Length == 6)
+                    if (unlockString.Length == 6)
                     {
-                        char s = heyo[5];
-                        string sentString = s.ToString();
-                        int.TryParse(sentString, out theRound);
+                        int.TryParse(unlockString[5].ToString(), out theRound);
                     }
-                    else if (heyo.Length == 7)
+                    else if (unlockString.Length == 7)
                     {
-                        char s;
-                        string sentString;
-                        s = heyo[5];
-                        sentString = s.ToString();
-                        sentString += heyo[6].ToString();
+                        string sentString = unlockString[5].ToString() + unlockString[6].ToString();
                         int.TryParse(sentString, out theRound);
                     }
                     // Rounds are stored as their real number, so no +1 is applied, unlike levels.
                     int number = theRound;
-                    string ohYes = string.Empty;
+                    string numberText = string.Empty;
                     if (number < 10)
                     {
-                        ohYes = "0" + number.ToString();
+                        numberText = "0" + number.ToString();
                     }
                     else
                     {
-                        ohYes = number.ToString();
+                        numberText = number.ToString();
                     }
 
-                    trans.GetChild(0).GetChild(0).GetChild(7).GetComponent<Text>().text = ohYes;
+                    trans.GetChild(0).GetChild(0).GetChild(7).GetComponent<Text>().text = numberText;
                     trans.GetChild(0).GetChild(0).GetChild(8).GetComponent<Image>().sprite = crownSprite;
                     GameManager.instance.FixImageSize(trans.GetChild(0).GetChild(0).GetChild(8).GetComponent<Image>(), 50, 50);
 
-                    Text whatIs = trans.GetChild(0).GetChild(0).GetChild(5).GetChild(2).GetComponent<Text>();
+                    Text rewardTypeText = trans.GetChild(0).GetChild(0).GetChild(5).GetChild(2).GetComponent<Text>();
 
                     GameObject itemGo = trans.GetChild(0).GetChild(0).GetChild(5).GetChild(3).gameObject;
                     GameObject coinGo = trans.GetChild(0).GetChild(0).GetChild(5).GetChild(5).gameObject;
@@ -708,37 +651,35 @@ public class ProgressManager : MonoBehaviour
 
                     if (theRoundReward.Contains("ITEM"))
                     {
-                        whatIs.text = "item";
+                        rewardTypeText.text = "item";
                         itemGo.SetActive(true);
-                        int itemAmount = 0;
+                        int itemIndex = 0;
                         string sentString = string.Empty;
                         // Length 5 is "ITEM" plus one digit; length 6 adds a second digit.
                         if (theRoundReward.Length == 5)
                         {
-                            char s = theRoundReward[4];
-                            sentString = s.ToString();
+                            sentString = theRoundReward[4].ToString();
                         }
                         if(theRoundReward.Length == 6)
                         {
-                            char s = theRoundReward[4];
-                            sentString = s.ToString();
+                            sentString = theRoundReward[4].ToString();
                             sentString += theRoundReward[5].ToString();
                         }
-                        int.TryParse(sentString, out itemAmount);
-                        itemGo.transform.GetChild(0).GetComponent<Image>().sprite = ItemManager.instance.itemSprites[itemAmount];
+                        int.TryParse(sentString, out itemIndex);
+                        itemGo.transform.GetChild(0).GetComponent<Image>().sprite = ItemManager.instance.itemSprites[itemIndex];
                         GameManager.instance.FixImageSize(itemGo.transform.GetChild(0).GetComponent<Image>(), 200, 200);
                     }
                     if (theRoundReward == "Coins")
                     {
                         coinGo.SetActive(true);
                         coinGo.transform.GetChild(1).GetComponent<Text>().text = GetReward("Coins", "Round", theRound) + string.Empty;
-                        whatIs.text = "coins";
+                        rewardTypeText.text = "coins";
                     }
                     if (theRoundReward == "Diamonds")
                     {
                         diaGo.SetActive(true);
                         diaGo.transform.GetChild(1).GetComponent<Text>().text = GetReward("Diamonds", "Round", theRound) + string.Empty;
-                        whatIs.text = "diamonds";
+                        rewardTypeText.text = "diamonds";
                     }
 
 
@@ -762,8 +703,7 @@ public class ProgressManager : MonoBehaviour
     {
         if (adjustUnlockPaths)
         {
-            float t = 3f;
-            currentUnlockPathScrollX = Mathf.Lerp(currentUnlockPathScrollX, wantedUnlockPathScrollX, Mathf.Sin(t));
+            currentUnlockPathScrollX = Mathf.Lerp(currentUnlockPathScrollX, wantedUnlockPathScrollX, Mathf.Sin(3f));
 
             unlockPathLevelScrollRect.horizontalNormalizedPosition = currentUnlockPathScrollX;
         }
@@ -795,9 +735,9 @@ public class ProgressManager : MonoBehaviour
             Image backgroundImageRight = trans.GetChild(0).GetChild(0).GetChild(4).GetComponent<Image>();
 
 
-            Image backgroundImageLeft2 = trans.GetChild(0).GetChild(1).GetChild(2).GetChild(0).GetComponent<Image>();
-            Image backgroundImageTop2 = trans.GetChild(0).GetChild(1).GetChild(3).GetComponent<Image>();
-            Image backgroundImageRight2 = trans.GetChild(0).GetChild(1).GetChild(4).GetComponent<Image>();
+            Image roundBackgroundImageLeft = trans.GetChild(0).GetChild(1).GetChild(2).GetChild(0).GetComponent<Image>();
+            Image roundBackgroundImageTop = trans.GetChild(0).GetChild(1).GetChild(3).GetComponent<Image>();
+            Image roundBackgroundImageRight = trans.GetChild(0).GetChild(1).GetChild(4).GetComponent<Image>();
 
             bool levelUnlocked = false;
             bool roundUnlocked = false;
@@ -838,15 +778,15 @@ public class ProgressManager : MonoBehaviour
             }
             if (roundUnlocked)
             {
-                backgroundImageLeft2.color = roundProgressBackgroundColor;
-                backgroundImageTop2.color = roundProgressBackgroundColor;
-                backgroundImageRight2.color = roundProgressBackgroundColor;
+                roundBackgroundImageLeft.color = roundProgressBackgroundColor;
+                roundBackgroundImageTop.color = roundProgressBackgroundColor;
+                roundBackgroundImageRight.color = roundProgressBackgroundColor;
             }
             else
             {
-                backgroundImageLeft2.color = greyBackground;
-                backgroundImageTop2.color = greyBackground;
-                backgroundImageRight2.color = greyBackground;
+                roundBackgroundImageLeft.color = greyBackground;
+                roundBackgroundImageTop.color = greyBackground;
+                roundBackgroundImageRight.color = greyBackground;
             }
             // The first row has nothing to its left, so the left connectors of both halves are
             // hidden.
@@ -899,7 +839,7 @@ public class ProgressManager : MonoBehaviour
             diaGo.SetActive(false);
             curGo.SetActive(false);
 
-            Text whatIs = trans.GetChild(0).GetChild(0).GetChild(5).GetChild(2).GetComponent<Text>();
+            Text rewardTypeText = trans.GetChild(0).GetChild(0).GetChild(5).GetChild(2).GetComponent<Text>();
 
             if (theLevReward.Contains("WEAPON"))
             {
@@ -908,13 +848,11 @@ public class ProgressManager : MonoBehaviour
                 string sentString = string.Empty;
                 if (theLevReward.Length == 7)
                 {
-                    char s = theLevReward[6];
-                    sentString = s.ToString();
+                    sentString = theLevReward[6].ToString();
                 }
                 if (theLevReward.Length == 8)
                 {
-                    char s = theLevReward[6];
-                    sentString = s.ToString();
+                    sentString = theLevReward[6].ToString();
                     sentString += theLevReward[7].ToString();
                 }
                 int.TryParse(sentString, out weaponInt);
@@ -930,19 +868,19 @@ public class ProgressManager : MonoBehaviour
 
                 GameManager.instance.FixImageSize(weaponGo.transform.GetChild(0).GetComponent<Image>(), 200, 200);
 
-                whatIs.text = "weapon";
+                rewardTypeText.text = "weapon";
             }
             if (theLevReward == "Coins")
             {
                 coinGo.SetActive(true);
                 coinGo.transform.GetChild(1).GetComponent<Text>().text = GetReward("Coins", "Level", trueIndex) + string.Empty;
-                whatIs.text = "coins";
+                rewardTypeText.text = "coins";
             }
             if (theLevReward == "Diamonds")
             {
                 diaGo.SetActive(true);
                 diaGo.transform.GetChild(1).GetComponent<Text>().text = GetReward("Diamonds", "Level", trueIndex) + string.Empty;
-                whatIs.text = "diamonds";
+                rewardTypeText.text = "diamonds";
             }
 
 
@@ -956,39 +894,37 @@ public class ProgressManager : MonoBehaviour
                 trans.GetChild(0).GetChild(1).GetChild(5).GetChild(1).GetComponent<Text>().text = (trueIndex + 1) + string.Empty;
             }
 
-            Text whatIs2 = trans.GetChild(0).GetChild(1).GetChild(5).GetChild(2).GetComponent<Text>();
+            Text roundRewardTypeText = trans.GetChild(0).GetChild(1).GetChild(5).GetChild(2).GetComponent<Text>();
 
             GameObject itemGo = trans.GetChild(0).GetChild(1).GetChild(5).GetChild(3).gameObject;
-            GameObject roundCurGo = trans.GetChild(0).GetChild(1).GetChild(5).GetChild(4).gameObject;
-            GameObject roundCoinGo = trans.GetChild(0).GetChild(1).GetChild(5).GetChild(5).gameObject;
+            GameObject roundCoinsGo = trans.GetChild(0).GetChild(1).GetChild(5).GetChild(4).gameObject;
+            GameObject roundDiamondsGo = trans.GetChild(0).GetChild(1).GetChild(5).GetChild(5).gameObject;
 
             itemGo.SetActive(false);
-            roundCurGo.SetActive(false);
-            roundCoinGo.SetActive(false);
+            roundCoinsGo.SetActive(false);
+            roundDiamondsGo.SetActive(false);
 
             // Read with trueIndex directly, which is the same entry as round trueIndex+1.
             string roundReward = roundRewardIdentifiers[trueIndex];
             if (roundReward.Contains("ITEM"))
             {
                 itemGo.SetActive(true);
-                whatIs2.text = "item";
-                int itemAmount = 0;
+                roundRewardTypeText.text = "item";
+                int itemIndex = 0;
                 string sentString = string.Empty;
                 if (roundReward.Length == 5)
                 {
-                    char s = roundReward[4];
-                    sentString = s.ToString();
+                    sentString = roundReward[4].ToString();
                 }
                 if (roundReward.Length == 6)
                 {
-                    char s = roundReward[4];
-                    sentString = s.ToString();
+                    sentString = roundReward[4].ToString();
                     sentString += roundReward[5].ToString();
                 }
 
-                int.TryParse(sentString, out itemAmount);
+                int.TryParse(sentString, out itemIndex);
                 Image itemImage = itemGo.transform.GetChild(0).GetComponent<Image>();
-                itemImage.sprite = ItemManager.instance.itemSprites[itemAmount];
+                itemImage.sprite = ItemManager.instance.itemSprites[itemIndex];
                 if (roundUnlocked)
                 {
                     itemImage.color = unlockedColor;
@@ -1004,15 +940,15 @@ public class ProgressManager : MonoBehaviour
             // 5 and 6 as in the level half.
             if (roundReward == "Coins")
             {
-                roundCurGo.SetActive(true);
-                roundCurGo.transform.GetChild(1).GetComponent<Text>().text = GetReward("Coins", "Round", trueIndex + 1) + string.Empty;
-                whatIs2.text = "coins";
+                roundCoinsGo.SetActive(true);
+                roundCoinsGo.transform.GetChild(1).GetComponent<Text>().text = GetReward("Coins", "Round", trueIndex + 1) + string.Empty;
+                roundRewardTypeText.text = "coins";
             }
             if (roundReward == "Diamonds")
             {
-                roundCoinGo.SetActive(true);
-                roundCoinGo.transform.GetChild(1).GetComponent<Text>().text = GetReward("Diamonds", "Round", trueIndex + 1) + string.Empty;
-                whatIs2.text = "diamonds";
+                roundDiamondsGo.SetActive(true);
+                roundDiamondsGo.transform.GetChild(1).GetComponent<Text>().text = GetReward("Diamonds", "Round", trueIndex + 1) + string.Empty;
+                roundRewardTypeText.text = "diamonds";
             }
 
 
@@ -1048,16 +984,16 @@ public class ProgressManager : MonoBehaviour
         {
             // Diamonds pay 0.33 per level or 0.5 per round, truncated. For example, level index 4
             // gives 1.65, which becomes 1, and round 7 gives 3.5, which becomes 3.
-            float amountThatIWant = 1;
+            float diamondAmount = 1;
             if (entryType == "Level")
             {
-                amountThatIWant = 0.33f * entryLevelOrRound;
+                diamondAmount = 0.33f * entryLevelOrRound;
             }
             if (entryType == "Round")
             {
-                amountThatIWant = 0.50f * entryLevelOrRound;
+                diamondAmount = 0.50f * entryLevelOrRound;
             }
-            amount = (int)amountThatIWant;
+            amount = (int)diamondAmount;
 
             // Never less than one diamond. Round 1 gives 0.5, which truncates to 0 and is raised
             // to 1.
