@@ -229,10 +229,9 @@ public class CharacterManager : MonoBehaviour {
 		menuCharacterLegGearImage.sprite = legGearUiSprites [selectedLegPieceIndex];
 		GameManager.instance.FixImageSize (menuCharacterLegGearImage, 200, 200);
 
-		string currentHeadModifier = string.Empty;
 		// Indexing the saved string throws if it is shorter than selectedHeadPieceIndex + 1, or if
 		// the key was never saved, because GetString then returns an empty string.
-		currentHeadModifier = PlayerPrefs.GetString ("HeadModifiers")[selectedHeadPieceIndex].ToString ();
+		string currentHeadModifier = PlayerPrefs.GetString ("HeadModifiers")[selectedHeadPieceIndex].ToString ();
 		string currentHeadRarityWord = RequestRarityWithModifierLetter (currentHeadModifier);
 		Color currentHeadRarityColor = RequestColorWithRarityWord (currentHeadRarityWord);
 		menuCharacterHeadBonusAmountText.text = modifierDescriptionAmounts [allModifiers.IndexOf (currentHeadModifier)];
@@ -242,8 +241,7 @@ public class CharacterManager : MonoBehaviour {
 		menuCharacterHeadBonusDescText.color = currentHeadRarityColor;
 		menuCharacterHeadBonusTypeSymbolImage.color = currentHeadRarityColor;
 		
-		string currentBodyModifier = string.Empty;
-		currentBodyModifier =  PlayerPrefs.GetString ("BodyModifiers")[selectedBodyPieceIndex].ToString ();
+		string currentBodyModifier = PlayerPrefs.GetString ("BodyModifiers")[selectedBodyPieceIndex].ToString ();
 		string currentBodyRarityWord = RequestRarityWithModifierLetter (currentBodyModifier);
 		Color currentBodyRarityColor = RequestColorWithRarityWord (currentBodyRarityWord);
 		menuCharacterBodyBonusAmountText.text = modifierDescriptionAmounts [allModifiers.IndexOf (currentBodyModifier)];
@@ -253,8 +251,7 @@ public class CharacterManager : MonoBehaviour {
 		menuCharacterBodyBonusDescText.color = currentBodyRarityColor;
 		menuCharacterBodyBonusTypeSymbolImage.color = currentBodyRarityColor;
 
-		string currentLegModifier = string.Empty;
-		currentLegModifier =  PlayerPrefs.GetString ("LegModifiers")[selectedLegPieceIndex].ToString ();
+		string currentLegModifier = PlayerPrefs.GetString ("LegModifiers")[selectedLegPieceIndex].ToString ();
 		string currentLegRarityWord = RequestRarityWithModifierLetter (currentLegModifier);
 		Color currentLegRarityColor = RequestColorWithRarityWord (currentLegRarityWord);
 		menuCharacterLegBonusAmountText.text = modifierDescriptionAmounts [allModifiers.IndexOf (currentLegModifier)];
@@ -332,16 +329,12 @@ public class CharacterManager : MonoBehaviour {
 
 			// Each card's sibling index is the position in the saved string. A list with more
 			// children than the string has letters throws here.
-			char headCurrentLetter = headModifierString[index];
-			string currentHeadModifier = headCurrentLetter.ToString();
+			string currentHeadModifier = headModifierString[index].ToString();
 
 			string currentHeadRarityWord = RequestRarityWithModifierLetter (currentHeadModifier);
 			Color currentHeadRarityColor = RequestColorWithRarityWord (currentHeadRarityWord);
 
-			bool owned = false;
-			if (OwnsTheRequestedGearItem ("Head", index)) {
-				owned = true;
-			}
+			bool owned = OwnsTheRequestedGearItem ("Head", index);
 
 			if (owned) {
 				listElement.GetChild (1).GetChild (0).GetChild (2).gameObject.SetActive (true);
@@ -393,15 +386,11 @@ public class CharacterManager : MonoBehaviour {
 
 			int index = listElement.GetSiblingIndex ();
 
-			char bodyCurrentLetter = bodyModifierString[index];
-			string currentbodyModifier = bodyCurrentLetter.ToString();
-			string currentBodyRarityWord = RequestRarityWithModifierLetter (currentbodyModifier);
+			string currentBodyModifier = bodyModifierString[index].ToString();
+			string currentBodyRarityWord = RequestRarityWithModifierLetter (currentBodyModifier);
 			Color currentBodyRarityColor = RequestColorWithRarityWord (currentBodyRarityWord);
 
-			bool owned = false;
-			if (OwnsTheRequestedGearItem ("Body", index)) {
-				owned = true;
-			}
+			bool owned = OwnsTheRequestedGearItem ("Body", index);
 			if (owned) {
 				listElement.GetChild (1).GetChild (0).GetChild (2).gameObject.SetActive (true);
 				listElement.GetChild (1).GetChild (0).GetChild (3).gameObject.SetActive (false);
@@ -414,7 +403,7 @@ public class CharacterManager : MonoBehaviour {
 
 				Image bodyModifierSymbolImage = listElement.GetChild (1).GetChild (0).GetChild (2).GetChild (2).GetComponent<Image> ();
 
-				bodyModifierSymbolImage.sprite = modifierSprites [allModifiers.IndexOf(currentbodyModifier)];
+				bodyModifierSymbolImage.sprite = modifierSprites [allModifiers.IndexOf(currentBodyModifier)];
 				bodyModifierSymbolImage.color = currentBodyRarityColor;
 				GameManager.instance.FixImageSize(bodyModifierSymbolImage, 25, 25);
 
@@ -447,16 +436,12 @@ public class CharacterManager : MonoBehaviour {
 
 			int index = listElement.GetSiblingIndex ();
 
-			char legCurrentLetter = legModifierString[index];
-			string currentLegModifier = legCurrentLetter.ToString();
+			string currentLegModifier = legModifierString[index].ToString();
 
 			string currentLegRarityWord = RequestRarityWithModifierLetter (currentLegModifier);
 			Color currentLegRarityColor = RequestColorWithRarityWord (currentLegRarityWord);
 
-			bool owned = false;
-			if (OwnsTheRequestedGearItem ("Leg", index)) {
-				owned = true;
-			}
+			bool owned = OwnsTheRequestedGearItem ("Leg", index);
 
 			if (owned) {
 				listElement.GetChild (1).GetChild (0).GetChild (2).gameObject.SetActive (true);
@@ -504,8 +489,7 @@ public class CharacterManager : MonoBehaviour {
 	/// defaultModifierColor.
 	/// </summary>
 	public string RequestRarityWithModifierLetter(string letter){
-		string rarity = "Default";
-		return rarity;
+		return "Default";
 	}
 
 	/// <summary>
@@ -548,8 +532,7 @@ public class CharacterManager : MonoBehaviour {
 			currentHeadScrollX = headScrollRect.horizontalNormalizedPosition;
 
 			if (adjustHeadScroll && !draggingHeadScroll) {
-				Vector2 velocity = headScrollRect.velocity;
-				if (Mathf.Abs (velocity.x) < 25f) {
+				if (Mathf.Abs (headScrollRect.velocity.x) < 25f) {
 					// Mathf.Sin(3f) is about 0.141, so each frame closes about 14% of the
 					// remaining gap. For example, from 0.0 toward 0.4 the position is about 0.056
 					// after one frame. The speed depends on frame rate.
@@ -564,8 +547,7 @@ public class CharacterManager : MonoBehaviour {
 			}
 			currentBodyScrollX = bodyScrollRect.horizontalNormalizedPosition;
 			if (adjustBodyScroll && !draggingBodyScroll) {
-				Vector2 velocity = bodyScrollRect.velocity;
-				if (Mathf.Abs (velocity.x) < 25f) {
+				if (Mathf.Abs (bodyScrollRect.velocity.x) < 25f) {
 					currentBodyScrollX = Mathf.Lerp (currentBodyScrollX, wantedBodyScrollX, Mathf.Sin (3f));
 					bodyScrollRect.horizontalNormalizedPosition = currentBodyScrollX;
 				}
@@ -655,14 +637,11 @@ public class CharacterManager : MonoBehaviour {
 	/// Throws if a saved string is shorter than its selected index + 1.
 	/// </summary>
 	public void UpdateCurrentPieceModifierStrings(){
-		char headCurrentLetter = PlayerPrefs.GetString ("HeadModifiers") [selectedHeadPieceIndex];
-		currentHeadPieceModifier = headCurrentLetter.ToString();
+		currentHeadPieceModifier = PlayerPrefs.GetString ("HeadModifiers") [selectedHeadPieceIndex].ToString();
 
-		char bodyCurrentLetter = PlayerPrefs.GetString ("BodyModifiers") [selectedBodyPieceIndex];
-		currentBodyPieceModifier = bodyCurrentLetter.ToString();
+		currentBodyPieceModifier = PlayerPrefs.GetString ("BodyModifiers") [selectedBodyPieceIndex].ToString();
 
-		char legCurrentLetter = PlayerPrefs.GetString ("LegModifiers") [selectedLegPieceIndex];
-		currentLegPieceModifier = legCurrentLetter.ToString();
+		currentLegPieceModifier = PlayerPrefs.GetString ("LegModifiers") [selectedLegPieceIndex].ToString();
 	}
 
 	/// <summary>
@@ -742,8 +721,7 @@ public class CharacterManager : MonoBehaviour {
 		bool owned = false;
 		//----------------
 		if (type == "Head") {
-			char headCurrentLetter = PlayerPrefs.GetString ("HeadOwnage") [index];
-			string currentHeadOwnage = headCurrentLetter.ToString();
+			string currentHeadOwnage = PlayerPrefs.GetString ("HeadOwnage") [index].ToString();
 
 			if (currentHeadOwnage == "b") {
 				owned = true;
@@ -751,8 +729,7 @@ public class CharacterManager : MonoBehaviour {
 		}
 		//----------------
 		if (type == "Body") {
-			char bodyCurrentLetter = PlayerPrefs.GetString ("BodyOwnage") [index];
-			string currentBodyOwnage = bodyCurrentLetter.ToString();
+			string currentBodyOwnage = PlayerPrefs.GetString ("BodyOwnage") [index].ToString();
 			if (currentBodyOwnage == "b") {
 				owned = true;
 			}
@@ -835,29 +812,26 @@ public class CharacterManager : MonoBehaviour {
 	/// </summary>
 	public void SetMarkToItem(int markIndex){
 		//marker: PlayerPrefs.GetString("markOwnage")[index] <----- INDEX IS -1 SINCE ELEMENT 0 = NONE
-		string gearType = string.Empty;
 		int index = 0;
-		string modifierString = string.Empty;
+		string modifierSaveKey = string.Empty;
 		GameObject currentGearListContentHolder = null;
-		string newMark = string.Empty;
-
-		newMark = allModifiers [markIndex + 1];
+		string newMark = allModifiers [markIndex + 1];
 
 		if (IsRequestedModifierMarkUnlocked (newMark, -1)) {
 			index = currentIndexSelectedForReforging;
 			if (currentGearTypeSelectedForReforging == "Head") {
-				modifierString = "HeadModifiers";
+				modifierSaveKey = "HeadModifiers";
 				currentGearListContentHolder = headGearListContentHolder;
 				headAssignMarkAnim.Stop ();
 				headAssignMarkAnim.Play ();
 			}
 			if (currentGearTypeSelectedForReforging == "Body") {
-				modifierString = "BodyModifiers";
+				modifierSaveKey = "BodyModifiers";
 				currentGearListContentHolder = bodyGearListContentHolder;
 				bodyAssignMarkAnim.Play ();
 			}
 			if (currentGearTypeSelectedForReforging == "Leg") {
-				modifierString = "LegModifiers";
+				modifierSaveKey = "LegModifiers";
 				currentGearListContentHolder = legGearListContentHolder;
 				legAssignMarkAnim.Play ();
 			}
@@ -865,8 +839,6 @@ public class CharacterManager : MonoBehaviour {
 				// If the mark is on an equipped piece, the first piece carrying it in each slot is
 				// reset to "a" before the mark is written to the chosen piece.
 				if (IsRequestedModifierInUse (null, markIndex + 1)) {
-					string requestedModifierId = newMark;
-
 					int headIndex = -1;
 					int bodyIndex = -1;
 					int legIndex = -1;
@@ -878,8 +850,7 @@ public class CharacterManager : MonoBehaviour {
 					// -1.
 					foreach (char headCharacter in headModifierString) {
 						headIndex ++;
-					char headCurrentLetter = headCharacter;
-					string currentHeadModifier = headCurrentLetter.ToString();
+					string currentHeadModifier = headCharacter.ToString();
 						if (currentHeadModifier == newMark) {
 							break;
 						}
@@ -893,8 +864,7 @@ public class CharacterManager : MonoBehaviour {
 					string bodyModifierString = PlayerPrefs.GetString ("BodyModifiers");
 					foreach (char bodyCharacter in bodyModifierString) {
 					bodyIndex ++;	
-					char bodyCurrentLetter = bodyCharacter;
-					string currentBodyModifier = bodyCurrentLetter.ToString();
+					string currentBodyModifier = bodyCharacter.ToString();
 						if (currentBodyModifier == newMark) {
 							break;
 						}
@@ -907,8 +877,7 @@ public class CharacterManager : MonoBehaviour {
 					string legModifierString = PlayerPrefs.GetString ("LegModifiers");
 					foreach (char legCharacter in legModifierString) {
 					legIndex ++;	
-					char legCurrentLetter = legCharacter;
-					string currentLegModifier = legCurrentLetter.ToString();
+					string currentLegModifier = legCharacter.ToString();
 						if (currentLegModifier == newMark) {
 							break;
 						}
@@ -938,7 +907,7 @@ public class CharacterManager : MonoBehaviour {
 				}
 			// Written after the clearing step, so the chosen piece keeps the mark even when it was
 			// one of the cleared pieces.
-			GameManager.instance.WriteSaveString (false, newMark, index, modifierString, currentGearListContentHolder);
+			GameManager.instance.WriteSaveString (false, newMark, index, modifierSaveKey, currentGearListContentHolder);
 			UpdateCurrentPieceModifierStrings ();
 			UpdateMenuCharacterVisuals ();
 			AudioManager.instance.AssignMarkSound ();
@@ -950,9 +919,7 @@ public class CharacterManager : MonoBehaviour {
 	}
 
 	public int RequestModifierIndexWithLetter(string entryLetter){
-		int requestedIndex = 0;
-		requestedIndex = allModifiers.IndexOf (entryLetter);
-		return requestedIndex;
+		return allModifiers.IndexOf (entryLetter);
 	}
 
 	/// <summary>
@@ -961,24 +928,20 @@ public class CharacterManager : MonoBehaviour {
 	/// </summary>
 	public bool IsRequestedModifierInUse(string entryMarkLetter, int index){
 		bool inUse = false;
-		string currentMarkInUse;
-		currentMarkInUse = allModifiers [index];
+		string currentMarkInUse = allModifiers [index];
 
 		//lookup of head gear
-		char headCurrentLetter = PlayerPrefs.GetString ("HeadModifiers") [selectedHeadPieceIndex];
-		string currentHeadModifier = headCurrentLetter.ToString();
+		string currentHeadModifier = PlayerPrefs.GetString ("HeadModifiers") [selectedHeadPieceIndex].ToString();
 		if (currentHeadModifier == currentMarkInUse) {
 			inUse = true;
 		}
 		//lookup of body gear
-		char bodyCurrentLetter = PlayerPrefs.GetString ("BodyModifiers") [selectedBodyPieceIndex];
-		string currentBodyModifier = bodyCurrentLetter.ToString();
+		string currentBodyModifier = PlayerPrefs.GetString ("BodyModifiers") [selectedBodyPieceIndex].ToString();
 		if (currentBodyModifier == currentMarkInUse) {
 			inUse = true;
 		}
 		//lookup of leg gear
-		char legCurrentLetter = PlayerPrefs.GetString ("LegModifiers") [selectedLegPieceIndex];
-		string currentLegModifier = legCurrentLetter.ToString();
+		string currentLegModifier = PlayerPrefs.GetString ("LegModifiers") [selectedLegPieceIndex].ToString();
 		if (currentLegModifier == currentMarkInUse) {
 			inUse = true;
 		}
@@ -989,10 +952,8 @@ public class CharacterManager : MonoBehaviour {
 	/// Takes the mark letter from position 8 of the loot type, so shorter strings throw.
 	/// </summary>
 	public bool IsRequestedModifierUnlockedLootType(string lootType){
-		bool owned = false;
 		string markId = lootType [8].ToString ();
-		owned = IsRequestedModifierMarkUnlocked (markId, 0);
-		return owned;
+		return IsRequestedModifierMarkUnlocked (markId, 0);
 	}
 
 	/// <summary>
