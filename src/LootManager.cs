@@ -220,7 +220,6 @@ public class LootManager : MonoBehaviour
 
 	public string RequestKeyLootWithEnemySource(string source)
 	{
-		string loot = string.Empty;
 		string actualLoot = "Key";
 		if (source.Contains ("1")) 
 		{
@@ -242,12 +241,10 @@ public class LootManager : MonoBehaviour
 		{
 			actualLoot = actualLoot + "5";
 		}
-		loot = actualLoot;
-		return loot;
+		return actualLoot;
 	}
 	public string RequestModifierLootForPreLoot()
 	{
-		string loot = string.Empty;
 		string actualLoot = "Modifier";
 		List<string> available = new List<string> ();
 		foreach (string item in CharacterManager.instance.allModifiers) 
@@ -255,12 +252,10 @@ public class LootManager : MonoBehaviour
 			available.Add (item);
 		}
 		actualLoot = actualLoot + available [UnityEngine.Random.Range (0,available.Count)];
-		loot = actualLoot;
-		return loot;
+		return actualLoot;
 	}
 	public string RequestModifierLootWithEnemySource(string source)
 	{
-		string loot = string.Empty;
 		string actualLoot = "Modifier";
 		List<string> available = new List<string> ();
 		if (source.Contains ("1")) 
@@ -314,16 +309,11 @@ public class LootManager : MonoBehaviour
 			}
 		}
 		actualLoot = actualLoot + available [UnityEngine.Random.Range (0,available.Count)];
-		loot = actualLoot;
-		return loot;
+		return actualLoot;
 	}
 	public string RequestGearLootWithEnemySource (string source) 
 	{
-		string loot = string.Empty;
 		int whichGear = UnityEngine.Random.Range (0,3);
-		if(source.Contains("Boss"))
-		{
-		}
 		string actualLoot = string.Empty;
 		//Item Types: 0 = Leg. 1 = Body. 2 = Head
 		if(whichGear == 0)
@@ -359,8 +349,7 @@ public class LootManager : MonoBehaviour
 		{
 			actualLoot = actualLoot + "5";
 		}
-		loot = actualLoot;
-		return loot;
+		return actualLoot;
 	}
 	public Sprite RequestSpriteWithLootId(string lootId)
 	{
@@ -410,20 +399,20 @@ public class LootManager : MonoBehaviour
 		}
 		if (lootId.Contains ("Modifier")) 
 		{
-			string modifierId = lootId [8].ToString ();
-			result = CharacterManager.instance.modifierSprites [CharacterManager.instance.RequestModifierIndexWithLetter (modifierId)];
+			string modifierLetter = lootId [8].ToString ();
+			result = CharacterManager.instance.modifierSprites [CharacterManager.instance.RequestModifierIndexWithLetter (modifierLetter)];
 		}
 		return result;
 	}
 
 	public void PickUpModifierItem(string lootId)
 	{
-		string modifierId = lootId [8].ToString();
-		int itemId = CharacterManager.instance.RequestModifierIndexWithLetter (modifierId);
-		if (CharacterManager.instance.IsRequestedModifierMarkUnlocked(null, itemId-1) == false) {
-			ProgressManager.instance.HandleNewUnlockAmounts ("Modifier", itemId - 1);
+		string modifierLetter = lootId [8].ToString();
+		int modifierIndex = CharacterManager.instance.RequestModifierIndexWithLetter (modifierLetter);
+		if (CharacterManager.instance.IsRequestedModifierMarkUnlocked(null, modifierIndex-1) == false) {
+			ProgressManager.instance.HandleNewUnlockAmounts ("Modifier", modifierIndex - 1);
 		}
-        GameManager.instance.WriteSaveString(false, "b", itemId - 1, "MarkOwnage", CharacterManager.instance.modifierListContentHolder);
+        GameManager.instance.WriteSaveString(false, "b", modifierIndex - 1, "MarkOwnage", CharacterManager.instance.modifierListContentHolder);
 	}
 	public void PickUpKeypartItem(string lootId)
 	{
@@ -485,18 +474,18 @@ public class LootManager : MonoBehaviour
 	public void SpawnKeyForEnemy(Vector2 spawnLocation, string source)
 	{
 	
-		int convert = UnityEngine.Random.Range (0, 101);
+		int dropRoll = UnityEngine.Random.Range (0, 101);
 		if (source.Contains ("Boss")) {
-			convert = UnityEngine.Random.Range (0, 3);
+			dropRoll = UnityEngine.Random.Range (0, 3);
 		}
 			
-		if (convert == 0) {
+		if (dropRoll == 0) {
 
-			foreach (Transform object2 in ingameLootHolder.transform)
+			foreach (Transform lootObject in ingameLootHolder.transform)
 			{
-				if (object2.gameObject.activeInHierarchy == false)
+				if (lootObject.gameObject.activeInHierarchy == false)
 				{
-					object2.GetComponent<LootObjectScript> ().ResetLoot (spawnLocation, source, false, true, false);
+					lootObject.GetComponent<LootObjectScript> ().ResetLoot (spawnLocation, source, false, true, false);
 					break;
 				}
 			}
@@ -504,32 +493,32 @@ public class LootManager : MonoBehaviour
 	}
 	public void SpawnModifierForEnemy(Vector2 spawnLocation, string source)
 	{
-		int convert = UnityEngine.Random.Range (0, 45);
+		int dropRoll = UnityEngine.Random.Range (0, 45);
 		bool isHelpDrop = false;
 		if (PlayerPrefs.GetInt (DataManager.totalKillsSave) == randomModifierHelpAmount && !PlayerPrefs.HasKey ("PHModifier")) {
 			PlayerPrefs.SetInt ("PHModifier", 1);
-			convert = 0;
+			dropRoll = 0;
 			isHelpDrop = true;
 		}
 		if (source.Contains ("1")) {
-			convert = UnityEngine.Random.Range (0, 45);
+			dropRoll = UnityEngine.Random.Range (0, 45);
 		} else if (source.Contains ("2")) {
-			convert = UnityEngine.Random.Range (0, 40);
+			dropRoll = UnityEngine.Random.Range (0, 40);
 		} else if (source.Contains ("3")) {
-			convert = UnityEngine.Random.Range (0, 35);
+			dropRoll = UnityEngine.Random.Range (0, 35);
 		} else {
-			convert = UnityEngine.Random.Range (0, 30);
+			dropRoll = UnityEngine.Random.Range (0, 30);
 		}
 		if (source.Contains ("Boss") || isHelpDrop) {
-			convert = 0;
+			dropRoll = 0;
 		}
-		if (convert == 0) {
+		if (dropRoll == 0) {
             
-			foreach (Transform object2 in ingameLootHolder.transform)
+			foreach (Transform lootObject in ingameLootHolder.transform)
 			{
-				if (object2.gameObject.activeInHierarchy == false)
+				if (lootObject.gameObject.activeInHierarchy == false)
 				{
-					object2.GetComponent<LootObjectScript> ().ResetLoot (spawnLocation, source, false, false, true);
+					lootObject.GetComponent<LootObjectScript> ().ResetLoot (spawnLocation, source, false, false, true);
 					break;
 				}
 			}
@@ -537,34 +526,34 @@ public class LootManager : MonoBehaviour
 	}
 	public void SpawnGearForEnemy(Vector2 spawnLocation, string source)
 	{
-		int convert = UnityEngine.Random.Range (0, 90);
+		int dropRoll = UnityEngine.Random.Range (0, 90);
 		bool isHelpDrop = false;
 		if (PlayerPrefs.GetInt (DataManager.totalKillsSave) == randomGearHelpAmount && !PlayerPrefs.HasKey ("PHGear")) {
 			PlayerPrefs.SetInt ("PHGear", 1);
-			convert = 0;
+			dropRoll = 0;
 			isHelpDrop = true;
 		}
 		if (source.Contains ("1")) {
-			convert = UnityEngine.Random.Range (0, 90);
+			dropRoll = UnityEngine.Random.Range (0, 90);
 		} else if (source.Contains ("2")) {
-			convert = UnityEngine.Random.Range (0, 85);
+			dropRoll = UnityEngine.Random.Range (0, 85);
 		} else if (source.Contains ("3")) {
-			convert = UnityEngine.Random.Range (0, 80);
+			dropRoll = UnityEngine.Random.Range (0, 80);
 		} else {
-			convert = UnityEngine.Random.Range (0, 75);
+			dropRoll = UnityEngine.Random.Range (0, 75);
 		}
 		if (source.Contains ("Boss") || isHelpDrop)
 		{
-			convert = 0;
+			dropRoll = 0;
 		}
-		if (convert == 0) {
+		if (dropRoll == 0) {
 
 
-			foreach (Transform object2 in ingameLootHolder.transform)
+			foreach (Transform lootObject in ingameLootHolder.transform)
 			{
-				if (object2.gameObject.activeInHierarchy == false)
+				if (lootObject.gameObject.activeInHierarchy == false)
 				{
-					object2.GetComponent<LootObjectScript> ().ResetLoot (spawnLocation, source, true, false, false);
+					lootObject.GetComponent<LootObjectScript> ().ResetLoot (spawnLocation, source, true, false, false);
 					break;
 				}
 			}
@@ -586,11 +575,11 @@ public class LootManager : MonoBehaviour
 		}
 			
 		int amountHandled = 0;
-		foreach (Transform object2 in ingameLootHolder.transform) 
+		foreach (Transform lootObject in ingameLootHolder.transform) 
 		{
-			if (object2.gameObject.activeInHierarchy == false) 
+			if (lootObject.gameObject.activeInHierarchy == false) 
 			{
-				object2.GetComponent<LootObjectScript>().ResetLoot (spawnLocation, source,false,false, false);
+				lootObject.GetComponent<LootObjectScript>().ResetLoot (spawnLocation, source,false,false, false);
 				amountHandled++;
 			}
 
@@ -607,7 +596,7 @@ public class LootManager : MonoBehaviour
 	{
 			
 		int currentValue = 0;
-		bool canDoInSlot = false;
+		bool slotAssigned = false;
 		#region Handle Type Check
 		if (entryLootType.Contains ("Ammo")) 
 		{
@@ -629,42 +618,42 @@ public class LootManager : MonoBehaviour
 			|| currentSlot4type == entryLootType || currentSlot5type == entryLootType;
 		if ((currentSlot1type == "Empty" && !typeShown) || currentSlot1type == entryLootType) 
 		{
-			canDoInSlot = true;
+			slotAssigned = true;
 			//do function for slot 1
 			currentSlot1type = entryLootType;
 		}
 		if ((currentSlot2type == "Empty" && !typeShown) || currentSlot2type == entryLootType) 
 		{
-			if (canDoInSlot == false) 
+			if (slotAssigned == false) 
 			{
-				canDoInSlot = true;
+				slotAssigned = true;
 				//do function for slot 2
 				currentSlot2type = entryLootType;
 			}
 		}
 		if ((currentSlot3type == "Empty" && !typeShown) || currentSlot3type == entryLootType)
 		{
-			if (canDoInSlot == false) 
+			if (slotAssigned == false) 
 			{
-				canDoInSlot = true;
+				slotAssigned = true;
 				//do function for slot 3
 				currentSlot3type = entryLootType;
 			}
 		}
 		if ((currentSlot4type == "Empty" && !typeShown) || currentSlot4type == entryLootType)
 		{
-			if (canDoInSlot == false) 
+			if (slotAssigned == false) 
 			{
-				canDoInSlot = true;
+				slotAssigned = true;
 				//do function for slot 4
 				currentSlot4type = entryLootType;
 			}
 		}
 		if ((currentSlot5type == "Empty" && !typeShown) || currentSlot5type == entryLootType)
 		{
-			if (canDoInSlot == false)
+			if (slotAssigned == false)
 			{
-				canDoInSlot = true;
+				slotAssigned = true;
 				//do function for slot 5
 				currentSlot5type = entryLootType;
 			}
@@ -673,13 +662,13 @@ public class LootManager : MonoBehaviour
 
 		if (currentSlot1type == entryLootType)
 		{
-			int.TryParse (lootPopUpItem1text.text.ToString (), out currentValue);
+			int.TryParse (lootPopUpItem1text.text, out currentValue);
 			currentValue += entryLootAmount;
 			lootPopUpItem1popAnim.Play();
 			lootPopUpItem1text.text = currentValue.ToString ();
 			if (entryLootType == "XP")
 			{
-				lootPopUpItem1text.text = currentValue.ToString()+"";
+				lootPopUpItem1text.text = currentValue.ToString();
 				lootPopUpItem1text.fontSize = 25;
 				lootPopUp1xpHolder.SetActive (true);
 			} else {
@@ -728,13 +717,13 @@ public class LootManager : MonoBehaviour
 		}
 		if (currentSlot2type == entryLootType)
 		{
-			int.TryParse (lootPopUpItem2text.text.ToString (), out currentValue);
+			int.TryParse (lootPopUpItem2text.text, out currentValue);
 			currentValue += entryLootAmount;
 			lootPopUpItem2popAnim.Play();
 			lootPopUpItem2text.text = currentValue.ToString ();
 			if (entryLootType == "XP")
 			{
-				lootPopUpItem2text.text = currentValue.ToString()+"";
+				lootPopUpItem2text.text = currentValue.ToString();
 				lootPopUpItem2text.fontSize = 25;
 				lootPopUp2xpHolder.SetActive (true);
 			} else {
@@ -784,13 +773,13 @@ public class LootManager : MonoBehaviour
 		}
 		if (currentSlot3type == entryLootType)
 		{
-			int.TryParse (lootPopUpItem3text.text.ToString (), out currentValue);
+			int.TryParse (lootPopUpItem3text.text, out currentValue);
 			currentValue += entryLootAmount;
 			lootPopUpItem3popAnim.Play();
 			lootPopUpItem3text.text = currentValue.ToString ();
 			if (entryLootType == "XP")
 			{
-				lootPopUpItem3text.text = currentValue.ToString()+"";
+				lootPopUpItem3text.text = currentValue.ToString();
 				lootPopUpItem3text.fontSize = 25;
 				lootPopUp3xpHolder.SetActive (true);
 			} else {
@@ -838,13 +827,13 @@ public class LootManager : MonoBehaviour
 		}
 		if (currentSlot4type == entryLootType)
 		{
-			int.TryParse (lootPopUpItem4text.text.ToString (), out currentValue);
+			int.TryParse (lootPopUpItem4text.text, out currentValue);
 			currentValue += entryLootAmount;
 			lootPopUpItem4popAnim.Play();
 			lootPopUpItem4text.text = currentValue.ToString ();
 			if (entryLootType == "XP")
 			{
-				lootPopUpItem4text.text = currentValue.ToString()+"";
+				lootPopUpItem4text.text = currentValue.ToString();
 				lootPopUpItem4text.fontSize = 25;
 				lootPopUp4xpHolder.SetActive (true);
 			} else {
@@ -891,13 +880,13 @@ public class LootManager : MonoBehaviour
 		}
 		if (currentSlot5type == entryLootType)
 		{
-			int.TryParse (lootPopUpItem5text.text.ToString (), out currentValue);
+			int.TryParse (lootPopUpItem5text.text, out currentValue);
 			currentValue += entryLootAmount;
 			lootPopUpItem5popAnim.Play();
 			lootPopUpItem5text.text = currentValue.ToString ();
 			if (entryLootType == "XP")
 			{
-				lootPopUpItem5text.text = currentValue.ToString()+"";
+				lootPopUpItem5text.text = currentValue.ToString();
 				lootPopUpItem5text.fontSize = 25;
 				lootPopUp5xpHolder.SetActive (true);
 			} else {
@@ -952,7 +941,7 @@ public class LootManager : MonoBehaviour
 		lootPopUpItem1holderAnimator.SetInteger ("State", 0);
 		yield return new WaitForSeconds (0.25f);
 		currentSlot1type = "Empty";
-		lootPopUpItem1text.text = 0.ToString ();
+		lootPopUpItem1text.text = "0";
 	}
 	IEnumerator DisableItem2()
 	{
@@ -960,7 +949,7 @@ public class LootManager : MonoBehaviour
 		lootPopUpItem2holderAnimator.SetInteger ("State", 0);
 		yield return new WaitForSeconds (0.25f);
 		currentSlot2type = "Empty";
-		lootPopUpItem2text.text = 0.ToString ();
+		lootPopUpItem2text.text = "0";
 	}
 	IEnumerator DisableItem3()
 	{
@@ -968,7 +957,7 @@ public class LootManager : MonoBehaviour
 		lootPopUpItem3holderAnimator.SetInteger ("State", 0);
 		yield return new WaitForSeconds (0.25f);
 		currentSlot3type = "Empty";
-		lootPopUpItem3text.text = 0.ToString ();
+		lootPopUpItem3text.text = "0";
 	}
 	IEnumerator DisableItem4()
 	{
@@ -976,7 +965,7 @@ public class LootManager : MonoBehaviour
 		lootPopUpItem4holderAnimator.SetInteger ("State", 0);
 		yield return new WaitForSeconds (0.25f);
 		currentSlot4type = "Empty";
-		lootPopUpItem4text.text = 0.ToString ();
+		lootPopUpItem4text.text = "0";
 	}
 	IEnumerator DisableItem5()
 	{
@@ -984,7 +973,7 @@ public class LootManager : MonoBehaviour
 		lootPopUpItem5holderAnimator.SetInteger ("State", 0);
 		yield return new WaitForSeconds (0.25f);
 		currentSlot5type = "Empty";
-		lootPopUpItem5text.text = 0.ToString ();
+		lootPopUpItem5text.text = "0";
 	}
      
 	public Sprite specialSprite;
@@ -1020,8 +1009,7 @@ public class LootManager : MonoBehaviour
 		}
 		if (id == "Key") 
 		{
-			int itemId = 0;
-			result = keySpritesWorldDrops [itemId];
+			result = keySpritesWorldDrops [0];
 		}
 		if (id.Contains ("Gear")) 
 		{
@@ -1051,7 +1039,7 @@ public class LootManager : MonoBehaviour
             {
 
                 int chosen = UnityEngine.Random.Range(0, selectedWorldPreLootPositionsHolder.transform.childCount);
-                SpawnLootForEnemy(selectedWorldPreLootPositionsHolder.transform.GetChild(chosen).transform.position, "Pre", "Pre", 0);
+                SpawnLootForEnemy(selectedWorldPreLootPositionsHolder.transform.GetChild(chosen).position, "Pre", "Pre", 0);
             }
         }
 	}
