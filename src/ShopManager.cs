@@ -298,36 +298,36 @@ public class ShopManager : MonoBehaviour
        //Item ID strings are somewhat important
        //each item ID maps to its stored IAP price
 		
-		float chosenFloat = 0;
+		float price = 0;
 		
-        if(entryId == "Weapon2"){chosenFloat = iapPriceWeapon2;}
-		if(entryId == "Weapon3"){chosenFloat = iapPriceWeapon3;}
-		if(entryId == "Weapon4"){chosenFloat = iapPriceWeapon4;}
-		if(entryId == "Item2"){chosenFloat = iapPriceItem2;}
-		if(entryId == "Item3"){chosenFloat = iapPriceItem3;}
-		if(entryId == "Item4"){chosenFloat = iapPriceItem4;}
-		if(entryId == "DoubleXp"){chosenFloat = iapPriceDoubleXp;}
-		if(entryId == "DoubleCoins"){chosenFloat = iapPriceDoubleCoins;}
-		if(entryId == "Diamonds50"){chosenFloat = iapPriceDiamondPack1;}
-		if(entryId == "Diamonds250"){chosenFloat = iapPriceDiamondPack2;}
-		if(entryId == "Diamonds1000"){chosenFloat = iapPriceDiamondPack3;}
+        if(entryId == "Weapon2"){price = iapPriceWeapon2;}
+		if(entryId == "Weapon3"){price = iapPriceWeapon3;}
+		if(entryId == "Weapon4"){price = iapPriceWeapon4;}
+		if(entryId == "Item2"){price = iapPriceItem2;}
+		if(entryId == "Item3"){price = iapPriceItem3;}
+		if(entryId == "Item4"){price = iapPriceItem4;}
+		if(entryId == "DoubleXp"){price = iapPriceDoubleXp;}
+		if(entryId == "DoubleCoins"){price = iapPriceDoubleCoins;}
+		if(entryId == "Diamonds50"){price = iapPriceDiamondPack1;}
+		if(entryId == "Diamonds250"){price = iapPriceDiamondPack2;}
+		if(entryId == "Diamonds1000"){price = iapPriceDiamondPack3;}
         
-		string preCountString = string.Empty;
+		string currencySymbol = string.Empty;
 
 		// Only USD, EUR and GBP get a symbol. For any other currency code the bare number is shown
 		// with no prefix.
-		if(currencyOfPlayer == "USD"){preCountString = "$";}
-		if(currencyOfPlayer == "EUR"){preCountString = "€";}
-		if(currencyOfPlayer == "GBP"){preCountString = "£";}
+		if(currencyOfPlayer == "USD"){currencySymbol = "$";}
+		if(currencyOfPlayer == "EUR"){currencySymbol = "€";}
+		if(currencyOfPlayer == "GBP"){currencySymbol = "£";}
 		
 		// The float is printed with the default ToString, so 0.99 shows as "0.99" but 1.5 shows as
 		// "1.5", not "1.50".
-		string todayTag = preCountString+string.Empty+chosenFloat.ToString();
+		string priceLabel = currencySymbol+price.ToString();
 
         // The threshold also catches prices that were never set, since static floats start at 0.
-        if (chosenFloat <= 0.01f){ todayTag = "N/A"; }  //Really small amount counts as unavailable.
+        if (price <= 0.01f){ priceLabel = "N/A"; }  //Really small amount counts as unavailable.
 
-        return todayTag;
+        return priceLabel;
 
 	}
 
@@ -409,7 +409,7 @@ public class ShopManager : MonoBehaviour
 	public void PurchaseKey(int keyTier)
 	{
 		// Stays 0 unless one of the four tiers succeeds.
-		int keyTierToOpenPurchasePopupWindow = 0;  //key tier whose menu amount gets updated
+		int purchasedKeyTier = 0;  //key tier whose menu amount gets updated
 		bool failedToBuy = false;		//If player cannot purchase keys no menu update happens
 		
 		
@@ -427,7 +427,7 @@ public class ShopManager : MonoBehaviour
 				// previous purchase.
 				MapManager.instance.menuUiKey1AddAnim.Stop();
 				MapManager.instance.menuUiKey1AddAnim.Play();
-				keyTierToOpenPurchasePopupWindow = 1;
+				purchasedKeyTier = 1;
 			}
 			else
 			{
@@ -448,7 +448,7 @@ public class ShopManager : MonoBehaviour
 				AudioManager.instance.KeyPickUpSound();	
 				MapManager.instance.menuUiKey2AddAnim.Stop();
 				MapManager.instance.menuUiKey2AddAnim.Play();
-				keyTierToOpenPurchasePopupWindow = 2;
+				purchasedKeyTier = 2;
 			}
 			else
 			{
@@ -466,7 +466,7 @@ public class ShopManager : MonoBehaviour
 				AudioManager.instance.KeyPickUpSound();	
 				MapManager.instance.menuUiKey3AddAnim.Stop();
 				MapManager.instance.menuUiKey3AddAnim.Play();
-				keyTierToOpenPurchasePopupWindow = 3;
+				purchasedKeyTier = 3;
 			}
 			else
 			{
@@ -484,7 +484,7 @@ public class ShopManager : MonoBehaviour
 				AudioManager.instance.KeyPickUpSound();	
 				MapManager.instance.menuUiKey4AddAnim.Stop();
 				MapManager.instance.menuUiKey4AddAnim.Play();
-				keyTierToOpenPurchasePopupWindow = 4;
+				purchasedKeyTier = 4;
 			}
 			else
 			{
@@ -497,7 +497,7 @@ public class ShopManager : MonoBehaviour
         // 4 failedToBuy stays false, so the update runs with tier 0.
         if (!failedToBuy)
         {
-            MapManager.instance.UpdateMenuKeyAmounts(keyTierToOpenPurchasePopupWindow);
+            MapManager.instance.UpdateMenuKeyAmounts(purchasedKeyTier);
         }
 	}
 
@@ -584,11 +584,11 @@ public class ShopManager : MonoBehaviour
 		}
 
         //Update IAP purchase prices
-        doubleCoinsPriceText.text = 	RequestPriceWithItemId("DoubleCoins") + string.Empty;
-		doubleXpPriceText.text = 		RequestPriceWithItemId("DoubleXp") + string.Empty;
-		diamond50priceText.text = 		RequestPriceWithItemId("Diamonds50") + string.Empty;
-		diamond250priceText.text = 		RequestPriceWithItemId("Diamonds250") + string.Empty;
-		diamond1000priceText.text = 	RequestPriceWithItemId("Diamonds1000") + string.Empty;
+        doubleCoinsPriceText.text = 	RequestPriceWithItemId("DoubleCoins");
+		doubleXpPriceText.text = 		RequestPriceWithItemId("DoubleXp");
+		diamond50priceText.text = 		RequestPriceWithItemId("Diamonds50");
+		diamond250priceText.text = 		RequestPriceWithItemId("Diamonds250");
+		diamond1000priceText.text = 	RequestPriceWithItemId("Diamonds1000");
 		
         //Switch case for Weapon slots in store
 		if (WeaponManager.instance.HasAccessToWeaponSlot(2))
@@ -604,7 +604,7 @@ public class ShopManager : MonoBehaviour
 				else
 				{
                     //Update IAP Price for item
-                    weaponSlotPriceText.text = RequestPriceWithItemId("Weapon4") + string.Empty;							
+                    weaponSlotPriceText.text = RequestPriceWithItemId("Weapon4");							
 					weaponSlot4imagesHolder.SetActive(true);
 					weaponSlotTitleText.text = "4th weapon";
 					weaponSlotDescText.text = "equip four weapons";
@@ -613,7 +613,7 @@ public class ShopManager : MonoBehaviour
 			else
 			{
                 //Update IAP Price for item
-                weaponSlotPriceText.text = RequestPriceWithItemId("Weapon3") + string.Empty;								
+                weaponSlotPriceText.text = RequestPriceWithItemId("Weapon3");								
 				weaponSlot3imagesHolder.SetActive(true);
 				weaponSlotTitleText.text = "3rd weapon";
 				weaponSlotDescText.text = "equip three weapons";
@@ -622,7 +622,7 @@ public class ShopManager : MonoBehaviour
 		else
 		{
             //Update IAP Price for item
-            weaponSlotPriceText.text = RequestPriceWithItemId("Weapon2") + string.Empty;								
+            weaponSlotPriceText.text = RequestPriceWithItemId("Weapon2");								
 			weaponSlot2imagesHolder.SetActive(true);
 			weaponSlotTitleText.text = "2nd weapon";
 			weaponSlotDescText.text = "equip two weapons";
@@ -642,7 +642,7 @@ public class ShopManager : MonoBehaviour
 				else
 				{
                     //Update IAP Price for item
-                    itemSlotPriceText.text = RequestPriceWithItemId("Item4") + string.Empty;											
+                    itemSlotPriceText.text = RequestPriceWithItemId("Item4");											
 					itemSlot4imagesHolder.SetActive(true);
 					itemSlotTitleText.text = "4th item";
 					itemSlotDescText.text = "equip four items";
@@ -651,7 +651,7 @@ public class ShopManager : MonoBehaviour
 			else
 			{
                 //Update IAP Price for item
-                itemSlotPriceText.text = RequestPriceWithItemId("Item3") + string.Empty;	
+                itemSlotPriceText.text = RequestPriceWithItemId("Item3");	
 				itemSlot3imagesHolder.SetActive(true);
 				itemSlotTitleText.text = "3rd item";
 				itemSlotDescText.text = "equip three items";
@@ -660,7 +660,7 @@ public class ShopManager : MonoBehaviour
 		else
 		{
             //Update IAP Price for item
-            itemSlotPriceText.text = RequestPriceWithItemId("Item2") + string.Empty;
+            itemSlotPriceText.text = RequestPriceWithItemId("Item2");
 			itemSlot2imagesHolder.SetActive(true);
 			itemSlotTitleText.text = "2nd item";
 			itemSlotDescText.text = "equip two items";
@@ -756,11 +756,7 @@ public class ShopManager : MonoBehaviour
 		{
 			if (ItemManager.instance.HasAccessToItemSlot(3))
 			{
-				if (ItemManager.instance.HasAccessToItemSlot(4))
-				{
-					{}
-				}
-				else
+				if (!ItemManager.instance.HasAccessToItemSlot(4))
 				{
 					itemList.Add("ItemSlot4");
 				}
@@ -780,11 +776,7 @@ public class ShopManager : MonoBehaviour
 		{
 			if (WeaponManager.instance.HasAccessToWeaponSlot(3))
 			{
-				if (WeaponManager.instance.HasAccessToWeaponSlot(4))
-				{
-					{}
-				}
-				else
+				if (!WeaponManager.instance.HasAccessToWeaponSlot(4))
 				{
 					itemList.Add("WeaponSlot4");
 				}
