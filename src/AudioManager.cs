@@ -409,17 +409,17 @@ public class AudioManager : MonoBehaviour
 
     public void MineSound(float distanceToPlayer)
     {
-        float volume1 = 1 / (distanceToPlayer / 2f);
-        if (volume1 > 0.7f)
+        float volume = 1 / (distanceToPlayer / 2f);
+        if (volume > 0.7f)
         {
-            volume1 = 0.7f;
+            volume = 0.7f;
         }
-        if(volume1 < 0.1f)
+        if(volume < 0.1f)
         {
-            volume1 = 0.1f;
+            volume = 0.1f;
         }
 
-        mainSource.PlayOneShot(mineSound, volume1);
+        mainSource.PlayOneShot(mineSound, volume);
     }
 
     public void MineDropSound()
@@ -787,9 +787,9 @@ public class AudioManager : MonoBehaviour
     {
         // One parachute sound per enemy this round, spaced 0.25 s apart starting at 1.25 s. For
         // example, 10 enemies put the last one at 3.5 s.
-        int zombieAmount = GameManager.totalAmountOfEnemiesThisRound;
+        int enemyAmount = GameManager.totalAmountOfEnemiesThisRound;
         paraDelay = 1;
-        for(int i = 0;  i < zombieAmount;  i++)
+        for(int i = 0;  i < enemyAmount;  i++)
         {
             paraDelay += 0.25f;
             // StartCoroutine runs up to the first yield right away, so each coroutine keeps the
@@ -807,8 +807,8 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     IEnumerator PlaneOrder()
     {
-        planeAnim1.gameObject.transform.position = GameManager.instance.playerHolder.transform.position;
-        planeAnim2.gameObject.transform.position = GameManager.instance.playerHolder.transform.position;
+        planeAnim1.transform.position = GameManager.instance.playerHolder.transform.position;
+        planeAnim2.transform.position = GameManager.instance.playerHolder.transform.position;
 
         planeAnim1.Play();
         mainSource.PlayOneShot(planeSound2, 0.5f);

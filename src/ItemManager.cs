@@ -104,29 +104,29 @@ public class ItemManager : MonoBehaviour
         {
             // Sibling order must match item order; reordering children in the content holder
             // changes which item each entry displays.
-            int entryIndex = entry.GetSiblingIndex();
-            entryIndex++; //since items start from index '1'
+            int itemIndex = entry.GetSiblingIndex();
+            itemIndex++; //since items start from index '1'
 
             // List entry at sibling index N maps to item index N+1, so every per-item list needs
             // one more element than the list has children; element 0 is never shown as a list
             // entry.
-            string entryRequirementType = itemRequirementTypes[entryIndex];            
+            string entryRequirementType = itemRequirementTypes[itemIndex];            
 
             //check if player can use this item
             bool playerHasAccessToItem = false;
             // Matches IsRequestedItemUnlocked; both must change together or the list and the equip
             // checks disagree.
-            if (entryRequirementType == "Round" && currentHiScore >= itemRoundRequirements[entryIndex])
+            if (entryRequirementType == "Round" && currentHiScore >= itemRoundRequirements[itemIndex])
             {
                 playerHasAccessToItem = true;
             }            
-            if (entryRequirementType == "Silo" && currentSiloMarks >= itemRoundRequirements[entryIndex])
+            if (entryRequirementType == "Silo" && currentSiloMarks >= itemRoundRequirements[itemIndex])
             {
                 playerHasAccessToItem = true;
             }
             
             //color of item back panel
-            if ((entryIndex - 1) % 2 == 0)
+            if ((itemIndex - 1) % 2 == 0)
             {
                 //1
                 entry.GetChild(0).GetChild(0).GetComponent<Image>().color = itemSelectionColor2;
@@ -139,7 +139,7 @@ public class ItemManager : MonoBehaviour
 
             //color and sprite of item image
             Image itemImage = entry.GetChild(0).GetChild(2).GetComponent<Image>();
-            itemImage.sprite = itemSprites[entryIndex];
+            itemImage.sprite = itemSprites[itemIndex];
             GameManager.instance.FixImageSize(itemImage, 200, 200);
 
             if (playerHasAccessToItem)
@@ -147,19 +147,19 @@ public class ItemManager : MonoBehaviour
                 itemImage.color = itemOwnedColor;
 
                 //name of item
-                entry.GetChild(0).GetChild(1).GetComponent<Text>().text = itemNames[entryIndex];
+                entry.GetChild(0).GetChild(1).GetComponent<Text>().text = itemNames[itemIndex];
 
                 //item description
                 entry.GetChild(0).GetChild(3).gameObject.SetActive(true);
                 entry.GetChild(0).GetChild(4).gameObject.SetActive(false);
                 entry.GetChild(0).GetChild(3).GetChild(1).GetComponent<Text>().text = "BONUS";
-                entry.GetChild(0).GetChild(3).GetChild(2).GetComponent<Text>().text = itemDescriptions[entryIndex];
+                entry.GetChild(0).GetChild(3).GetChild(2).GetComponent<Text>().text = itemDescriptions[itemIndex];
 
                 //item active or not?
                 string isItemActiveString = "press to equip";
                 // An item counts as active if any of the four slots holds it, including slots the
                 // player cannot currently use.
-                if (selectedItem1index == entryIndex || selectedItem2index == entryIndex || selectedItem3index == entryIndex || selectedItem4index == entryIndex)
+                if (selectedItem1index == itemIndex || selectedItem2index == itemIndex || selectedItem3index == itemIndex || selectedItem4index == itemIndex)
                 {
                     isItemActiveString = "activated";
                     entry.GetChild(0).GetChild(3).GetChild(3).GetComponent<Text>().color = activeColor;
@@ -187,7 +187,7 @@ public class ItemManager : MonoBehaviour
                 entry.GetChild(0).GetChild(4).gameObject.SetActive(true);
                 // The same requirement number is shown for every type, so for "Silo" items
                 // itemRoundRequirements holds the number of silo marks needed.
-                entry.GetChild(0).GetChild(4).GetChild(2).GetComponent<Text>().text = itemRoundRequirements[entryIndex] + "";
+                entry.GetChild(0).GetChild(4).GetChild(2).GetComponent<Text>().text = itemRoundRequirements[itemIndex] + "";
                 if (entryRequirementType == "Round")
                 {
                     entry.GetChild(0).GetChild(4).GetChild(3).GetComponent<Image>().sprite = crownSprite;                  
@@ -778,9 +778,6 @@ public class ItemManager : MonoBehaviour
         //set image size    
         int targetImageSizeX = 120;
         int targetImageSizeY = 60;
-
-        int targetImageSizeX2 = 150;
-        int targetImageSizeY2 = 100;
 
         //setup based on what slots are activated
         if (HasAccessToItemSlot(2))
