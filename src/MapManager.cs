@@ -141,29 +141,26 @@ public class MapManager : MonoBehaviour
         
         int amount = 0;
         int sizeAmount = 0;
-        if (true)
+        foreach (char c in PlayerPrefs.GetString("Map0silos"))
         {
-            foreach (char c in PlayerPrefs.GetString("Map0silos"))
+            if (c.ToString() == "b")
             {
-                if (c.ToString() == "b")
-                {
-                    amount++;
-                }
-                sizeAmount++;
+                amount++;
+            }
+            sizeAmount++;
 
-            }
-            foreach (char c in PlayerPrefs.GetString("Map1silos"))
+        }
+        foreach (char c in PlayerPrefs.GetString("Map1silos"))
+        {
+            if (c.ToString() == "b")
             {
-                if (c.ToString() == "b")
-                {
-                    amount++;
-                }
-                sizeAmount++;
+                amount++;
             }
-            if (total)
-            {
-                amount = sizeAmount; 
-            }
+            sizeAmount++;
+        }
+        if (total)
+        {
+            amount = sizeAmount; 
         }
         return amount;
     }
@@ -246,11 +243,11 @@ public class MapManager : MonoBehaviour
 	{
 		if (selectedMapNumber == 0)
 		{
-			string siloMarkStringArray = PlayerPrefs.GetString("Map0silos");
+			string siloMarkString = PlayerPrefs.GetString("Map0silos");
 
 			foreach (Transform siloMark in map0siloMarksHolder.transform)
 			{
-				char c = siloMarkStringArray[siloMark.GetSiblingIndex()];
+				char c = siloMarkString[siloMark.GetSiblingIndex()];
 				if (c.ToString() == "b")
 				{
 					siloMark.gameObject.SetActive(false);
@@ -263,11 +260,11 @@ public class MapManager : MonoBehaviour
 		}
 		if (selectedMapNumber == 1)
 		{
-			string siloMarkStringArray = PlayerPrefs.GetString("Map1silos");
+			string siloMarkString = PlayerPrefs.GetString("Map1silos");
 
 			foreach (Transform siloMark in map1siloMarksHolder.transform)
 			{
-				char c = siloMarkStringArray[siloMark.GetSiblingIndex()];
+				char c = siloMarkString[siloMark.GetSiblingIndex()];
 				if (c.ToString() == "b")
 				{
 					siloMark.gameObject.SetActive(false);
@@ -289,12 +286,12 @@ public class MapManager : MonoBehaviour
 	{
         if (mapNumber == 0 || mapNumber == 1)
 		{
-            string blockStringArray = PlayerPrefs.GetString(mapNumber == 0 ? "Map0doors" : "Map1doors");
+            string doorString = PlayerPrefs.GetString(mapNumber == 0 ? "Map0doors" : "Map1doors");
             map0masterHolder.SetActive(mapNumber == 0);
             map1masterHolder.SetActive(mapNumber == 1);
             foreach (Transform childBlockEntry in (mapNumber == 0 ? map0blocksHolder : map1blocksHolder).transform)
             {
-				char c = blockStringArray[childBlockEntry.GetSiblingIndex()];
+				char c = doorString[childBlockEntry.GetSiblingIndex()];
 				if (c.ToString() == "b")
 				{
 					if (withKey && childBlockEntry.GetSiblingIndex() == currentDoorSelectedForOpening)
@@ -303,12 +300,12 @@ public class MapManager : MonoBehaviour
 						childBlockEntry.GetComponent<Animation>().Play();
 						// Colliders are disabled two levels deep, and the great-grandchildren are
 						// checked only under a grandchild that has a BoxCollider2D.
-						foreach (Transform grandchild in childBlockEntry.transform)
+						foreach (Transform grandchild in childBlockEntry)
 						{
 							if (grandchild.GetComponent<BoxCollider2D>() != null)
 							{
 								grandchild.GetComponent<BoxCollider2D>().enabled = false;
-								foreach (Transform greatGrandchild in grandchild.transform)
+								foreach (Transform greatGrandchild in grandchild)
 								{
 									if (greatGrandchild.GetComponent<BoxCollider2D>() != null)
 									{
@@ -514,11 +511,8 @@ public class MapManager : MonoBehaviour
 	/// </summary>
 	public int RequestKeyAmount(int entryTier)
 	{
-		int amount = 0;
 		string keyTierString = DataManager.keySaveStringStart + (entryTier.ToString());
-		amount = PlayerPrefs.GetInt(keyTierString);
-
-		return amount;
+		return PlayerPrefs.GetInt(keyTierString);
 	}
 
 	/// <summary>
@@ -538,7 +532,7 @@ public class MapManager : MonoBehaviour
 
 	#endregion
 
-	#region world worldDoorOpen element
+	#region world door open element
 
 	/// <summary>
 	/// A non-null door becomes the remembered door. Passing null with useOldDoor true reuses it;
@@ -585,16 +579,16 @@ public class MapManager : MonoBehaviour
 
     public Vector2 RequestPlayerSpawnPosition()
     {
-		Vector2 posi = new Vector2(0,0);
+		Vector2 spawnPosition = new Vector2(0,0);
         if (selectedMapNumber == 0)
         {
-            posi = map0masterHolder.GetComponent<MapScript>().playerSpawnPointHolder.transform.position;
+            spawnPosition = map0masterHolder.GetComponent<MapScript>().playerSpawnPointHolder.transform.position;
         }
 		if (selectedMapNumber == 1)
 		{
-			posi = map1masterHolder.GetComponent<MapScript>().playerSpawnPointHolder.transform.position;
+			spawnPosition = map1masterHolder.GetComponent<MapScript>().playerSpawnPointHolder.transform.position;
 		}
-        return posi;
+        return spawnPosition;
     }
 
 	/// <summary>
@@ -603,11 +597,7 @@ public class MapManager : MonoBehaviour
 	/// </summary>
 	public Vector2 RequestCrateSpawnPosition()
 	{
-		Vector2 posi = new Vector2(0, 0);
-
-        posi = currentCrateSpawnPositionsHolder.transform.GetChild(UnityEngine.Random.Range(0, currentCrateSpawnPositionsHolder.transform.childCount)).transform.position;
-
-		return posi;
+        return currentCrateSpawnPositionsHolder.transform.GetChild(UnityEngine.Random.Range(0, currentCrateSpawnPositionsHolder.transform.childCount)).position;
 	}
 
     /// <summary>
