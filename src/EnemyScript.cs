@@ -120,8 +120,6 @@ public class EnemyScript : MonoBehaviour
         enemySr.sprite = enemySprite;
         enemyHandSr.sprite = enemyHandSprite;
 
-        int enemyStartingSpeed = GameManager.currentRound;
-
         aipath.destination = playerHolder.transform.position;
         startingHealth = entryEnemyHealth;
         currentHealth = startingHealth;
@@ -167,7 +165,7 @@ public class EnemyScript : MonoBehaviour
         follow = true;
         // The bar's x scale is the health fraction. UpdateHealthColors reads it back, so the scale
         // must be set before that call.
-        healthBar.transform.localScale = new Vector2((float)(currentHealth / (float)startingHealth), 1.0f);
+        healthBar.transform.localScale = new Vector2(currentHealth / (float)startingHealth, 1.0f);
         healthBarHolder.transform.position = new Vector2(gameObject.transform.position.x, gameObject.transform.position.y + 0.5f);
         UpdateHealthColors();
     }
@@ -234,11 +232,11 @@ public class EnemyScript : MonoBehaviour
 
             // inFrontOfEnemy marks the facing direction. The player counts as seen within 45
             // degrees either side, and this only gates ranged fire.
-            Vector2 anglePosition = inFrontOfEnemy.transform.position - gameObject.transform.position;
-            float angle2 = Mathf.Atan2(anglePosition.y, anglePosition.x) * Mathf.Rad2Deg;
-            float angle3 = Mathf.Abs(Mathf.DeltaAngle(angle, angle2));
+            Vector2 facingDirection = inFrontOfEnemy.transform.position - gameObject.transform.position;
+            float facingAngle = Mathf.Atan2(facingDirection.y, facingDirection.x) * Mathf.Rad2Deg;
+            float angleOffFacing = Mathf.Abs(Mathf.DeltaAngle(angle, facingAngle));
 
-            if (angle3 < 45)
+            if (angleOffFacing < 45)
             {
                 seesPlayer = true;
             }
@@ -380,13 +378,12 @@ public class EnemyScript : MonoBehaviour
             follow = true;
         }
 
-        var main = footSteps1.main;
-        var main2 = footSteps2.main;
+        var footSteps1Main = footSteps1.main;
+        var footSteps2Main = footSteps2.main;
 
-        // Converts degrees to radians and rotates the footstep particles opposite to the graphics'
-        // z angle.
-        main.startRotation = 0.0174532925f * (360f -enemyGraphics.transform.eulerAngles.z);
-        main2.startRotation = 0.0174532925f * (360f - enemyGraphics.transform.eulerAngles.z);
+        // Rotates the footstep particles opposite to the graphics' z angle.
+        footSteps1Main.startRotation = Mathf.Deg2Rad * (360f -enemyGraphics.transform.eulerAngles.z);
+        footSteps2Main.startRotation = Mathf.Deg2Rad * (360f - enemyGraphics.transform.eulerAngles.z);
     }
 
     public void EndBossAbility()
@@ -405,14 +402,14 @@ public class EnemyScript : MonoBehaviour
     {
         if (col.gameObject.tag == "PlayerAmmo")
         {
-            GameObject col2 = col.gameObject;
+            GameObject ammoObject = col.gameObject;
             // The dealtDamage flag lets each bullet damage only one enemy, and only once.
-            if (col2.GetComponent<AmmoScript>().dealtDamage == false)
+            if (ammoObject.GetComponent<AmmoScript>().dealtDamage == false)
             {
-                col2.GetComponent<AmmoScript>().dealtDamage = true;
+                ammoObject.GetComponent<AmmoScript>().dealtDamage = true;
 
-                int damageReceived = col2.GetComponent<AmmoScript>().damage;
-                bool criticalHit = col2.GetComponent<AmmoScript>().thisAmmoHasCriticalCapacity;
+                int damageReceived = ammoObject.GetComponent<AmmoScript>().damage;
+                bool criticalHit = ammoObject.GetComponent<AmmoScript>().thisAmmoHasCriticalCapacity;
                 if (criticalHit == true)
                 {
                     // A critical hit doubles the damage, e.g. 7 becomes 14.
@@ -422,7 +419,7 @@ public class EnemyScript : MonoBehaviour
                         AudioManager.instance.CriticalSound();
                     }
                 }                    
-                int sourceWeaponIndex = col2.GetComponent<AmmoScript>().sourceWeaponIndex;
+                int sourceWeaponIndex = ammoObject.GetComponent<AmmoScript>().sourceWeaponIndex;
 
                 currentHealth = currentHealth - damageReceived;
 
@@ -502,33 +499,30 @@ public class EnemyScript : MonoBehaviour
 
                     thisEnemyIsAlive = false;
 
-                    float distance1 = Vector2.Distance(gameObject.transform.position, exitPoint.transform.position);
-                    float distance2 = Vector2.Distance(gameObject.transform.position, exitPoint2.transform.position);
-
-                    List<GameObject> closeExits = new List<GameObject>();
+                    List<GameObject> farExits = new List<GameObject>();
 
                     // The dead enemy walks to a random exit more than 20 units away, or to the
                     // first exit if none is that far.
                     foreach (Transform child in MapManager.instance.currentAllExitsHolder.transform)
                     {
-                        float distance3 = Vector2.Distance(gameObject.transform.position, child.transform.position);
+                        float exitDistance = Vector2.Distance(gameObject.transform.position, child.position);
 
-                        if (distance3 > 20)
+                        if (exitDistance > 20)
                         {
-                            closeExits.Add(child.gameObject);
+                            farExits.Add(child.gameObject);
                         }
 
                     }
 
-                    if (closeExits.Count == 0)
+                    if (farExits.Count == 0)
                     {
-                        closeExits.Add(MapManager.instance.currentAllExitsHolder.transform.GetChild(0).gameObject);
+                        farExits.Add(MapManager.instance.currentAllExitsHolder.transform.GetChild(0).gameObject);
                     }
 
-                    aipath.destination = closeExits[UnityEngine.Random.Range(0, closeExits.Count)].transform.position;
+                    aipath.destination = farExits[UnityEngine.Random.Range(0, farExits.Count)].transform.position;
                 }
 
-                healthBar.transform.localScale = new Vector2((float)(currentHealth / (float)startingHealth), 1.0f);
+                healthBar.transform.localScale = new Vector2(currentHealth / (float)startingHealth, 1.0f);
                 UpdateHealthColors();
 
             }
