@@ -18,8 +18,8 @@ public class AirDropScript : MonoBehaviour {
             AudioManager.instance.AirdropSpawnSound();
             // The parent object is moved, and the recorded airdrop location is read back after the
             // move so that it matches where the crate now is.
-            transform.parent.transform.position = MapManager.instance.RequestCrateSpawnPosition();
-            LootManager.currentAirDropLocation = transform.parent.transform.position;
+            transform.parent.position = MapManager.instance.RequestCrateSpawnPosition();
+            LootManager.currentAirDropLocation = transform.parent.position;
         }
         else
         {

@@ -33,12 +33,12 @@ public class AmmoScript : MonoBehaviour {
     public Sprite yellowAmmoSprite;
     public Sprite redAmmoSprite;
 
-    bool hasntBeenActivatedYet;
+    bool hasBeenActivated;
     bool lucky;
 
     void Start(){
-        if (!hasntBeenActivatedYet) {
-            hasntBeenActivatedYet = true;
+        if (!hasBeenActivated) {
+            hasBeenActivated = true;
             ammoTrail.sortingLayerName = "AmmoTrail";
         }
     }
@@ -216,9 +216,9 @@ public class AmmoScript : MonoBehaviour {
         {
             if (!hit)
             {
-                float temp = speed * Time.deltaTime;
-                movedRange += temp;
-                gameObject.transform.Translate(Vector2.up * temp);
+                float step = speed * Time.deltaTime;
+                movedRange += step;
+                gameObject.transform.Translate(Vector2.up * step);
                 // Scale shrinks from 1.75 at launch and is clamped at 0.75 from 4/7 of the range
                 // onward.
                 scale = 1.75f - 1.75f * (movedRange / range);

@@ -35,7 +35,7 @@ public class BirdsScript : MonoBehaviour
         // Looks for other trees within 8 units and stops once four are found.
         foreach (Transform tree in MapManager.instance.currentAllTreesHolder.transform)
         {
-            if(Vector2.Distance(birdObject.transform.position,tree.transform.position) < 8f)
+            if(Vector2.Distance(birdObject.transform.position,tree.position) < 8f)
             {
                 if (tree.gameObject != currentTree)
                 {
@@ -55,7 +55,7 @@ public class BirdsScript : MonoBehaviour
         {
             foreach (Transform tree in MapManager.instance.currentAllTreesHolder.transform)
             {
-                if (Vector2.Distance(birdObject.transform.position, tree.transform.position) < 15f)
+                if (Vector2.Distance(birdObject.transform.position, tree.position) < 15f)
                 {
                     closeTreesCounter++;
                     closeTrees.Add(tree.gameObject);
@@ -65,9 +65,9 @@ public class BirdsScript : MonoBehaviour
 
         if (closeTreesCounter > 0)
         {
-            GameObject randomPos = closeTrees[Random.Range(0, closeTrees.Count)];
-            birdObject.GetComponent<BirdScript>().currentTree = randomPos;
-            newTargetPos = randomPos.GetComponent<TreeScript>().treeTop.transform.position;
+            GameObject randomTree = closeTrees[Random.Range(0, closeTrees.Count)];
+            birdObject.GetComponent<BirdScript>().currentTree = randomTree;
+            newTargetPos = randomTree.GetComponent<TreeScript>().treeTop.transform.position;
         }
 
         // If no tree is within 15 units, this stays (0, 0) and currentTree is left as it was.

@@ -13,7 +13,7 @@ public class DamageTexts : MonoBehaviour
     public List<TextMesh> damageTextsList = new List<TextMesh>();
     public GameObject textHolder;
     public static DamageTexts instance;
-    private int test = 0;
+    private int clonedCount = 0;
 	public Color normalHitColor;
 	public Color criticalHitColor;
 	public Color selfDamageColor;
@@ -27,10 +27,10 @@ public class DamageTexts : MonoBehaviour
 		// counter stops the cloning once it passes 50.
 		foreach (Transform child in textHolder.transform)
         {
-            test++;
+            clonedCount++;
             Instantiate(child.gameObject, textHolder.transform);
 
-            if (test > 50)
+            if (clonedCount > 50)
             {
                 break;
             }
@@ -41,8 +41,8 @@ public class DamageTexts : MonoBehaviour
         // TouchFeedback sorting layer.
         foreach (Transform child in textHolder.transform)
         {
-			damageTextsList.Add(child.transform.GetChild(0).gameObject.GetComponent<TextMesh>());
-            child.transform.GetChild(0).GetComponent<Renderer>().sortingLayerName = "TouchFeedback";
+			damageTextsList.Add(child.GetChild(0).GetComponent<TextMesh>());
+            child.GetChild(0).GetComponent<Renderer>().sortingLayerName = "TouchFeedback";
         }
     }
 	
@@ -57,7 +57,6 @@ public class DamageTexts : MonoBehaviour
 				{
 					tm.fontSize = 40;
 					tm.color = criticalHitColor;
-					tm.color = criticalHitColor;
 				}
                 else
 				{
@@ -65,7 +64,7 @@ public class DamageTexts : MonoBehaviour
 					tm.color = normalHitColor;
 				}
 
-				Vector2 inFrontOfEnemy = new Vector2(location.x, location.y + 0.5f);
+				Vector2 textPosition = new Vector2(location.x, location.y + 0.5f);
 				// Player hits override the critical size and colour and sit 1 unit up instead of
 				// 0.5. Heal only changes the colour, and only when playerHit is true.
 				if (playerHit == true)
@@ -76,12 +75,12 @@ public class DamageTexts : MonoBehaviour
 					{
 						tm.color = selfHealColor;
 					}
-					inFrontOfEnemy = new Vector2(location.x, location.y + 1f);
+					textPosition = new Vector2(location.x, location.y + 1f);
 				}
 
 				tm.text = "" + damage;
 				tm.transform.parent.gameObject.SetActive(true);
-				tm.transform.parent.gameObject.transform.position = inFrontOfEnemy;
+				tm.transform.parent.position = textPosition;
                 // Returns the entry to the pool after one second.
                 StartCoroutine(DisableAfter(tm.transform.parent.gameObject));
 

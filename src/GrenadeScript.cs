@@ -46,10 +46,10 @@ public class GrenadeScript : MonoBehaviour
         {
             if (!hit)
             {
-                float del = speed * Time.deltaTime;
-                movedRange += del;
+                float step = speed * Time.deltaTime;
+                movedRange += step;
                 // Local-space move, so up follows the player's facing copied in ResetGrenade.
-                gameObject.transform.Translate(Vector2.up * del);
+                gameObject.transform.Translate(Vector2.up * step);
             }
         }
         else // Explode on distance reached

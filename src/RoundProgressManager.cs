@@ -108,7 +108,7 @@ public class RoundProgressManager : MonoBehaviour {
 		if (!TutorialManager.tutorialIsOn) {
 			// Fraction of round health killed; with zero total health this is NaN or infinity and
 			// the positions follow it.
-			float amountDone = (float)killedHealthOfThisRound / (float)totalHealthOfThisRound;
+			float amountDone = killedHealthOfThisRound / totalHealthOfThisRound;
 
 			// Each number slides up to one 50-unit slot left over the round, e.g. half done moves
 			// 0 to -25.
@@ -128,38 +128,38 @@ public class RoundProgressManager : MonoBehaviour {
 
 			// The centred number gets scale 1.5, shrinking linearly to 0.75 at 37.5 or more units
 			// away.
-			float scaleTarget1 = Mathf.Abs (currentNumber1pos) / 50;
-			if (scaleTarget1 > 1) {
-				scaleTarget1 = 1;
+			float slotOffset1 = Mathf.Abs (currentNumber1pos) / 50;
+			if (slotOffset1 > 1) {
+				slotOffset1 = 1;
 			}
-			float fuu1 = 1.5f - scaleTarget1;
-			if (fuu1 < 0.75f) {
-				fuu1 = 0.75f;
+			float scale1 = 1.5f - slotOffset1;
+			if (scale1 < 0.75f) {
+				scale1 = 0.75f;
 			}
-			number1text.rectTransform.localScale = new Vector2 (fuu1, fuu1);
+			number1text.rectTransform.localScale = new Vector2 (scale1, scale1);
 
 
-			float scaleTarget2 = Mathf.Abs (currentNumber2pos) / 50;
-			if (scaleTarget2 > 1) {
-				scaleTarget2 = 1;
+			float slotOffset2 = Mathf.Abs (currentNumber2pos) / 50;
+			if (slotOffset2 > 1) {
+				slotOffset2 = 1;
 			}
-			float fuu2 = 1.5f - scaleTarget2;
-			if (fuu2 < 0.75f) {
-				fuu2 = 0.75f;
+			float scale2 = 1.5f - slotOffset2;
+			if (scale2 < 0.75f) {
+				scale2 = 0.75f;
 			}
-			number2text.rectTransform.localScale = new Vector2 (fuu2, fuu2);
+			number2text.rectTransform.localScale = new Vector2 (scale2, scale2);
 
 
 
-			float scaleTarget3 = Mathf.Abs (currentNumber3pos) / 50;
-			if (scaleTarget3 > 1) {
-				scaleTarget3 = 1;
+			float slotOffset3 = Mathf.Abs (currentNumber3pos) / 50;
+			if (slotOffset3 > 1) {
+				slotOffset3 = 1;
 			}
-			float fuu3 = 1.5f - scaleTarget3;
-			if (fuu3 < 0.75f) {
-				fuu3 = 0.75f;
+			float scale3 = 1.5f - slotOffset3;
+			if (scale3 < 0.75f) {
+				scale3 = 0.75f;
 			}
-			number3text.rectTransform.localScale = new Vector2 (fuu3, fuu3);
+			number3text.rectTransform.localScale = new Vector2 (scale3, scale3);
 
 		}
 	
