@@ -937,12 +937,12 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// Fits the sprite into a w x h box keeping its aspect; without a sprite the image takes the box.
     /// </summary>
-    public void FixImageSize(Image image, float x, float y)
+    public void FixImageSize(Image image, float width, float height)
     {
-        Vector2 size = new Vector2(x, y);
+        Vector2 size = new Vector2(width, height);
         if (image.sprite != null && image.sprite.rect.width > 0 && image.sprite.rect.height > 0)
         {
-            float scale = Mathf.Min(x / image.sprite.rect.width, y / image.sprite.rect.height);
+            float scale = Mathf.Min(width / image.sprite.rect.width, height / image.sprite.rect.height);
             size = new Vector2(image.sprite.rect.width * scale, image.sprite.rect.height * scale);
         }
         image.rectTransform.sizeDelta = size;

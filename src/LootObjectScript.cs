@@ -11,7 +11,7 @@ public class LootObjectScript : MonoBehaviour {
 
     /// <summary>
     /// Set once the object touches a "PlayerReach" trigger; from then on it homes on playerHolder
-    /// instead of drifting to spawnPos2.
+    /// instead of drifting to driftTarget.
     /// </summary>
     private bool collecting;
 
@@ -34,7 +34,7 @@ public class LootObjectScript : MonoBehaviour {
     public SpriteRenderer lootRenderer, shadowRenderer;
 
     //Lootmark
-    private Vector2 spawnPos2;
+    private Vector2 driftTarget;
     /// <summary>
     /// When set, the start position is captured in Start and looting reports this object to
     /// MapManager as a silo mark.
@@ -54,7 +54,7 @@ public class LootObjectScript : MonoBehaviour {
     /// </summary>
     void Start () {
         if (siloMark == true) {
-            spawnPos2 = gameObject.transform.position;
+            driftTarget = gameObject.transform.position;
         }
     }
 		
@@ -70,8 +70,8 @@ public class LootObjectScript : MonoBehaviour {
             {
                 // At 60 fps this moves about 6.7% of the remaining gap per frame, so the 0.1
                 // threshold stops the easing instead of letting it run forever.
-                gameObject.transform.position = Vector3.Lerp(gameObject.transform.position, spawnPos2, 4f * Time.deltaTime);
-                if (Vector2.Distance(gameObject.transform.position, spawnPos2) < 0.1f)
+                gameObject.transform.position = Vector3.Lerp(gameObject.transform.position, driftTarget, 4f * Time.deltaTime);
+                if (Vector2.Distance(gameObject.transform.position, driftTarget) < 0.1f)
                 {
                     reachedTarget = true;
                 }
@@ -94,7 +94,7 @@ public class LootObjectScript : MonoBehaviour {
         gameObject.transform.position = spawnPos;
 
         // Target lies up to 0.75 units off on each axis, spreading several drops from one spot.
-        spawnPos2 = new Vector2(gameObject.transform.position.x + Random.Range(-0.75f, 0.75f), gameObject.transform.position.y + Random.Range(-.75f, .75f));
+        driftTarget = new Vector2(gameObject.transform.position.x + Random.Range(-0.75f, 0.75f), gameObject.transform.position.y + Random.Range(-.75f, .75f));
         sourceGlobal = source;
 
         collecting = false;

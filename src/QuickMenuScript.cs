@@ -21,8 +21,8 @@ public class QuickMenuScript : MonoBehaviour
 	public static QuickMenuScript instance;
 
 	/// <summary>
-	/// Stays true for one frame after hiding (see Lol), so code reading it in the same frame as the
-	/// release still sees the menu as open.
+	/// Stays true for one frame after hiding (see ClearQuickMenuOpenNextFrame), so code reading it in
+	/// the same frame as the release still sees the menu as open.
 	/// </summary>
 	public static bool quickMenuOpen;
 
@@ -120,41 +120,40 @@ public class QuickMenuScript : MonoBehaviour
 
 			if (myTouch.phase == TouchPhase.Moved && myTouch.fingerId == currentQuickMenuTouchIndexStarted)
 			{
-				Vector3 mousePos = myTouch.position;
+				Vector3 touchPos = myTouch.position;
 
 				// Threshold is in raw screen pixels, so a tap or slight jitter under 30 px never
 				// opens the menu.
-				if (Vector2.Distance(startPosRaw, mousePos) > 30 && allowQuickMenu) {
+				if (Vector2.Distance(startPosRaw, touchPos) > 30 && allowQuickMenu) {
 					ShowQuickMenu ();
 
 					currentQuickMenuTouchIndex = myTouch.fingerId;
 
-					Vector2 dir;
-					dir = new Vector2(quickMenuHolder.transform.position.x - mousePos.x, quickMenuHolder.transform.position.y - mousePos.y);
+					Vector2 dir = new Vector2(quickMenuHolder.transform.position.x - touchPos.x, quickMenuHolder.transform.position.y - touchPos.y);
 					// Angle points from the finger back to the menu centre; the +135 offset lines
 					// the selector graphic up with the quadrants below.
 					float rot_z = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
 					this.selectorRotator.transform.rotation = Quaternion.Euler(0f, 0f, rot_z + 135);
 
-					// Each 90-degree band of roto picks one slot, e.g. rot_z = -90 gives roto 45,
-					// slot 1.
-					float roto = rot_z + 135;
+					// Each 90-degree band of selectorAngle picks one slot, e.g. rot_z = -90 gives
+					// selectorAngle 45, slot 1.
+					float selectorAngle = rot_z + 135;
 
 					int selectedItem = 0;
 
-					if (roto < 90 && roto > 0) {
+					if (selectorAngle < 90 && selectorAngle > 0) {
 						selectedItem = 1;
 					}
 
-					if (roto < 360 && roto > 270) {
+					if (selectorAngle < 360 && selectorAngle > 270) {
 						selectedItem = 2;
 					}
 
-					if (roto < 270 && roto > 180) {
+					if (selectorAngle < 270 && selectorAngle > 180) {
 						selectedItem = 3;
 					}
 
-					if (roto < 180 && roto > 90) {
+					if (selectorAngle < 180 && selectorAngle > 90) {
 						selectedItem = 4;
 					}
 
@@ -288,7 +287,7 @@ public class QuickMenuScript : MonoBehaviour
 
 		// quickMenuOpen is cleared one frame late so the same frame's input handlers still treat
 		// the release as a menu action.
-		StartCoroutine(Lol ());
+		StartCoroutine(ClearQuickMenuOpenNextFrame ());
 
 		killfeedHolderAnimator.SetInteger ("State", 0); 
 		ingameStatsHolderAnimator.SetInteger ("State", 0); 
@@ -298,7 +297,7 @@ public class QuickMenuScript : MonoBehaviour
 		}
 	}
 
-	IEnumerator Lol() {
+	IEnumerator ClearQuickMenuOpenNextFrame() {
 		yield return new WaitForEndOfFrame ();
 		quickMenuOpen = false;
 	}

@@ -101,9 +101,7 @@ public class SocialManager : MonoBehaviour
 		{
 			// The Kills leaderboard gets the lifetime total stored in PlayerPrefs, not
 			// scoreAmount, so scoreAmount is ignored for this type.
-			int tempKillsCounter = 0;
-			tempKillsCounter = PlayerPrefs.GetInt (DataManager.KillsSFS);
-			AddHiscoreToLeaderboard (tempKillsCounter, "KILLS_LEADERBOARD_ID");
+			AddHiscoreToLeaderboard (PlayerPrefs.GetInt (DataManager.KillsSFS), "KILLS_LEADERBOARD_ID");
 		}
 		if (type == "Hiscore") 
 		{
@@ -147,12 +145,12 @@ public class SocialManager : MonoBehaviour
 	/// <summary>
 	/// Reports only when authenticated; scores made while signed out are not queued here.
 	/// </summary>
-	public void AddHiscoreToLeaderboard (int scoreToSubmit, string hiscoreString)//AUTHENTICATED
+	public void AddHiscoreToLeaderboard (int scoreToSubmit, string leaderboardId)//AUTHENTICATED
 	{
 		long scoreConverted = scoreToSubmit;
 		if (Social.localUser.authenticated)
         {
-            Social.ReportScore(scoreConverted, hiscoreString, success =>
+            Social.ReportScore(scoreConverted, leaderboardId, success =>
             {
             });
 		}
@@ -162,26 +160,26 @@ public class SocialManager : MonoBehaviour
 	/// No authentication check here. A failed diamonds increment puts its steps back in the upload
 	/// queue, and only a successful increment of the diamonds achievement triggers LoadDiamonds.
 	/// </summary>
-	public void AddToAchievement (string achiString, int amount, bool diamonds) 
+	public void AddToAchievement (string achievementId, int amount, bool diamonds) 
 	{
-		PlayGamesPlatform.Instance.IncrementAchievement (achiString, amount, success =>
+		PlayGamesPlatform.Instance.IncrementAchievement (achievementId, amount, success =>
 		{
 			if (!success && diamonds)
 			{
 				PlayerPrefs.SetInt ("DiaConvToPush", PlayerPrefs.GetInt ("DiaConvToPush") + amount);
 			}
-			if (success && achiString == "DIAMONDS_ACHIEVEMENT_ID") 
+			if (success && achievementId == "DIAMONDS_ACHIEVEMENT_ID") 
 			{
 				LoadDiamonds ();
 			}
 		});
 	}
 
-	public void CompleteAchievement (string achievementString) //AUTHENTICATED
+	public void CompleteAchievement (string achievementId) //AUTHENTICATED
 	{
 		if (Social.localUser.authenticated)
         {
-            Social.ReportProgress(achievementString, 100.0f, success =>
+            Social.ReportProgress(achievementId, 100.0f, success =>
             {
             });
 		}
@@ -280,14 +278,14 @@ public class SocialManager : MonoBehaviour
 		{
 			PlayerPrefs.SetInt ("DiaRestore", 1);
 
-			int achievementStepsOnLocalDevice = PlayGamesPlatform.Instance.GetAchievement ("DIAMONDS_ACHIEVEMENT_ID").CurrentSteps;
-			int diamondsBoughtOnThisInstallation = PlayerPrefs.GetInt ("DiaBoThisIns");
+			int achievementStepsOnAccount = PlayGamesPlatform.Instance.GetAchievement ("DIAMONDS_ACHIEVEMENT_ID").CurrentSteps;
+			int stepsBoughtOnThisInstallation = PlayerPrefs.GetInt ("DiaBoThisIns");
 
 			// Steps recorded on the account minus steps bought here gives the diamonds bought
 			// elsewhere. For example, 7 steps on the account and 3 bought here credits 4 × 50 =
 			// 200.
-			int diffDiamondsOnGPGSAndLocal = achievementStepsOnLocalDevice - diamondsBoughtOnThisInstallation;
-			GameManager.instance.ModifySpecialCurrency (diffDiamondsOnGPGSAndLocal * 50);
+			int stepsBoughtElsewhere = achievementStepsOnAccount - stepsBoughtOnThisInstallation;
+			GameManager.instance.ModifySpecialCurrency (stepsBoughtElsewhere * 50);
 		}
 	}
 
